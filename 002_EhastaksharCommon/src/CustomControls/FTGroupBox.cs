@@ -1,0 +1,77 @@
+namespace EhastaksharCommon.CustomControls
+{
+    using System;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.Windows.Forms;
+
+	public class FTGroupBox: System.Windows.Forms.GroupBox
+	{
+        #region constructors
+
+        /// <summary>
+        /// constructor.
+        /// </summary>
+        public FTGroupBox()
+		{
+			// This call is required by the Windows.Forms Designer.
+			InitializeComponent();
+
+            this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+            this.ForeColor  = Color.Black;                        
+
+            this.FontChanged += new EventHandler(FTGroupBox_FontChanged);            
+      
+        }
+
+        #endregion
+
+        #region event handlers
+
+        private void FTGroupBox_FontChanged(object sender, System.EventArgs e)
+        {
+            this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+        }
+
+        #endregion
+
+        #region overridden metods
+
+        protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if(components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+        }
+        #endregion
+
+        #region private methods
+
+        #region Component Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+		}
+
+		#endregion
+        #endregion
+
+        #region private members
+
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+        
+        #endregion
+    }
+}

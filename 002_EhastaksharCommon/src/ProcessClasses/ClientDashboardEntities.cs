@@ -1,0 +1,4 @@
+namespace EhastaksharCommon.ProcessClasses
+{
+    public delegate void dlgThrdMgr(string p_DocType, bool p_bSuccess, string p_sRtnMsg);
+}
