@@ -106,8 +106,10 @@ namespace LogHandler
                     lsPath = Convert.ToString(m_objLogHandler.LogName);
             
                 // The folder is created before validation, so ValidateLogPath's existence test
-                // passes and its writability test decides whether the given path is kept.
-                if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(lsPath)))
+                // passes and its writability test decides whether the given path is kept. A name
+                // with no folder (an event log name or a connection object) has nothing to create
+                // and so falls back to the default path.
+                if (!string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(lsPath)) && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(lsPath)))
                     System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(lsPath));
 
                 if (ValidateLogPath(lsPath))
@@ -244,6 +246,11 @@ namespace LogHandler
                         }
                     }
                 }
+                return true;
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono keeps no access rules to read, so there the read-only test above decides.
                 return true;
             }
             catch (Exception)

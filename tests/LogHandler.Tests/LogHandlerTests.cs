@@ -1,0 +1,124 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+namespace LogHandler.Tests
+{
+    /// <summary>One class, so the tests run one at a time: StopLogging's flag is shared.</summary>
+    public class LogHandlerTests
+    {
+        private static readonly string DefaultLog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs", "EventLog.txt");
+
+        private static string WaitForText(string path, string marker, int ms = 5000)
+        {
+            for (int i = 0; i < ms / 100; i++, Thread.Sleep(100))
+            {
+                if (File.Exists(path))
+                {
+                    string text = File.ReadAllText(path);
+                    if (text.Contains(marker)) return text;
+                }
+            }
+            return File.Exists(path) ? File.ReadAllText(path) : "";
+        }
+
+        private static string NewTempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "lh-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void ConsoleProgramWritesTheSampleAndEndsAfterEnter()
+        {
+            string exe = typeof(CLogHandler).Assembly.Location;
+            var info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardInput = true };
+            using (Process process = Process.Start(info))
+            {
+                string log = Path.Combine(Path.GetDirectoryName(exe), "Logs", "EventLog.txt");
+                Assert.Contains("Err Des1c", WaitForText(log, "Err Des1c", 10000));
+                process.StandardInput.WriteLine();
+                Assert.True(process.WaitForExit(10000), "the program did not end after Enter");
+            }
+        }
+
+        [Fact]
+        public void FileModeAppendsToLogNameAndStopLoggingEndsTheWriter()
+        {
+            string file = Path.Combine(NewTempDir(), "app.log");
+            var handler = new CLogHandler { enLogMode = CLogHandler.LogMode.WriteToFile, LogName = file, UserName = " user1 " };
+            Assert.Equal(0, handler.WriteLog("Src", "Module", "High", "42", "first entry", new Exception("outer", new Exception("inner"))));
+            string text = WaitForText(file, "first entry");
+            Assert.Contains("User/Machine Name    : user1 / ", text);
+            Assert.Contains("Inner Exception      : inner", text);
+            Assert.Contains("System Exception     : outer", text);
+
+            CLogHandler.StopLogging();
+            Thread.Sleep(400);
+            handler.WriteLog("Src", "Module", "High", "43", "after stop", null);
+            Thread.Sleep(500);
+            Assert.DoesNotContain("after stop", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void UnwritableFolderFallsBackToTheDefaultFile()
+        {
+            string dir = NewTempDir();
+            File.SetAttributes(dir, FileAttributes.ReadOnly);
+            string marker = "ro-" + Guid.NewGuid().ToString("N");
+            new CLogHandler { LogName = Path.Combine(dir, "app.log") }.WriteLog("Src", "Module", "Low", "1", marker, null);
+            Assert.Contains(marker, WaitForText(DefaultLog, marker));
+            Assert.False(File.Exists(Path.Combine(dir, "app.log")));
+        }
+
+        [Fact]
+        public void DatabaseModeWithAnUnopenedConnectionWritesTheFileWithTheReason()
+        {
+            string marker = "db-" + Guid.NewGuid().ToString("N");
+            var handler = new CLogHandler { enLogMode = CLogHandler.LogMode.WriteToDB, DbProvider = CLogHandler.DatabaseProvider.Sql, LogName = new System.Data.SqlClient.SqlConnection() };
+            handler.WriteLog("Src", "Module", "High", "7", marker, null);
+            string text = WaitForText(DefaultLog, marker);
+            int at = text.IndexOf(marker);
+            Assert.True(at > 0, "entry not in the default file");
+            int banner = text.LastIndexOf("Reason To Write Log in file instead of Database", at);
+            Assert.True(banner > text.LastIndexOf("Error Description", at - 30), "no reason banner before the entry");
+        }
+
+        [Fact]
+        public void EventLogModeWritesTheEntryAndDeleteEventLogRemovesTheLog()
+        {
+            string log = "LhTest" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var handler = new CLogHandler { enLogMode = CLogHandler.LogMode.WriteToEventLog, LogName = log, EventSource = log + "Src", UserName = "user2" };
+            Assert.Equal(0, handler.WriteLog("Src", "Module", "High", "9", "event entry", null));
+            var entries = new EventLog(log).Entries;
+            Assert.Single(entries);
+            Assert.Contains("Error Description : event entry", entries[0].Message);
+            Assert.Equal(EventLogEntryType.Error, entries[0].EntryType);
+
+            Assert.Equal(0, handler.DeleteEventLog(" " + log + " "));
+            Assert.False(EventLog.Exists(log));
+        }
+
+        [Fact]
+        public void EventLogFailureWritesTheFileWithTheReason()
+        {
+            string marker = "ev-" + Guid.NewGuid().ToString("N");
+            new CLogHandler { enLogMode = CLogHandler.LogMode.WriteToEventLog, LogName = "LhTestFail", EventSource = "" }.WriteLog("Src", "Module", "High", "8", marker, null);
+            string text = WaitForText(DefaultLog, marker);
+            Assert.True(text.LastIndexOf("Reason To Write Log in file instead of EventLog", text.IndexOf(marker)) > 0);
+        }
+
+        [Theory]
+        [InlineData("Application")]
+        [InlineData(" security ")]
+        [InlineData("SYSTEM")]
+        public void DeleteEventLogRefusesTheSystemLogs(string name)
+        {
+            Exception error = Assert.Throws<Exception>(() => new CLogHandler().DeleteEventLog(name));
+            Assert.StartsWith("Access denied to delete systems", error.Message);
+        }
+    }
+}
