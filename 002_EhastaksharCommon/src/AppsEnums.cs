@@ -12,6 +12,14 @@ namespace EhastaksharCommon
     }
     public delegate void ChangeAppStatus(object p_vobjStatus);
 
+    /* Status CLogHandler.WriteLog reports when an entry went to the file instead
+       (2: database route failed, 3: event log route failed) */
+    public enum enumStatus
+    {
+        WriteToLog = 2,
+        FailEventLog = 3
+    }
+
     public enum Conditions
     {
         NONE,

@@ -272,7 +272,7 @@ namespace EhastaksharCommon
                 l_aobjParameters[2].ParamName = "ReturnCode";
                 l_aobjParameters[2].ParamSize = 8;
 
-                if (MyEhastaksharConnection.GetDataset("stp_GetMatchMenu", CallaLio.MatchCommandType.Tx,
+                if (MyEhastaksharConnection.GetDataset("stp_GetMatchMenu", CallaLio.MatchCommandType.SP,
                                                        l_aobjParameters, ref l_objDataSet,
                                                        ref l_sErrMsg).Equals(0L))
                 {
@@ -404,7 +404,7 @@ namespace EhastaksharCommon
                 l_aobjParameters[1].ParamName = "ReturnCode";
                 l_aobjParameters[1].ParamSize = 8;
 
-                if (MyEhastaksharConnection.GetDataset("stp_GetSystemParamVal", CallaLio.MatchCommandType.Tx,
+                if (MyEhastaksharConnection.GetDataset("stp_GetSystemParamVal", CallaLio.MatchCommandType.SP,
                                                        l_aobjParameters, ref l_objDataSet,
                                                        ref l_sErrMsg).Equals(0L))
                 {
@@ -642,7 +642,7 @@ namespace EhastaksharCommon
             }
 
             string DateTimeStandard;
-            if (p_vobjDateFormat == DateFormat.Standard)
+            if (p_vobjDateFormat == DateFormat.ShortDate)
             {
                 DateTimeStandard = "yyyyMMdd";
             }
@@ -827,7 +827,7 @@ namespace EhastaksharCommon
         /// <param name="p_vobjException">Exception Object</param>
         public void WriteLog(string p_vsErrorSource, string p_vsErrorModuleName,
             string p_vsSeverityLevel, string p_vsErrorNumber, string p_vsErrorDescription,
-                Exception p_vobjException )
+                Exception p_vobjException = null)
         {
             long l_lResult = 0;
             try
@@ -994,7 +994,7 @@ namespace EhastaksharCommon
                         return -1;
                     }
                     sRecords = MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Exec stp_GetExSegData " + arrLicenseFeatures[4].ToUpper().Trim() + ", 'E'"
-                        , CallaLio.MatchCommandType.Text, ref dsTemp, ref l_sErrDesc);
+                        , CallaLio.MatchCommandType.TEXT, ref dsTemp, ref l_sErrDesc);
 
                     if (sRecords != 0 || l_sErrDesc.Trim() != "")
                     {
@@ -1040,7 +1040,7 @@ namespace EhastaksharCommon
                         return -1;
                     }
                     sRecords = MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Exec stp_GetExSegData " + arrLicenseFeatures[5].ToUpper().Trim() + ", 'D'"
-                        , CallaLio.MatchCommandType.Text, ref dsTemp, ref l_sErrDesc);
+                        , CallaLio.MatchCommandType.TEXT, ref dsTemp, ref l_sErrDesc);
 
                     if (sRecords != 0 || l_sErrDesc.Trim() != "")
                     {
@@ -1087,7 +1087,7 @@ namespace EhastaksharCommon
                         return -1;
                     }
                     sRecords = MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Exec stp_GetExSegData " + arrLicenseFeatures[6].ToUpper().Trim() + ", 'C'"
-                        , CallaLio.MatchCommandType.Text, ref dsTemp, ref l_sErrDesc);
+                        , CallaLio.MatchCommandType.TEXT, ref dsTemp, ref l_sErrDesc);
 
                     if (sRecords != 0 || l_sErrDesc.Trim() != "")
                     {
@@ -1132,7 +1132,7 @@ namespace EhastaksharCommon
                         return -1;
                     }
                     sRecords = MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Exec stp_GetExSegData " + arrLicenseFeatures[7].ToUpper().Trim() + ", 'X'"
-                        , CallaLio.MatchCommandType.Text, ref dsTemp, ref l_sErrDesc);
+                        , CallaLio.MatchCommandType.TEXT, ref dsTemp, ref l_sErrDesc);
 
                     if (sRecords != 0 || l_sErrDesc.Trim() != "")
                     {
@@ -1178,7 +1178,7 @@ namespace EhastaksharCommon
                         return -1;
                     }
                     sRecords = MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Exec stp_GetExSegData " + arrLicenseFeatures[8].ToUpper().Trim() + ", 'S'"
-                        , CallaLio.MatchCommandType.Text, ref dsTemp, ref l_sErrDesc);
+                        , CallaLio.MatchCommandType.TEXT, ref dsTemp, ref l_sErrDesc);
 
                     if (sRecords != 0 || l_sErrDesc.Trim() != "")
                     {
@@ -1556,7 +1556,7 @@ namespace EhastaksharCommon
             }
             if (IsAlpha(p_vchIn))
             {
-                return CharType.Alpha;
+                return IsLowerAlpha(p_vchIn) ? CharType.LowerAlpha : CharType.UpperAlpha;
             }
             if (IsSpecialChar(p_vchIn))
             {
@@ -1865,7 +1865,7 @@ namespace EhastaksharCommon
             {
                 if (m_objFTILEncryDecry == null)
                 {
-                    m_objFTILEncryDecry = new CEncryptDecrypt(true);
+                    m_objFTILEncryDecry = new ZalsaLix.CEncryptDecrypt(true);
                     m_objFTILEncryDecry.ApplicationID = System.Configuration.ConfigurationManager.AppSettings["ApplicationID"];
                 }
                 return m_objFTILEncryDecry;

@@ -23,7 +23,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("GetDefaultPath()", "CRegsitry.cs", "High", "", "Could not obtain default path to Key in Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("GetDefaultPath()", "CRegsitry.cs", "High", "", "Could not obtain default path to Key in Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -42,7 +42,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("GetKeysName()", "CRegsitry.cs", "High", "", "Could not obtain Key Names from Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("GetKeysName()", "CRegsitry.cs", "High", "", "Could not obtain Key Names from Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -80,7 +80,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("GetKeysData()", "CRegsitry.cs", "High", "", "Could not obtain NAmeData Values from Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("GetKeysData()", "CRegsitry.cs", "High", "", "Could not obtain NAmeData Values from Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -133,7 +133,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("GetSubKeyNames()", "CRegsitry.cs", "High", "", "Could not obtain SubKey Names from Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("GetSubKeyNames()", "CRegsitry.cs", "High", "", "Could not obtain SubKey Names from Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -151,7 +151,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("DeleteSubKey()", "CRegsitry.cs", "High", "", "Could not Delete SubKey from Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("DeleteSubKey()", "CRegsitry.cs", "High", "", "Could not Delete SubKey from Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -170,7 +170,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("DeleteKeyValue()", "CRegsitry.cs", "High", "", "Could not Delete Value from Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("DeleteKeyValue()", "CRegsitry.cs", "High", "", "Could not Delete Value from Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -189,7 +189,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("CreateSubKey()", "CRegsitry.cs", "High", "", "Could not Create SubKey in Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("CreateSubKey()", "CRegsitry.cs", "High", "", "Could not Create SubKey in Registry\n" + eGeneralEX.Message, null);
                 return -1;
                 
             }
@@ -236,7 +236,7 @@ namespace EhastaksharCommon
             }
             catch (Exception eGeneralEX)
             {
-                MyLogHandler.WriteLog("CreateSubKeys()", "CRegsitry.cs", "High", "", "Could not Create SubKeys in Registry\n" + eGeneralEX.Message);
+                MyLogHandler.WriteLog("CreateSubKeys()", "CRegsitry.cs", "High", "", "Could not Create SubKeys in Registry\n" + eGeneralEX.Message, null);
                 return -1;
             }
             return 0;
@@ -259,7 +259,7 @@ namespace EhastaksharCommon
                     m_objClogHandlerType.UserName = Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["ApplicationID"]);
                     m_objClogHandlerType.LogName = System.Configuration.ConfigurationManager.AppSettings["LogPath"];
                     //write flat file only 
-                    m_objClogHandlerType.enLogMode = LogHandler.CLogHandler.LogMode.WriteToFlatFile;
+                    m_objClogHandlerType.enLogMode = LogHandler.CLogHandler.LogMode.WriteToFile;
                     //Include the name of application in the log data
                     m_objClogHandlerType.ApplicationId = Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["ApplicationID"]);
                 }

@@ -24,10 +24,10 @@ namespace EhastaksharCommon
         public CommonException()
         {
             m_DSobj = new System.Data.DataSet();
-            m_lre = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select MenuId , ErrorNo , ErrorLevel , CustmizeMessage From EhastaksharErrorMessage", MatchCommandType.Sql, ref m_DSobj, ref m_sDBErrorDesc);
-            // Any non-zero return from GetDataset counts as a successful load; zero leaves
+            m_lre = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select MenuId , ErrorNo , ErrorLevel , CustmizeMessage From EhastaksharErrorMessage", MatchCommandType.TEXT, ref m_DSobj, ref m_sDBErrorDesc);
+            // GetDataset returns 0 on a successful load; any other value leaves
             // m_bIsDataExist false and sends every later lookup to the fallback branch.
-            if (m_lre != 0)
+            if (m_lre == 0)
                 m_bIsDataExist = true;
         }
         public void GetErrorMessage(int p_viMenuid, long p_vErrorNo, ref string p_rsErrorDesc)

@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
-using FTIL_INI_Files;
 using System.Configuration;
 
 namespace EhastaksharCommon

@@ -4,10 +4,8 @@
  * parent menu ids. All of these are plain properties filled in by whoever builds the tree. The
  * node itself loads and opens nothing.
  */
-using MatchGlobalSettings;
 using System.Windows.Forms;
 using CallaLio;
-using C1.Win.C1List;
 
 
 namespace EhastaksharCommon

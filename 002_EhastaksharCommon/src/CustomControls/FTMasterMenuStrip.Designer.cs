@@ -338,24 +338,24 @@ namespace EhastaksharCommon.CustomControls
 		{
 			Form loForm = FindForm();
 			frmEhastaksharBase loEhastakshar = loForm as frmEhastaksharBase;
-			EhastaksharCommon.UI.Forms.FormOperation loOperation = EhastaksharCommon.UI.Forms.FormOperation.None;
+			EhastaksharCommon.FormOperation loOperation = EhastaksharCommon.FormOperation.None;
 			if(loEhastakshar != null)
 			{
 				if( p_vobjMenuItem == mnuItemView )
 				{
-					 loOperation = EhastaksharCommon.UI.Forms.FormOperation.View;
+					 loOperation = EhastaksharCommon.FormOperation.View;
 				}
 				else if( p_vobjMenuItem == mnuItemNew )
 				{
-					 loOperation = EhastaksharCommon.UI.Forms.FormOperation.Add;
+					 loOperation = EhastaksharCommon.FormOperation.Add;
 				}
 				else if( p_vobjMenuItem == mnuItemModify )
 				{
-					 loOperation = EhastaksharCommon.UI.Forms.FormOperation.Modify;
+					 loOperation = EhastaksharCommon.FormOperation.Modify;
 				}
 				else if( p_vobjMenuItem == mnuItemDelete )
 				{
-					 loOperation = EhastaksharCommon.UI.Forms.FormOperation.Delete;
+					 loOperation = EhastaksharCommon.FormOperation.Delete;
 				}
 				else
 				{

@@ -81,7 +81,7 @@ namespace EhastaksharCommon.Functions
        {
            // The comparison is exact and case-sensitive on the process name without extension, so
            // only a process named exactly "devenv" counts as design mode.
-           if (Process.GetCurrentProcess().ProcessName.Equals("devenv"))
+           if (System.Diagnostics.Process.GetCurrentProcess().ProcessName.Equals("devenv"))
            {
                return true;
            }

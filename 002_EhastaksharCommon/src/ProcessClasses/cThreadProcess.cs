@@ -670,7 +670,7 @@ namespace EhastaksharCommon.ProcessClasses
                     try
                     {
                         sLocalMethodName = "";
-                        l_ArrcnDbEntries[iThreadIndex].GetDataset("select * from ErrorLog With (Nolock) where 1 = 2; Select * from tmp_PickNSend With (Nolock) where 1 = 2 ", MatchCommandType.Text, out l_dsDataSetInsert, l_aTables, out sLocalMethodName);
+                        l_ArrcnDbEntries[iThreadIndex].GetDataset("select * from ErrorLog With (Nolock) where 1 = 2; Select * from tmp_PickNSend With (Nolock) where 1 = 2 ", MatchCommandType.TEXT, ref l_dsDataSetInsert, l_aTables, ref sLocalMethodName);
                         if (sLocalMethodName != "")
                         {
                             l_ArrcnDbEntries[iThreadIndex] = null;
@@ -1011,7 +1011,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         {
                                             object oTemp = new Object();
                                             sLocalMethodName = "";
-                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", out oTemp, out sLocalMethodName);
+                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", ref oTemp, ref sLocalMethodName);
                                             if (sLocalMethodName == "")
                                             {
                                                 if ((int)oTemp == 0)

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Data;
 using CallaLio;
-using EhastaksharCommon.Interfaces;
-using EhastaksharCommon.Common;
 using System.Collections;
 using System.Runtime.CompilerServices;
 
@@ -38,7 +36,7 @@ namespace EhastaksharCommon.UIClasses
             string sMsg = "";
             DataSet dsTemp = new DataSet();
 
-            if (CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select Distinct ExchangeCode from ExchangeMaster", MatchCommandType._Text, ref dsTemp, ref sMsg) == 0)
+            if (CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select Distinct ExchangeCode from ExchangeMaster", MatchCommandType.TEXT, ref dsTemp, ref sMsg) == 0)
             {
                 if (dsTemp != null && dsTemp.Tables.Count == 1 && dsTemp.Tables[0].Columns.Contains(EXCHANGE))
                 {
@@ -73,7 +71,7 @@ namespace EhastaksharCommon.UIClasses
                 " FROM ConvertFileHTMLTemplates " +
                 " WHERE rtrim(Exchange) = '" + EscapeSqlValue(p_sExchange.Trim()) + "'" +
                 " And rtrim(Segment) = '" + EscapeSqlValue(p_sSegment.Trim()) + "'" +
-                " And FileType = 'BEAT'", MatchCommandType._Text, ref dsTemp, ref sMsg) == 0)
+                " And FileType = 'BEAT'", MatchCommandType.TEXT, ref dsTemp, ref sMsg) == 0)
             {
                 if (dsTemp != null && dsTemp.Tables.Count == 1 && dsTemp.Tables[0].Columns.Contains(DOCUMENTTYPE))
                 {
@@ -112,7 +110,7 @@ namespace EhastaksharCommon.UIClasses
 	            "   Else '' " +
               "  End 'SegmentDesc' " + 
             " FROM ConvertFileHTMLTemplates with (NoLock) WHERE Exchange = '" + EscapeSqlValue(p_sExchange) + "'" +
-            " And FileType = 'BEAT'", MatchCommandType._Text, ref dsTemp, ref sMsg) == 0)
+            " And FileType = 'BEAT'", MatchCommandType.TEXT, ref dsTemp, ref sMsg) == 0)
 
             {
                 if (dsTemp != null && dsTemp.Tables.Count == 1 && dsTemp.Tables[0].Columns.Contains(SEGMENT))
@@ -174,7 +172,7 @@ namespace EhastaksharCommon.UIClasses
                 " AND [SegmentCode] = '" + EscapeSqlValue(p_sSegment == "F" ? "D" : p_sSegment) + "' " +
                 " ; SELECT [IssuedTo] FROM [ListofSignature] Where DefaultSign = 'Y'";
 
-                nCnt = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(rsCompanyVariablesQuery, MatchCommandType._Text, ref rdsCompanyVariables, rsTableNames, ref p_rstrReturnMsg);
+                nCnt = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(rsCompanyVariablesQuery, MatchCommandType.TEXT, ref rdsCompanyVariables, rsTableNames, ref p_rstrReturnMsg);
 
                 if (nCnt == 0 && rdsCompanyVariables.Tables.Count > 0)
                 {
@@ -324,7 +322,7 @@ namespace EhastaksharCommon.UIClasses
 
                 for (nCnt = 0; nCnt < aFileArr.Length; nCnt++)
                 {
-                    sText = aFileArr[nCnt];
+                    sText = aFileArr[nCnt].PadRight(2);
 
                     if (sText.Substring(0, 2) == "10")//---> Header 
                     {
@@ -857,7 +855,7 @@ namespace EhastaksharCommon.UIClasses
                 "AND DocumentType = '" + EscapeSqlValue(p_sDocType) + "' " +
                 "AND FileType = 'BEAT'";
 
-                nCntC = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(sQuery, MatchCommandType._Text, ref rdsTemp, ref sReturnMessage);
+                nCntC = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(sQuery, MatchCommandType.TEXT, ref rdsTemp, ref sReturnMessage);
 
                 if (nCntC == 0 && rdsTemp.Tables.Count > 0)
                 {
@@ -1442,7 +1440,7 @@ namespace EhastaksharCommon.UIClasses
                 }
 
                 HeaderInfoLength = p_aHeaderInfo.Length;
-                if (HeaderInfoLength >= 15)
+                if (HeaderInfoLength > 15)
                 {
                     for (int HeaderInfoCount = 8; HeaderInfoCount <= 15; HeaderInfoCount++)//To Iterate only the Address Related Fields
                     {

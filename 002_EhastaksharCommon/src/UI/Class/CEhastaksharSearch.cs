@@ -36,7 +36,7 @@ namespace EhastaksharCommon.UI.Class
                 sqlParameter[1].ParamName = "ReturnCode";
                 sqlParameter[1].ParamDbType = DbType.Int32;
                 //get from database
-                lFillData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_Get_Search_Criteria", MatchCommandType.StoreProcedure, sqlParameter, ref p_rds, ref p_rsErrorMessg);
+                lFillData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_Get_Search_Criteria", MatchCommandType.SP, sqlParameter, ref p_rds, ref p_rsErrorMessg);
 
                 if (lFillData != 0)
                 {
@@ -119,7 +119,7 @@ namespace EhastaksharCommon.UI.Class
                 sqlParameter[5].ParamDbType = DbType.Int32;
                 sqlParameter[5].ParamSize = 8;
                 //get from database
-                lglngOption = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_SearchData", MatchCommandType.StoreProcedure, sqlParameter, ref p_rds, ref p_rsErrorMessg);
+                lglngOption = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_SearchData", MatchCommandType.SP, sqlParameter, ref p_rds, ref p_rsErrorMessg);
 
                 if (lglngOption != 0)
                 {

@@ -31,7 +31,7 @@ namespace EhastaksharCommon.UI.Class
                 sqlParameter[1].ParamName = "ReturnCode";
                 sqlParameter[1].ParamDbType = DbType.Int32;
                 //get from database
-                lFillData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_FilterData", MatchCommandType.StoreProcedure, sqlParameter, ref p_rdsData, ref p_rsErrorMsg);
+                lFillData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_FilterData", MatchCommandType.SP, sqlParameter, ref p_rdsData, ref p_rsErrorMsg);
 
                 if (lFillData != 0)
                 {
@@ -117,7 +117,7 @@ namespace EhastaksharCommon.UI.Class
                 string lsConnMessg = "";
                 DataSet lds = new DataSet();
 
-                llRetValue = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_Get_FilterClientBenList", MatchCommandType.StoreProcedure, sqlParameterArr, ref lds, ref lsConnMessg);
+                llRetValue = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_Get_FilterClientBenList", MatchCommandType.SP, sqlParameterArr, ref lds, ref lsConnMessg);
                 if (llRetValue == 0)
                 {
                     if (lds != null && lds.Tables.Count > 0)

@@ -1,9 +1,7 @@
 using System;
 using System.Collections;
 using CallaLio;
-using C1.Win.C1FlexGrid;
 using System.Windows.Forms;
-using C1.Win.C1List;
 using System.Data;
 
 namespace EhastaksharCommon.UI.Class
@@ -37,7 +35,7 @@ namespace EhastaksharCommon.UI.Class
             lvpParameters[2].ParamDbType = DbType.Int64;
             lvpParameters[2].ParamSize = 8;
 
-           lvntReturnLog = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(p_vstrSPName, CallaLio.MatchCommandType.StoredProcedure,
+           lvntReturnLog = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(p_vstrSPName, CallaLio.MatchCommandType.SP,
                                         lvpParameters, ref lvdsOut, ref lvstrExceptMsg);
 
 

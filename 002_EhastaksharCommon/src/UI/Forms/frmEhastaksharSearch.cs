@@ -1129,7 +1129,7 @@ namespace EhastaksharCommon.UI.Forms
                         dgData.Cols[i].Visible = true;
                     }
 
-                    if (m_enumSelection != SearchSelectionModes.SINGLE)
+                    if (m_enumSelection != SearchSelectionModes.SINGLE_SELECTION)
                     {
                         chkSelectDeSelect.Enabled = true;
                     }
@@ -1765,7 +1765,7 @@ namespace EhastaksharCommon.UI.Forms
 
         private void dgData_BeforeEdit(object sender, C1.Win.C1FlexGrid.RowColEventArgs e)
         {
-            if (!m_enumOperation.Equals(Operations.NONE) || !e.Col.Equals(0) || e.Row <= 0 || m_enumSelection == SearchSelectionModes.SINGLE)
+            if (!m_enumOperation.Equals(Operations.NONE) || !e.Col.Equals(0) || e.Row <= 0 || m_enumSelection == SearchSelectionModes.SINGLE_SELECTION)
             {
                 return;
             }
@@ -1796,7 +1796,7 @@ namespace EhastaksharCommon.UI.Forms
                     return;
                 }
 
-                if (m_enumSelection.Equals(SearchSelectionModes.SINGLE))
+                if (m_enumSelection.Equals(SearchSelectionModes.SINGLE_SELECTION))
                 {
                     if (Convert.ToBoolean(dgData.Rows[dgData.Row][0]).Equals(true))
                     {

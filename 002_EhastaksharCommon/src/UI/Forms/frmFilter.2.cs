@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using EhastaksharCommon.UI.Class;
 using EhastaksharCommon.CustomControls;
-using EhastaksharCommon.UI.UserControls;
-using EhastaksharCommon.Database;
 
 namespace EhastaksharCommon.UI.Forms
 {

@@ -3,11 +3,9 @@ using System.Data;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using System.Windows.Forms;
-using C1.Win.C1List;
 using C1.Win.C1FlexGrid;
 using CallaLio;
 using MatchConnection;
-using EhastaksharCommon.Data.BL;
 using ZalsaLix;
 using EhastaksharCommon;
 

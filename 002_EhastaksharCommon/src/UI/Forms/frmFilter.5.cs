@@ -13,21 +13,10 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using C1.Win.C1List;
 using LogHandler;
-using EhastaksharCommon.Properties;
-using RENBEMEX.Matrix.Database;
-using RENBEMEX.Matrix.GeneratePDF;
-using RENBEMEX.Matrix.Wealth.BusinessLogic;
-using RENBEMEX.Matrix.Wealth.BusinessLogic.Investor;
 using EhastaksharCommon;
-using EhastaksharCommon.LogFactory;
 using System.Data;
-using TD.Data.DataAccess;
-using RENBEMEX.Matrix.Shared;
-using TD.Reports;
 using EhastaksharCommon.CustomControls;
-using EhastaksharCommon.UI.Controls;
 namespace EhastaksharCommon.UI.Forms
 {
     public partial class frmFilter : Form

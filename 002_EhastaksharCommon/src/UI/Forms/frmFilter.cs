@@ -11,13 +11,11 @@ using System.Windows.Forms;
 
 using System.Data.SqlClient;
 
-using EhastaksharContracts;
 
 using EhastaksharCommon.CustomControls;
 
 using EhastaksharCommon.UI.Class;
 
-using Match.Configuration.Serialization;
 
 namespace EhastaksharCommon.UI.Forms 
 {
