@@ -432,9 +432,9 @@ namespace EhastaksharCommon.ProcessClasses
                 {
                     offset = decompress.Read(buffer, 0, buffer.Length);
                     ms.Write(buffer, 0, offset);
-                } while ((offset > 0) && (offset == buffer.Length));
+                } while (offset > 0);
 
-                byte[] memBuffer = ms.GetBuffer();
+                byte[] memBuffer = ms.ToArray();
 
                 byte[] data = new byte[memBuffer.Length - (iUidPwdLen * 2)];
 
