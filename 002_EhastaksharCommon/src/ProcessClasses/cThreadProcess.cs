@@ -2770,7 +2770,7 @@ namespace EhastaksharCommon.ProcessClasses
                 }
 
 
-                sFilename = sInputFileName.Substring(sInputFileName.LastIndexOf("\\") + 1, (sInputFileName.Length - sInputFileName.LastIndexOf("\\") - 1));
+                sFilename = Path.GetFileName(sInputFileName);
 
                 if (sInputFileName.ToUpper().Contains("PDF"))
                 {
