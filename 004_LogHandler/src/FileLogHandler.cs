@@ -182,14 +182,16 @@ namespace LogHandler
         }
 
         /// <summary>
-        /// Returns true only when the folder exists and IsWritable agrees. Any exception, for
+        /// Returns true only when the folder exists, the path is not itself a folder, and IsWritable agrees. Any exception, for
         /// example from a malformed path, yields false and makes the caller use the default path.
         /// </summary>
         private bool ValidateLogPath(string p_vsPath)
         {
             try
             {
-                if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(p_vsPath)))
+                // A folder standing at the file's own path (Mono's local event log makes one from
+                // an event-log name that is a path) cannot take the entries either.
+                if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(p_vsPath)) || System.IO.Directory.Exists(p_vsPath))
                 {
                     return false;
                 }

@@ -1009,6 +1009,8 @@ namespace C1.Win.C1FlexGrid
                 return;
             }
             bool l_bolRowChanged = l_iRow != m_iRow;
+            // an unbound grid's cursor placed as its view is created: no selection change (the control starts there)
+            bool l_bolPlaced = m_iRow < 0 && !IsBound;
             m_iRow = l_iRow;
             m_iCol = l_iCol;
             if (l_bolRowChanged && m_bsSource != null && m_bsSource.Position != l_iRow - m_objRows.Fixed)
@@ -1029,7 +1031,10 @@ namespace C1.Win.C1FlexGrid
                 SelectOnly(l_iRow);
             }
             RepaintGrid();
-            RaiseSelChange();
+            if (!l_bolPlaced)
+            {
+                RaiseSelChange();
+            }
         }
 
         private void SelectOnly(int p_viRow)

@@ -127,7 +127,7 @@ namespace SqlServerStandIn
                               "JOIN UserBranch u ON u.BranchNo = b.BranchNo LEFT JOIN CompanyMaster c ON c.CompanyNo = b.CompanyNo " +
                               "WHERE u.UserNo = @UserNo ORDER BY b.BranchCode", "UserNo", l_iUserNo);
             p_vobjCall.Select("SELECT ExchangeNo, ExchangeCode AS Exchange FROM ExchangeMaster ORDER BY ExchangeNo");
-            p_vobjCall.Select("SELECT ExchangeNo, SecGrp, SecurityGroup, SecurityDesc, SecurityGroup || ' - ' || ifnull(SecurityDesc, '') AS SecGroupName " +
+            p_vobjCall.Select("SELECT ExchangeNo, SecGrp, SecurityGroup, SecurityDesc, SecurityGroup || ' - ' || ifnull(SecurityDesc, '') AS [Security Group] " +
                               "FROM SecurityGroupMaster ORDER BY ExchangeNo, SecurityGroup");
             p_vobjCall.Select("SELECT Id, Code, Name FROM DepositoryMaster ORDER BY Id");
             p_vobjCall.Select("SELECT TransactionType AS TranType, Description, Priority, PriorityOn, TempPriority, TempPriorityOn " +

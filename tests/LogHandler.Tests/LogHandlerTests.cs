@@ -75,6 +75,15 @@ namespace LogHandler.Tests
         }
 
         [Fact]
+        public void ALogNameThatIsAFolderFallsBackToTheDefaultFile()
+        {
+            string dir = NewTempDir();
+            string marker = "dir-" + Guid.NewGuid().ToString("N");
+            new CLogHandler { LogName = dir }.WriteLog("Src", "Module", "Low", "1", marker, null);
+            Assert.Contains(marker, WaitForText(DefaultLog, marker));
+        }
+
+        [Fact]
         public void DatabaseModeWithAnUnopenedConnectionWritesTheFileWithTheReason()
         {
             string marker = "db-" + Guid.NewGuid().ToString("N");

@@ -24,7 +24,11 @@ namespace EhastaksharCommon.CustomControls
 
         private void FTCheckBox_FontChanged(object sender, System.EventArgs e)
         {
-            this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+            // Mono raises FontChanged for every new Font, equal or not: pin it only when it differs.
+            if (!this.Font.Equals(new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel)))
+            {
+                this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+            }
         }
 
         protected override void Dispose(bool disposing)

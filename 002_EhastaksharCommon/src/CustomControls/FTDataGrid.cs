@@ -121,7 +121,11 @@ namespace EhastaksharCommon.CustomControls
 
         private void FTDataGrid_FontChanged(object sender, EventArgs e)
         {
-            this.Font = new Font("Tahoma", 8.25F, GraphicsUnit.Pixel);
+            // Mono raises FontChanged for every new Font, equal or not: pin it only when it differs.
+            if (!this.Font.Equals(new Font("Tahoma", 8.25F, GraphicsUnit.Pixel)))
+            {
+                this.Font = new Font("Tahoma", 8.25F, GraphicsUnit.Pixel);
+            }
         }
 
         private void FTDataGrid_AfterDataRefresh(object sender, System.ComponentModel.ListChangedEventArgs e)

@@ -106,7 +106,7 @@ namespace EhastaksharCommon.CustomControls
                 //So once we know that the Minvalue is different from the current date, we're setting it!
                 DateTime CurrentDate;
 
-                if (DateTime.TryParse(Text, out CurrentDate) && CurrentDate < m_dtMinDate)
+                if (DateTime.TryParseExact(Text, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out CurrentDate) && CurrentDate < m_dtMinDate)
                 { Text = m_dtMinDate.ToString("dd/MM/yyyy"); }
             }
         }

@@ -30,7 +30,11 @@ namespace EhastaksharCommon.CustomControls
 
         private void FTLabel_FontChanged(object sender, System.EventArgs e)
         {
-            this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+            // Mono raises FontChanged for every new Font, equal or not: pin it only when it differs.
+            if (!this.Font.Equals(new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel)))
+            {
+                this.Font = new Font("Tahoma", 10, FontStyle.Bold, GraphicsUnit.Pixel);
+            }
         }
 
         #endregion 

@@ -114,7 +114,11 @@ namespace EhastaksharCommon.CustomControls
 
         private void FTTextBox_FontChanged(object sender, System.EventArgs e)
         {
-            this.Font = new Font("Tahoma", 10f, FontStyle.Regular, GraphicsUnit.Pixel);
+            // Mono raises FontChanged for every new Font, equal or not: pin it only when it differs.
+            if (!this.Font.Equals(new Font("Tahoma", 10f, FontStyle.Regular, GraphicsUnit.Pixel)))
+            {
+                this.Font = new Font("Tahoma", 10f, FontStyle.Regular, GraphicsUnit.Pixel);
+            }
         }
 
         private void FTTextBox_KeyPress(object sender, KeyPressEventArgs e)

@@ -859,13 +859,33 @@ namespace EhastaksharCommon.UI.Forms
             switch (m_enumSearchType)
             {
                 case SearchTypes.CLIENT:
-                    m_sDefSearchType = "CLIENT";
+                    m_sDefSearchType = "CLNT";
                     m_iDefDisplayCols = m_iDispClntCols;
                     break;
 
                 case SearchTypes.GROUP:
                     m_sDefSearchType = "GRUP";
                     m_iDefDisplayCols = m_iDispGrupCols;
+                    break;
+
+                case SearchTypes.CUSTODIAN:
+                    m_sDefSearchType = "CUST";
+                    m_iDefDisplayCols = m_iDispCustCols;
+                    break;
+
+                case SearchTypes.FAMILY:
+                    m_sDefSearchType = "FMLY";
+                    m_iDefDisplayCols = m_iDispFmlyCols;
+                    break;
+
+                case SearchTypes.SCRIP:
+                    m_sDefSearchType = "SCRP";
+                    m_iDefDisplayCols = m_iDispScrpCols;
+                    break;
+
+                case SearchTypes.PAN:
+                    m_sDefSearchType = "PAN";
+                    m_iDefDisplayCols = m_iDispPANCols;
                     break;
 
                 case SearchTypes.NONE:
@@ -1375,7 +1395,7 @@ namespace EhastaksharCommon.UI.Forms
                         dgData.FindRow(KeywordFrom, dgData.Rows.Fixed, dgData.Cols[m_sSearchOnColumnName].Index, true, true, false) > 0
                         )
                     {
-                        dgData.Rows[1][0] = true;
+                        dgData.Rows[dgData.FindRow(KeywordFrom, dgData.Rows.Fixed, dgData.Cols[m_sSearchOnColumnName].Index, true, true, false)][0] = true;
                         btnSelect_Click(this, new EventArgs());
                         this.Close();
                     }
@@ -1698,6 +1718,22 @@ namespace EhastaksharCommon.UI.Forms
 
                     case "GRUP":
                         m_enumSearchType = SearchTypes.GROUP;
+                        break;
+
+                    case "CUST":
+                        m_enumSearchType = SearchTypes.CUSTODIAN;
+                        break;
+
+                    case "FMLY":
+                        m_enumSearchType = SearchTypes.FAMILY;
+                        break;
+
+                    case "SCRP":
+                        m_enumSearchType = SearchTypes.SCRIP;
+                        break;
+
+                    case "PAN":
+                        m_enumSearchType = SearchTypes.PAN;
                         break;
 
                     default:

@@ -551,7 +551,7 @@ namespace EhastaksharCommon.UI.Forms
                             (Convert.ToInt64(txtPriorityNo[iCtr].Text) == Convert.ToInt64(txtPriorityNo[iCtr2].Text)) && (Convert.ToInt64(txtPriorityNo[iCtr].Text) != 0))
                         {
                             MessageBox.Show("Priority Should be Different",m_sMsgBox, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                            txtPriorityNo[iCtr2].Text = "";
+                            txtPriorityNo[iCtr2].Text = "0";
                             txtPriorityNo[iCtr2].Focus();
                             return 6;
                         }
@@ -563,7 +563,7 @@ namespace EhastaksharCommon.UI.Forms
                     if (Convert.ToInt64(txtPriorityNo[iCtr].Text) > m_dtTranType.Rows.Count)
                     {
                         MessageBox.Show("Priority can't be greater than" + m_dtTranType.Rows.Count, m_sMsgBox, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                        txtPriorityNo[iCtr].Text = "";
+                        txtPriorityNo[iCtr].Text = "0";
                         txtPriorityNo[iCtr].Focus();
                         return 6;
                     } 

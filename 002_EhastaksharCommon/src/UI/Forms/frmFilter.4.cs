@@ -96,7 +96,8 @@ namespace EhastaksharCommon.UI.Forms
             chkIncludeCFTo.Checked = p_vobjValue.m_bFVPropInclCFTo;
             chkAllowGrping.Checked = p_vobjValue.m_bFVPropAllowGrp;
             cboParticipant.Text = p_vobjValue.m_sFVPropParticipant;
-            cboDepository.Text = p_vobjValue.m_dtFVPropDepository.Rows[0]["Name"].ToString();
+            if (p_vobjValue.m_dtFVPropDepository.Rows.Count > 0)
+                cboDepository.Text = p_vobjValue.m_dtFVPropDepository.Rows[0]["Name"].ToString();
             cboCustom5.Text = p_vobjValue.m_sFVPropCustom5;
             cboCustom6.Text = p_vobjValue.m_sFVPropCustom6;
             cboCustom7.Text = p_vobjValue.m_sFVPropCustom7;
@@ -404,6 +405,15 @@ namespace EhastaksharCommon.UI.Forms
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
+                    l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
+                    if (chkCustodionDesc.Checked)
+                    {
+                        l_objCustodianFromSearch.SearchBy = "DealerCode";
+                    }
+                    else
+                    {
+                        l_objCustodianFromSearch.SearchBy = "DealerName";
+                    }
                     break;
                 case "Custodian":
                     l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
@@ -472,6 +482,15 @@ namespace EhastaksharCommon.UI.Forms
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
+                    l_objScripFromSearch.SearchType = m_objCustodianSearchType;
+                    if (chkCustodionDesc.Checked)
+                    {
+                        l_objScripFromSearch.SearchBy = "DealerCode";
+                    }
+                    else
+                    {
+                        l_objScripFromSearch.SearchBy = "DealerName";
+                    }
                     break;
                 case "Custodian":
                     l_objScripFromSearch.SearchType = m_objCustodianSearchType;
@@ -557,6 +576,15 @@ namespace EhastaksharCommon.UI.Forms
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
+                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    if (chkCustodionDesc.Checked)
+                    {
+                        l_objScripToSearch.SearchBy = "DealerCode";
+                    }
+                    else
+                    {
+                        l_objScripToSearch.SearchBy = "DealerName";
+                    }
                     break;
                 case "Custodian":
                     l_objScripToSearch.SearchType = m_objCustodianSearchType;
@@ -625,6 +653,15 @@ namespace EhastaksharCommon.UI.Forms
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
+                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    if (chkCustodionDesc.Checked)
+                    {
+                        l_objScripToSearch.SearchBy = "DealerCode";
+                    }
+                    else
+                    {
+                        l_objScripToSearch.SearchBy = "DealerName";
+                    }
                     break;
                 case "Custodian":
                     l_objScripToSearch.SearchType = m_objCustodianSearchType;

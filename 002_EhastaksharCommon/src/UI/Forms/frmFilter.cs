@@ -1004,6 +1004,7 @@ namespace EhastaksharCommon.UI.Forms
                 {
                     lblCustodian.Text = "Dealer";
                     chkCustodionDesc.Visible = false;
+                    m_objCustodianSearchType = SearchTypes.CLIENT;
                     m_sCustodianColumnNameForValue = "DealerCode";
                 }
                 else if (m_sFlag.Substring(7, 1).Equals("4"))
