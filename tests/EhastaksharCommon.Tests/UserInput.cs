@@ -70,24 +70,11 @@ namespace EhastaksharCommon.Tests
         /// </summary>
         public static string AnswerMessageBox(Action p_actUser)
         {
-            string l_sText = null;
-            using (Timer l_tmr = new Timer { Interval = 50 })
+            using (UserAtScreen l_objUser = new UserAtScreen())
             {
-                l_tmr.Tick += delegate
-                {
-                    Form l_frmBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                    if (l_frmBox != null)
-                    {
-                        l_tmr.Stop();
-                        FieldInfo l_fldText = l_frmBox.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                        l_sText = l_fldText == null ? l_frmBox.Text : (string)l_fldText.GetValue(l_frmBox);
-                        l_frmBox.Controls.OfType<Button>().First().PerformClick();
-                    }
-                };
-                l_tmr.Start();
                 p_actUser();
+                return l_objUser.Messages.FirstOrDefault();
             }
-            return l_sText;
         }
     }
 }
