@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using EhastaksharCommon.CustomControls;
@@ -25,7 +26,7 @@ namespace EhastaksharCommon.Tests
             TestDb.Insert("SecurityGroupMaster", "SecGrp", 720, "ExchangeNo", 72, "SecurityGroup", "A", "SecurityDesc", "Group A");
             TestDb.Insert("DepositoryMaster", "Id", 71, "Code", "FN", "Name", "FNSDL");
             TestDb.Insert("DepositoryMaster", "Id", 72, "Code", "FC", "Name", "FCDSL");
-            TestDb.Insert("SettlementMast", "SettlementNo", 2041001, "SecGrp", 710);
+            TestDb.Insert("SettlementMast", "SettlementNo", 2041001, "SecGrp", 710, "FromDate", new DateTime(2041, 4, 1));
             TestDb.Insert("SettlementMast", "SettlementNo", 2041002, "SecGrp", 710);
             TestDb.Insert("AutoPayinPriority", "TransactionType", "FTA", "Description", "Early pay-in", "Priority", 1, "PriorityOn", "Y", "TempPriority", 1, "TempPriorityOn", "Y");
             TestDb.Insert("AutoPayinPriority", "TransactionType", "FTB", "Description", "Late pay-in", "Priority", 2, "PriorityOn", "Y", "TempPriority", 2, "TempPriorityOn", "Y");
@@ -119,6 +120,20 @@ namespace EhastaksharCommon.Tests
                 Assert.Equal("ALL", l_frmFilter.Depository.Rows[0]["Name"]);
                 Assert.Equal("FC001", l_frmFilter.m_objFilterValue.m_sFVPropClientFrom);
                 Assert.NotNull(l_frmFilter.FilterFormData);
+            }
+        }
+
+        [Fact]
+        public void ApplyStaysOnTheFormThatTheFlagShrinks()
+        {
+            LogIn();
+            using (new UserAtScreen())
+            using (frmFilter l_frmFilter = new frmFilter("1111011010"))
+            {
+                l_frmFilter.Show();
+                FTButton l_btnApply = Find<FTButton>(l_frmFilter, "btnApply");
+                Rectangle l_rctApply = l_frmFilter.RectangleToClient(l_btnApply.RectangleToScreen(l_btnApply.ClientRectangle));
+                Assert.True(l_frmFilter.ClientRectangle.Contains(l_rctApply), l_rctApply + " outside " + l_frmFilter.ClientRectangle);
             }
         }
 

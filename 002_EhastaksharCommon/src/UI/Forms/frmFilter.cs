@@ -1174,6 +1174,8 @@ namespace EhastaksharCommon.UI.Forms
                 pnlTranType.Visible = false;
                 this.Height = this.Height - pnlTranType.Height;
             }
+            // Dock the shown panels again: Mono lays out no children of an AutoSize form that does not grow
+            this.LayoutEngine.Layout(this, new LayoutEventArgs(this, ""));
         }
 
         /// <summary>
