@@ -80,10 +80,17 @@ namespace LogHandler
                     WriteLogDetailsToFile(lstTemp); // Write all the logs to Log File recorded in temp list
                 lstTemp.Clear();
                 // Entries queued during the sleep are written together on the next pass. Once
-                // StopThread sets the flag, the loop exits without another copy, so entries added
-                // after the last pass stay unwritten.
+                // StopThread sets the flag, the loop exits and the last pass below writes what is
+                // still pending.
                 System.Threading.Thread.Sleep(100); // Sleep for 100 ms;
             }
+            lock (m_objSynch)
+            {
+                lstTemp.AddRange(m_objPendingLogs);
+                m_objPendingLogs.Clear();
+            }
+            if (lstTemp.Count > 0)
+                WriteLogDetailsToFile(lstTemp);
         }
 
         private void WriteLogDetailsToFile(List<CLogDetail> p_vobjLogDetails)
