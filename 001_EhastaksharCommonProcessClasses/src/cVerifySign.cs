@@ -114,6 +114,10 @@ namespace EhastaksharCommon.ProcessClasses
 
                     }
                 }
+                else
+                {
+                    sChildPath = sFingerprintFName;
+                }
 
                 sOriginalFName = sOriginalFName.Trim();
                 sFingerprintFName = sFingerprintFName.Trim();

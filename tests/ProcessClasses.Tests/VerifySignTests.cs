@@ -43,14 +43,20 @@ namespace ProcessClasses.Tests
             return l_sFile;
         }
 
-        /// <summary>CAPICOM mode: the content with its file-name suffix signed (base64), then zipped with the password.</summary>
-        private string CapicomFile(string p_sContent)
+        /// <summary>CAPICOM mode: the content with its file-name suffix signed (base64).</summary>
+        private static string CapicomSigned(string p_sContent)
         {
-            string l_sSigned = Path.Combine(m_sDir, "C001_Bill_Signed.txt");
             Signer l_objSigner = new Signer { Certificate = new Certificate() };
             l_objSigner.Certificate.Load(Pfx, "test");
             l_objSigner.AuthenticatedAttributes.Add(new CAPICOM.Attribute { Name = CAPICOM_ATTRIBUTE.CAPICOM_AUTHENTICATED_ATTRIBUTE_SIGNING_TIME, Value = DateTime.Now });
-            File.WriteAllText(l_sSigned, new SignedData { Content = p_sContent }.Sign(l_objSigner, false, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64));
+            return new SignedData { Content = p_sContent }.Sign(l_objSigner, false, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
+        }
+
+        /// <summary>The signed file zipped with the password.</summary>
+        private string CapicomFile(string p_sContent)
+        {
+            string l_sSigned = Path.Combine(m_sDir, "C001_Bill_Signed.txt");
+            File.WriteAllText(l_sSigned, CapicomSigned(p_sContent));
             XceedZip l_objZip = new XceedZip { PreservePaths = false, EncryptionPassword = Pwd, FilesToProcess = l_sSigned, ZipFilename = Path.ChangeExtension(l_sSigned, ".FTIL") };
             Assert.Equal(xcdError.xerSuccess, l_objZip.Zip());
             File.Delete(l_sSigned);
@@ -113,6 +119,29 @@ namespace ProcessClasses.Tests
             string l_sPlain = "";
             Assert.True(new cVerifySign().DecryptMessage("HASH", l_objData.Encrypt(CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64), ref l_sPlain, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES));
             Assert.Equal("signed message", l_sPlain);
+        }
+
+        [Fact]
+        public void VerifyFileWithoutUnzipDecryptsTheSignedFile_AWrongPasswordIsRefused()
+        {
+            // As SignFile writes it without the zip step: the signed message encrypted with the hash of user id and password.
+            HashedData l_objHash = new HashedData { Algorithm = CAPICOM_HASH_ALGORITHM.CAPICOM_HASH_ALGORITHM_SHA1 };
+            l_objHash.Hash(Uid + Pwd);
+            EncryptedData l_objData = new EncryptedData { Content = CapicomSigned("Bill for C001" + "PCT_C001_Bill.txt17") };
+            l_objData.SetSecret(l_objHash.Value, CAPICOM_SECRET_TYPE.CAPICOM_SECRET_PASSWORD);
+            string l_sFile = Path.Combine(m_sDir, "C001_Bill_Signed.txt"), l_sOut = Path.Combine(Path.GetTempPath(), "PCT_C001_Bill.txt"), l_sErr = "";
+            File.WriteAllText(l_sFile, l_objData.Encrypt(CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64));
+            string[] l_arrCerts = null;
+            bool l_bOk = false;
+            foreach (string l_sPwd in new[] { Pwd, "wrong***************" })
+            {
+                string l_sShown = Dialogs.Dismiss(() => l_bOk = new cVerifySign().VerifyFile(l_sFile, false, false, ref l_arrCerts, "out", ref l_sErr, false, Uid, l_sPwd, true,
+                    CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, false));
+                Assert.Equal(l_sPwd == Pwd, l_bOk);
+                Assert.Equal(l_sPwd == Pwd, l_sShown.StartsWith("File Verified successfully."));
+                Assert.Equal(l_sPwd == Pwd, File.Exists(l_sOut) && File.ReadAllText(l_sOut) == "Bill for C001");
+                File.Delete(l_sOut);
+            }
         }
 
         [Fact]
