@@ -71,6 +71,12 @@ namespace EhastaksharCommon.Tests
                 .Select(r => Convert.ToString(p_vgrdGrid[r, p_vsName])).ToArray();
         }
 
+        private static string[] VisibleColumns(FTDataGrid p_vgrdGrid)
+        {
+            return Enumerable.Range(p_vgrdGrid.Cols.Fixed, p_vgrdGrid.Cols.Count - p_vgrdGrid.Cols.Fixed)
+                .Where(c => p_vgrdGrid.Cols[c].Visible).Select(c => p_vgrdGrid.Cols[c].Name).ToArray();
+        }
+
         [Fact]
         public void J17_TheFlagShapesTheFormAndApplyReturnsTheChoices()
         {
@@ -94,8 +100,10 @@ namespace EhastaksharCommon.Tests
 
                 FTDataGrid l_grdSecGrp = Find<FTDataGrid>(l_frmFilter, "dgSecGrp");
                 Assert.Equal(new[] { "N - Normal", "T - Trade" }, Column(l_grdSecGrp, "Security Group"));
+                Assert.Equal(new[] { "Security Group" }, VisibleColumns(l_grdSecGrp));
                 Find<FTDataGrid>(l_frmFilter, "dgExchange").Rows[2].Selected = true;
                 Assert.Equal(new[] { "A - Group A" }, Column(l_grdSecGrp, "Security Group"));
+                Assert.Equal(new[] { "Security Group" }, VisibleColumns(l_grdSecGrp));
 
                 Find<FTCheckBox>(l_frmFilter, "chkClientCode").Checked = true;
                 Find<FTCheckBox>(l_frmFilter, "chkScripDesc").Checked = true;

@@ -607,13 +607,15 @@ namespace EhastaksharCommon.UI.Forms
                     dgSecGrp.DataSource = m_bsSecGrp;
                     if (dgSecGrp != null && m_bsSecGrp != null)
                     {
-                        // The key columns ExchangeNo, SecurityGroup and SecGrp are hidden again
-                        // after every rebind, leaving only the display columns visible.
+                        // ExchangeNo, SecurityGroup, SecurityDesc and SecGrp are hidden again after
+                        // every rebind, as on load, leaving only the display columns visible.
                         m_bsSecGrp.Position = 0;
                         if (dgSecGrp.Cols.Contains("ExchangeNo"))
                             dgSecGrp.Cols["ExchangeNo"].Visible = false;
                         if (dgSecGrp.Cols.Contains("SecurityGroup"))
                             dgSecGrp.Cols["SecurityGroup"].Visible = false;
+                        if (dgSecGrp.Cols.Contains("SecurityDesc"))
+                            dgSecGrp.Cols["SecurityDesc"].Visible = false;
                         if (dgSecGrp.Cols.Contains("SecGrp"))
                             dgSecGrp.Cols["SecGrp"].Visible = false;
                         // Selection is restored by SecGrp value. Groups belonging to exchanges
