@@ -74,10 +74,10 @@ namespace ProcessClasses.Tests
         }
 
         /// <summary>A client row of the scheduler's client Hashtable; its password is kept encrypted with the seed.</summary>
-        private void AddClient(string p_sCode, string p_sWantToSend)
+        private void AddClient(string p_sCode, string p_sWantToSend, string p_sPassword = "secret")
         {
             string l_sParity = "";
-            string l_sEncrypted = new ZalsaLix.CEncryptDecrypt(true).FTAlgoEncrypt(Seed, "secret", ref l_sParity) + l_sParity;
+            string l_sEncrypted = new ZalsaLix.CEncryptDecrypt(true).FTAlgoEncrypt(Seed, p_sPassword, ref l_sParity) + l_sParity;
             m_hClient[p_sCode] = new[] { p_sCode, "1" + p_sCode.Substring(1), "7", p_sCode.ToLower() + "@client.test", "cc@client.test", l_sEncrypted, "Client " + p_sCode, "", "", "", p_sWantToSend, "" };
         }
 
@@ -88,7 +88,7 @@ namespace ProcessClasses.Tests
         }
 
         /// <summary>Constructs cThreadProcess as the scheduler does and runs it; returns the summary handed to dlgThrdMgr.</summary>
-        private string Run(bool p_bCapicom = false, Action<cThreadProcess> p_objSettings = null, string p_sDocType = "CN")
+        private string Run(bool p_bCapicom = false, Action<cThreadProcess> p_objSettings = null, string p_sDocType = "CN", int p_iThreads = 2)
         {
             m_lstReports.Clear();
             object l_objSigner = new X509Certificate2(Pfx, "test");
@@ -101,7 +101,7 @@ namespace ProcessClasses.Tests
             Hashtable l_hRegistration = new Hashtable { { "1", m_arrRegistration } };
             Hashtable l_hSignature = new Hashtable { { "Y", new[] { "Test Signer", "signer@broker.test", "", "Broker Co" } } };
             cThreadProcess l_objProcess = new cThreadProcess(p_sDocType, "2024-01-05", m_hClient, m_hDocNaming, l_hRegistration, m_hSysParam, m_hUserLog, l_hSignature, new Hashtable(),
-                2, 10, Dir("In"), Dir("Work"), Dir("Move"), p_bCapicom, Seed, (p_sType, p_bOk, p_sMsg) => m_lstReports.Add(p_sType + "|" + p_bOk + "|" + p_sMsg), l_objSigner);
+                p_iThreads, 10, Dir("In"), Dir("Work"), Dir("Move"), p_bCapicom, Seed, (p_sType, p_bOk, p_sMsg) => m_lstReports.Add(p_sType + "|" + p_bOk + "|" + p_sMsg), l_objSigner);
             l_objProcess.l_RunMode = "P";
             l_objProcess.l_SchedulerExchange = "ALL";
             l_objProcess.l_SchedulerMail = "Y";
@@ -162,6 +162,44 @@ namespace ProcessClasses.Tests
             Assert.All(Rows("tmp_PickNSend"), r => Assert.Equal("CN_C001_05012024.txt CN_C001_05012024_Signed.FTIL S 1001 7 Test Signer",
                 string.Join(" ", r["OrgDocumentName"], r["SignedDocumentName"], r["Status"], r["ClientNo"], r["GroupNo"], r["IssuedTo"])));
             Assert.Empty(Errors());
+        }
+
+        [Theory]
+        [InlineData("NET")]
+        [InlineData("CAPICOM")]
+        [InlineData("PDF")]
+        public void EachThreadSignsItsOwnClientsDocument(string p_sMode)
+        {
+            string[] l_arrCodes = { "C001", "C002", "C003", "C004", "C005", "C006", "C007", "C008", "C009" };
+            foreach (string l_sCode in l_arrCodes)
+            {
+                AddClient(l_sCode, "Y", "pw" + l_sCode);
+                PdfSharp.Pdf.PdfDocument l_objPdf = new PdfSharp.Pdf.PdfDocument();
+                l_objPdf.Info.Title = "Note of " + l_sCode;
+                l_objPdf.AddPage();
+                if (p_sMode == "PDF")
+                    l_objPdf.Save(Dir("In", "CN_" + l_sCode + "_05012024.pdf"));
+                else
+                    Source("CN_" + l_sCode + "_05012024.txt", "Note of " + l_sCode);
+            }
+
+            Run(p_sMode == "CAPICOM", p => { p.l_PDFSigning = p_sMode == "PDF" ? "Y" : "N"; p.l_SchedulerMail = "N"; p.l_SchedulerWeb = "Y"; }, p_iThreads: 3);
+            foreach (string l_sCode in l_arrCodes)
+            {
+                string l_sName = "CN_" + l_sCode + "_05012024_Signed", l_sContent = "", l_sMsg = "", l_sCert = "";
+                if (p_sMode == "PDF")
+                    l_sContent = PdfSharp.Pdf.IO.PdfReader.Open(Dir("Web", l_sCode, "Contracts", "Download", l_sName + ".PDF"), "pw" + l_sCode, PdfSharp.Pdf.IO.PdfDocumentOpenMode.Import).Info.Title;
+                else if (p_sMode == "NET")
+                    Assert.True(new cVerifySign().VerifyX509CertFile(Dir("Web", l_sCode, "Contracts", "Download", l_sName + ".FTIL"), (l_sCode + new string('*', 20)).Substring(0, 20), ("pw" + l_sCode + new string('*', 20)).Substring(0, 20), 20, ref l_sContent, ref l_sMsg, ref l_sCert), l_sMsg);
+                else
+                {
+                    // The signed file that the zip step would take: content and file name.
+                    SignedData l_objSigned = new SignedData();
+                    l_objSigned.Verify(File.ReadAllText(Dir("Work", l_sName + ".txt")), false, CAPICOM_SIGNED_DATA_VERIFY_FLAG.CAPICOM_VERIFY_SIGNATURE_ONLY);
+                    l_sContent = l_objSigned.Content.Replace("CN_" + l_sCode + "_05012024.txt20", "");
+                }
+                Assert.Equal("Note of " + l_sCode, l_sContent);
+            }
         }
 
         [Fact]

@@ -191,10 +191,7 @@ namespace EhastaksharCommon.ProcessClasses
         private Hashtable m_hExSeg = new Hashtable();
         private X509Certificate2 m_objCert;
         private CAPICOM.Signer signer = new Signer();
-        private CAPICOM.SignedData signobj = new SignedData();
         private CAPICOM.Attribute signingTime = new CAPICOM.Attribute();
-        private FTILPDFSigning.SignPDF oPdfSign;
-        private EncryptedData message = new EncryptedData();
         private long m_lTotalMailProcessed;
         private long m_lTotalWebProcessed;
         private long m_lTotalFTPProcessed;
@@ -1220,7 +1217,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     {
                                         if (l_sPDFSigning == "Y")
                                         {
-                                            oPdfSign = new FTILPDFSigning.SignPDF();
+                                            FTILPDFSigning.SignPDF oPdfSign = new FTILPDFSigning.SignPDF();
                                             lRetValue = -1;
                                             try
                                             {
@@ -2708,6 +2705,7 @@ namespace EhastaksharCommon.ProcessClasses
                               ZalsaLix.Common.CDSF_ENCRYPTION_ALGORITHM EncryptionAlgorithm, bool bZipFile)
         {
             HashedData objHashedData;
+            SignedData signobj = new SignedData();
             string sSignedData = null;
             string sContent = null;
             string sHashedUidPwd = null;
@@ -2939,6 +2937,7 @@ namespace EhastaksharCommon.ProcessClasses
         private bool EncryptMessage(string sTobeEncrypted, string sUidPwd, out string sEncryptedMessage, ZalsaLix.Common.CDSF_ENCRYPTION_ALGORITHM EncryptionAlgorithm, out string sRtnMsg)
         {
             sEncryptedMessage = sTobeEncrypted;
+            EncryptedData message = new EncryptedData();
             try
             {
                 sRtnMsg = "";
