@@ -21,6 +21,7 @@ namespace ProcessClasses.Tests
     /// <summary>cThreadProcess.FileReadThreadManager (J25) run as a scheduler runs it: the constructor's
     /// Hashtables and folders (temp), the test certificate, the stand-in database (App.config) and an
     /// SMTP receiver on 127.0.0.1 at the port of the App.config key SMTPServerPort.</summary>
+    [Collection("Message boxes")] // Dialogs.Dismiss answers every open message box: one class at a time.
     public class ThreadProcessTests : IDisposable
     {
         private const string Seed = "Decrypt-Seed";

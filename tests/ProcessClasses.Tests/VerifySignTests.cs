@@ -13,6 +13,7 @@ using Xunit;
 namespace ProcessClasses.Tests
 {
     /// <summary>cVerifySign (J27, J28) on files signed the way cThreadProcess signs them.</summary>
+    [Collection("Message boxes")] // Dialogs.Dismiss answers every open message box: one class at a time.
     public class VerifySignTests : IDisposable
     {
         private static readonly string Pfx = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestData", "TestSigner.pfx");
