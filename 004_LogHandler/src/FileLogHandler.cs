@@ -59,8 +59,12 @@ namespace LogHandler
         {
             // The batch list is reused on every pass and is touched only by this thread.
             List<CLogDetail> lstTemp = new List<CLogDetail>();
-            while (!m_bolStopThread)
+            bool bolLastPass = false;
+            while (!bolLastPass)
             {
+                // The flag is read before the copy, so the pass that sees StopThread still writes
+                // what was queued before it, and then the loop ends.
+                bolLastPass = m_bolStopThread;
                 // Copying and clearing inside one lock means each entry lands either in this batch
                 // or in a later one, so none is dropped between the copy and the clear or written
                 // twice.
@@ -79,18 +83,9 @@ namespace LogHandler
                 if (lstTemp.Count > 0)
                     WriteLogDetailsToFile(lstTemp); // Write all the logs to Log File recorded in temp list
                 lstTemp.Clear();
-                // Entries queued during the sleep are written together on the next pass. Once
-                // StopThread sets the flag, the loop exits and the last pass below writes what is
-                // still pending.
+                // Entries queued during the sleep are written together on the next pass.
                 System.Threading.Thread.Sleep(100); // Sleep for 100 ms;
             }
-            lock (m_objSynch)
-            {
-                lstTemp.AddRange(m_objPendingLogs);
-                m_objPendingLogs.Clear();
-            }
-            if (lstTemp.Count > 0)
-                WriteLogDetailsToFile(lstTemp);
         }
 
         private void WriteLogDetailsToFile(List<CLogDetail> p_vobjLogDetails)

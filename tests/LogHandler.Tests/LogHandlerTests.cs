@@ -37,14 +37,15 @@ namespace LogHandler.Tests
             string exe = typeof(CLogHandler).Assembly.Location;
             var info = new ProcessStartInfo("mono", "\"" + exe + "\"") { UseShellExecute = false, RedirectStandardInput = true };
             string log = Path.Combine(Path.GetDirectoryName(exe), "Logs", "EventLog.txt");
-            int before = File.Exists(log) ? File.ReadAllText(log).Split(new[] { "Err Des1c" }, StringSplitOptions.None).Length : 1;
+            Func<int> samples = () => File.Exists(log) ? File.ReadAllText(log).Split(new[] { "Err Des1c" }, StringSplitOptions.None).Length - 1 : 0;
+            int before = samples();
             using (Process process = Process.Start(info))
             {
                 // Enter at once: the entry queued just before StopLogging is still written.
                 process.StandardInput.WriteLine();
                 Assert.True(process.WaitForExit(10000), "the program did not end after Enter");
             }
-            Assert.Equal(before + 1, File.ReadAllText(log).Split(new[] { "Err Des1c" }, StringSplitOptions.None).Length);
+            Assert.Equal(before + 1, samples());
         }
 
         [Fact]
