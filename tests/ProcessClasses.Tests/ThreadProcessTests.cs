@@ -175,13 +175,15 @@ namespace ProcessClasses.Tests
             foreach (string l_sCode in l_arrCodes)
             {
                 AddClient(l_sCode, "Y", "pw" + l_sCode);
+                if (p_sMode != "PDF")
+                {
+                    Source("CN_" + l_sCode + "_05012024.txt", "Note of " + l_sCode);
+                    continue;
+                }
                 PdfSharp.Pdf.PdfDocument l_objPdf = new PdfSharp.Pdf.PdfDocument();
                 l_objPdf.Info.Title = "Note of " + l_sCode;
                 l_objPdf.AddPage();
-                if (p_sMode == "PDF")
-                    l_objPdf.Save(Dir("In", "CN_" + l_sCode + "_05012024.pdf"));
-                else
-                    Source("CN_" + l_sCode + "_05012024.txt", "Note of " + l_sCode);
+                l_objPdf.Save(Dir("In", "CN_" + l_sCode + "_05012024.pdf"));
             }
 
             Run(p_sMode == "CAPICOM", p => { p.l_PDFSigning = p_sMode == "PDF" ? "Y" : "N"; p.l_SchedulerMail = "N"; p.l_SchedulerWeb = "Y"; }, p_iThreads: 3);

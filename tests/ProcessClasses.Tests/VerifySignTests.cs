@@ -64,10 +64,11 @@ namespace ProcessClasses.Tests
             return l_objZip.ZipFilename;
         }
 
-        private static bool Verify(string p_sFile, string p_sPwd, ref string[] p_arrCerts, ref string p_sErr)
+        /// <summary>A zipped file is unzipped; one that is not zipped is decrypted, as SignFile encrypts exactly when it does not zip.</summary>
+        private static bool Verify(string p_sFile, string p_sPwd, ref string[] p_arrCerts, ref string p_sErr, bool p_bZipped = true)
         {
-            return new cVerifySign().VerifyFile(p_sFile, false, false, ref p_arrCerts, "out", ref p_sErr, false, Uid, p_sPwd, false,
-                CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, true);
+            return new cVerifySign().VerifyFile(p_sFile, false, false, ref p_arrCerts, "out", ref p_sErr, false, Uid, p_sPwd, !p_bZipped,
+                CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, p_bZipped);
         }
 
         [Fact]
@@ -136,8 +137,7 @@ namespace ProcessClasses.Tests
             bool l_bOk = false;
             foreach (string l_sPwd in new[] { Pwd, "wrong***************" })
             {
-                string l_sShown = Dialogs.Dismiss(() => l_bOk = new cVerifySign().VerifyFile(l_sFile, false, false, ref l_arrCerts, "out", ref l_sErr, false, Uid, l_sPwd, true,
-                    CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, false));
+                string l_sShown = Dialogs.Dismiss(() => l_bOk = Verify(l_sFile, l_sPwd, ref l_arrCerts, ref l_sErr, false));
                 Assert.Equal(l_sPwd == Pwd, l_bOk);
                 Assert.Equal(l_sPwd == Pwd, l_sShown.StartsWith("File Verified successfully."));
                 Assert.Equal(l_sPwd == Pwd, File.Exists(l_sOut) && File.ReadAllText(l_sOut) == "Bill for C001");
