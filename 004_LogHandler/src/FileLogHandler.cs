@@ -109,17 +109,24 @@ namespace LogHandler
             
                 // The folder is created before validation, so ValidateLogPath's existence test
                 // passes and its writability test decides whether the given path is kept. A name
-                // with no folder (an event log name or a connection object) has nothing to create
-                // and so falls back to the default path.
-                if (!string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(lsPath)) && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(lsPath)))
-                    System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(lsPath));
+                // with no folder (an event log name or a connection object) has nothing to create,
+                // and a folder that cannot be created stays missing, so both fall back to the
+                // default path.
+                try
+                {
+                    if (!string.IsNullOrEmpty(System.IO.Path.GetDirectoryName(lsPath)) && !System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(lsPath)))
+                        System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(lsPath));
+                }
+                catch (Exception)
+                {
+                }
 
                 if (ValidateLogPath(lsPath))
                     lsFilePath = lsPath;
                 else
                 {
-                     // Used when the given folder is read-only, denies writing, or could not be
-                     // checked.
+                     // Used when the given folder is read-only, denies writing, could not be made, or
+                     // could not be checked.
                      lsPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Logs" + Path.DirectorySeparatorChar + "EventLog.txt");
 
                     if (!System.IO.Directory.Exists(System.IO.Path.GetDirectoryName(lsPath)))
@@ -177,9 +184,10 @@ namespace LogHandler
                     lobjFileStream.Dispose();
                 }
             }
-            catch (Exception LGCException)
+            catch (Exception)
             {
-                throw LGCException;
+                // This runs on the writer thread, where a rethrow would end the process. A batch
+                // that cannot be written is dropped and the thread goes on with the next one.
             }
         }
 

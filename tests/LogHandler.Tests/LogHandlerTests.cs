@@ -87,6 +87,30 @@ namespace LogHandler.Tests
         }
 
         [Fact]
+        public void AFolderThatCannotBeMadeFallsBackToTheDefaultFile()
+        {
+            string file = Path.Combine(NewTempDir(), "taken");
+            File.WriteAllText(file, "");
+            string marker = "mk-" + Guid.NewGuid().ToString("N");
+            new CLogHandler { LogName = Path.Combine(file, "Logs", "app.log") }.WriteLog("Src", "Module", "Low", "1", marker, null);
+            Assert.Contains(marker, WaitForText(DefaultLog, marker));
+        }
+
+        [Fact]
+        public void AWriteThatFailsLeavesTheWriterRunning()
+        {
+            string file = Path.Combine(NewTempDir(), "app.log");
+            var handler = new CLogHandler { LogName = file };
+            using (new FileStream(file, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+            {
+                handler.WriteLog("Src", "Module", "Low", "1", "while locked", null);
+                Thread.Sleep(500);
+            }
+            handler.WriteLog("Src", "Module", "Low", "2", "after unlock", null);
+            Assert.Contains("after unlock", WaitForText(file, "after unlock"));
+        }
+
+        [Fact]
         public void DatabaseModeWithAnUnopenedConnectionWritesTheFileWithTheReason()
         {
             string marker = "db-" + Guid.NewGuid().ToString("N");
