@@ -238,8 +238,8 @@ namespace EhastaksharCommon.ProcessClasses
                         throw new ApplicationException("Error while retreving filename from the message.", Ex);
                     }
 
-                    //When an output file is given, the content is written to the temp directory under its embedded file name
-                    if (sOriginalFName != "")
+                    //The content is written to the temp directory under its embedded file name, also when no output file is given
+                    if ((sOriginalFName != "") || (sFileName != ""))
                     {
                         FileInfo TempBackupFile = new FileInfo(sTempDir);
                         String sTempBaseDir = System.IO.Path.GetFullPath(TempBackupFile.DirectoryName).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
@@ -341,7 +341,7 @@ namespace EhastaksharCommon.ProcessClasses
             }
             catch (Exception Ex)
             {
-                throw new ApplicationException(string.Format("Error while unzipping file {0} with error.. " + Ex.Message.ToString(), sZipFileName), Ex);
+                throw new ApplicationException(string.Format("Error while unzipping file {0} with error.. {1}", sZipFileName, Ex.Message.ToString()), Ex);
             }
         }
 
@@ -420,6 +420,7 @@ namespace EhastaksharCommon.ProcessClasses
 
         public bool VerifyX509CertFile(String sSignedFile, String sUid, String sPwd, int iUidPwdLen, ref String sContent, ref String sRtnMsg, ref String sRtnCertDtl)
         {
+            FileStream fileIn = null;
             try
             {
                 int offset = 0;
@@ -429,7 +430,7 @@ namespace EhastaksharCommon.ProcessClasses
                 sRtnCertDtl = "";
                 sRtnMsg = "";
                 sContent = "";
-                FileStream fileIn = new FileStream(sSignedFile, FileMode.Open, FileAccess.Read, FileShare.Read);
+                fileIn = new FileStream(sSignedFile, FileMode.Open, FileAccess.Read, FileShare.Read);
                 GZipStream decompress = new GZipStream(fileIn, CompressionMode.Decompress);
 
                 do
@@ -504,6 +505,10 @@ namespace EhastaksharCommon.ProcessClasses
             }
             catch (Exception Ex)
             {
+                if (fileIn != null)
+                {
+                    fileIn.Close();
+                }
                 sRtnMsg = "Error while verifying signature. Error : " + Ex.Message + ".";
                 return false;
             }

@@ -44,13 +44,13 @@ namespace ProcessClasses.Tests
             return l_sFile;
         }
 
-        /// <summary>CAPICOM mode: the content with its file-name suffix signed (base64).</summary>
-        private static string CapicomSigned(string p_sContent)
+        /// <summary>CAPICOM mode: the content with its file-name suffix signed (base64); detached leaves the content out.</summary>
+        private static string CapicomSigned(string p_sContent, bool p_bDetached = false)
         {
             Signer l_objSigner = new Signer { Certificate = new Certificate() };
             l_objSigner.Certificate.Load(Pfx, "test");
             l_objSigner.AuthenticatedAttributes.Add(new CAPICOM.Attribute { Name = CAPICOM_ATTRIBUTE.CAPICOM_AUTHENTICATED_ATTRIBUTE_SIGNING_TIME, Value = DateTime.Now });
-            return new SignedData { Content = p_sContent }.Sign(l_objSigner, false, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
+            return new SignedData { Content = p_sContent }.Sign(l_objSigner, p_bDetached, CAPICOM_ENCODING_TYPE.CAPICOM_ENCODE_BASE64);
         }
 
         /// <summary>The signed file zipped with the password.</summary>
@@ -65,9 +65,9 @@ namespace ProcessClasses.Tests
         }
 
         /// <summary>A zipped file is unzipped; one that is not zipped is decrypted, as SignFile encrypts exactly when it does not zip.</summary>
-        private static bool Verify(string p_sFile, string p_sPwd, ref string[] p_arrCerts, ref string p_sErr, bool p_bZipped = true)
+        private static bool Verify(string p_sFile, string p_sPwd, ref string[] p_arrCerts, ref string p_sErr, bool p_bZipped = true, string p_sOut = "out")
         {
-            return new cVerifySign().VerifyFile(p_sFile, false, false, ref p_arrCerts, "out", ref p_sErr, false, Uid, p_sPwd, !p_bZipped,
+            return new cVerifySign().VerifyFile(p_sFile, false, false, ref p_arrCerts, p_sOut, ref p_sErr, false, Uid, p_sPwd, !p_bZipped,
                 CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, p_bZipped);
         }
 
@@ -143,6 +143,42 @@ namespace ProcessClasses.Tests
                 Assert.Equal(l_sPwd == Pwd, File.Exists(l_sOut) && File.ReadAllText(l_sOut) == "Bill for C001");
                 File.Delete(l_sOut);
             }
+        }
+
+        [Fact]
+        public void VerifyFileWithNoOutputNameWritesTheContentUnderItsEmbeddedName()
+        {
+            string l_sOut = Path.Combine(Path.GetTempPath(), "PCT_C001_Bill.txt");
+            string[] l_arrCerts = null;
+            string l_sErr = "";
+            bool l_bOk = false;
+
+            string l_sShown = Dialogs.Dismiss(() => l_bOk = Verify(CapicomFile("Bill for C001" + "PCT_C001_Bill.txt17"), Pwd, ref l_arrCerts, ref l_sErr, true, ""));
+            Assert.True(l_bOk, l_sErr + l_sShown);
+            Assert.Equal("Bill for C001", File.ReadAllText(l_sOut));
+            File.Delete(l_sOut);
+        }
+
+        [Fact]
+        public void VerifyFileWithSeparateSignatureChecksTheOriginalFile()
+        {
+            // As SignFile writes it in separate mode: the hash of user id and password before the content, signed detached.
+            HashedData l_objHash = new HashedData { Algorithm = CAPICOM_HASH_ALGORITHM.CAPICOM_HASH_ALGORITHM_SHA1 };
+            l_objHash.Hash(Uid + Pwd);
+            string l_sFile = Path.Combine(m_sDir, "C001_Bill.html"), l_sSignature = Path.Combine(m_sDir, "C001_Bill_Signature.html"), l_sErr = "";
+            File.WriteAllText(l_sFile, "Bill for C001");
+            File.WriteAllText(l_sSignature, CapicomSigned(l_objHash.Value + "Bill for C001", true));
+            string[] l_arrCerts = null;
+            bool l_bOk = false;
+            foreach (string l_sContent in new[] { "Bill for C001", "Bill for C002" })
+            {
+                File.WriteAllText(l_sFile, l_sContent);
+                string l_sShown = Dialogs.Dismiss(() => l_bOk = new cVerifySign().VerifyFile(l_sSignature, true, false, ref l_arrCerts, l_sSignature, ref l_sErr, false, Uid, Pwd, false,
+                    CDSF_HASH_ALGORITHM.HASH_ALGORITHM_SHA1, CDSF_ENCRYPTION_ALGORITHM.ENCRYPTION_ALGORITHM_DES, false));
+                Assert.Equal(l_sContent == "Bill for C001", l_bOk);
+                Assert.Equal(l_sContent == "Bill for C001", l_sShown.StartsWith("File Verified successfully."));
+            }
+            Assert.StartsWith("File: " + l_sFile + " is verified.", l_sErr);
         }
 
         [Fact]
