@@ -21,6 +21,7 @@ namespace EhastaksharCommon.Tests
             TestDb.Insert("UserBranch", "UserNo", 77, "BranchNo", 72);
             TestDb.Insert("ExchangeMaster", "ExchangeNo", 71, "ExchangeCode", "FNSE");
             TestDb.Insert("ExchangeMaster", "ExchangeNo", 72, "ExchangeCode", "FBSE");
+            TestDb.Insert("ExchangeMaster", "ExchangeNo", 73, "ExchangeCode", "FMCX");
             TestDb.Insert("SecurityGroupMaster", "SecGrp", 710, "ExchangeNo", 71, "SecurityGroup", "N", "SecurityDesc", "Normal");
             TestDb.Insert("SecurityGroupMaster", "SecGrp", 711, "ExchangeNo", 71, "SecurityGroup", "T", "SecurityDesc", "Trade");
             TestDb.Insert("SecurityGroupMaster", "SecGrp", 720, "ExchangeNo", 72, "SecurityGroup", "A", "SecurityDesc", "Group A");
@@ -202,6 +203,75 @@ namespace EhastaksharCommon.Tests
         }
 
         [Fact]
+        public void SettlementWithoutAFromDateLeavesTheDateEmpty()
+        {
+            LogIn();
+            using (UserAtScreen l_objUser = new UserAtScreen())
+            using (frmFilter l_frmFilter = new frmFilter("0000110000000000000000"))
+            {
+                l_frmFilter.Show();
+                Assert.Equal("01/04/2041", Find<FTDateEdit>(l_frmFilter, "dtDateFrom").Text);
+                Type(l_frmFilter, "nupdnSettlementFrom", "2041002", "nupdnSettlementTo");
+                Assert.Empty(l_objUser.Messages);
+                Assert.Equal("00/00/0000", Find<FTDateEdit>(l_frmFilter, "dtDateFrom").Text);
+            }
+        }
+
+        [Fact]
+        public void ApplyWithNothingToChooseReturnsNoRow()
+        {
+            LogIn();
+            string l_sMsg = "";
+            int l_iRows = 0;
+            // hidden group grid, and an exchange that has no security groups
+            using (new UserAtScreen())
+            using (frmFilter l_frmFilter = new frmFilter("0020000000000000000000"))
+            {
+                l_frmFilter.Show();
+                Find<FTDataGrid>(l_frmFilter, "dgExchange").Rows[3].Selected = true;
+                Apply(l_frmFilter);
+                Assert.False(l_frmFilter.IsCancelled);
+                Assert.Equal("FMCX", l_frmFilter.Exchange.Rows.Cast<DataRow>().Single()["ExchangeCode"]);
+                Assert.Empty(l_frmFilter.SecGrp.Rows);
+            }
+            // depository panel with no depository on file
+            Assert.Equal(0L, CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteNonQuery("Delete From DepositoryMaster", ref l_iRows, ref l_sMsg));
+            try
+            {
+                using (new UserAtScreen())
+                using (frmFilter l_frmFilter = new frmFilter("0000000000000000100000"))
+                {
+                    l_frmFilter.Show();
+                    Apply(l_frmFilter);
+                    Assert.False(l_frmFilter.IsCancelled);
+                    Assert.Empty(l_frmFilter.Depository.Rows);
+                }
+            }
+            finally
+            {
+                TestDb.Insert("DepositoryMaster", "Id", 71, "Code", "FN", "Name", "FNSDL");
+                TestDb.Insert("DepositoryMaster", "Id", 72, "Code", "FC", "Name", "FCDSL");
+            }
+        }
+
+        [Fact]
+        public void F3InTheCustodianFromBoxPicksTheRecord()
+        {
+            LogIn();
+            // a search window that is still open is closed, as the user would close an empty one
+            using (new UserAtScreen(f => f.Close()))
+            using (frmFilter l_frmFilter = new frmFilter("0000000100000000000000"))
+            {
+                l_frmFilter.Show();
+                Find<FTCheckBox>(l_frmFilter, "chkCustodionDesc").Checked = true;
+                FTTextBox l_txtFrom = Find<FTTextBox>(l_frmFilter, "txtCustodionFrom");
+                l_txtFrom.Text = "FK";
+                UserInput.Key(l_txtFrom, Keys.F3);
+                Assert.Equal(new[] { "FK01", "FK01" }, new[] { l_txtFrom.Text, Find<FTTextBox>(l_frmFilter, "txtCustodionTo").Text });
+            }
+        }
+
+        [Fact]
         public void DealerBoxesLookUpClients()
         {
             LogIn();
@@ -241,6 +311,22 @@ namespace EhastaksharCommon.Tests
                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(
                     "Select Priority From AutoPayinPriority Where TransactionType = 'FTB'", ref l_objPriority, ref l_sMsg);
                 Assert.Equal(0L, Convert.ToInt64(l_objPriority));
+            }
+        }
+
+        [Fact]
+        public void AnEmptiedPriorityBoxSavesNoPriority()
+        {
+            LogIn();
+            using (UserAtScreen l_objUser = new UserAtScreen())
+            using (frmFilter l_frmFilter = new frmFilter("00000000000000000000001"))
+            {
+                l_frmFilter.Show();
+                Find<FTTextBox>(l_frmFilter, "txtFTB").Text = "";
+                Apply(l_frmFilter);
+                Assert.Empty(l_objUser.Messages);
+                Assert.False(l_frmFilter.Visible);
+                Assert.Equal(0L, Convert.ToInt64(l_frmFilter.TranType.Select("TranType = 'FTB'").Single()["TempPriority"]));
             }
         }
     }

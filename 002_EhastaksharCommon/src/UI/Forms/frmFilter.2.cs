@@ -20,17 +20,23 @@ namespace EhastaksharCommon.UI.Forms
             object objResult = new object();
             string sSettlementNo = "";
             long lSettlementNo = 0;
-            long.TryParse(nupdnSettlementTo.Text, out lSettlementNo);
+            long.TryParse(l_bFromDate ? nupdnSettlementFrom.Text : nupdnSettlementTo.Text, out lSettlementNo);
             sSettlementNo = lSettlementNo.ToString();
             sSQL = " Select FromDate From SettlementMast Where SettlementNo = " + sSettlementNo;
-            CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(sSQL, ref objResult, ref sErrorMessage);                           
+            if (CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(sSQL, ref objResult, ref sErrorMessage) != 0)
+            {
+                MessageBox.Show("Error while fetching settlement date. Conn Msg: " + sErrorMessage, m_sMsgBox, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
+            // a settlement not on file, or without a from date, leaves the date empty
+            string sDate = (objResult == null || objResult == DBNull.Value) ? "00/00/0000" : Convert.ToDateTime(objResult).ToString("dd/MM/yyyy");
             if (l_bFromDate == true)
             {
-                dtDateFrom.Text = Convert.ToDateTime(objResult).ToString("dd/MM/yyyy");
+                dtDateFrom.Text = sDate;
             }
             if (l_bTodate == true)
             {
-                dtDateTo.Text = Convert.ToDateTime(objResult).ToString("dd/MM/yyyy");
+                dtDateTo.Text = sDate;
             }
         }
 
@@ -541,6 +547,8 @@ namespace EhastaksharCommon.UI.Forms
                 { 
                     chkPriority[iCtr] = (FTCheckBox)pnlTranType.Controls["chk" + m_dtTranType.Rows[iCtr]["TranType"].ToString()];
                     txtPriorityNo[iCtr] = (FTTextBox)pnlTranType.Controls["txt" + m_dtTranType.Rows[iCtr]["TranType"].ToString()];
+                    if (txtPriorityNo[iCtr].Text.Trim().Equals(""))
+                        txtPriorityNo[iCtr].Text = "0";
                 }
 
                 for (int iCtr = 0; iCtr < txtPriorityNo.Length; iCtr++)

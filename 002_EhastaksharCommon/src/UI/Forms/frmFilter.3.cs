@@ -31,7 +31,7 @@ namespace EhastaksharCommon.UI.Forms
                 DataTable dtDgBranch = m_bsBranch.DataSource as DataTable;
                 if (dtDgBranch != null)
                 {
-                    if (dgBranch.Rows.Selected.Count <= 0)
+                    if (dgBranch.Rows.Selected.Count <= 0 && dgBranch.Row >= dgBranch.Rows.Fixed)
                     {
                         DataRow dr = dtDgBranch.Rows[dgBranch.Row - dgBranch.Rows.Fixed];
                         DataRow drNew = m_dtPropBranch.NewRow();
@@ -70,7 +70,7 @@ namespace EhastaksharCommon.UI.Forms
                 DataTable dtDgExch = m_bsExch.DataSource as DataTable;
                 if (dtDgExch != null)
                 {
-                    if (dgExchange.Rows.Selected.Count <= 0)
+                    if (dgExchange.Rows.Selected.Count <= 0 && dgExchange.Row >= dgExchange.Rows.Fixed)
                     {
                         DataRow dr = dtDgExch.Rows[dgExchange.Row - dgExchange.Rows.Fixed];
                         DataRow drNew = m_dtPropExch.NewRow();
@@ -119,7 +119,7 @@ namespace EhastaksharCommon.UI.Forms
                 DataTable dtDgSecGrp = m_bsSecGrp.DataSource as DataTable;
                 if (dtDgSecGrp != null)
                 {
-                    if (dgSecGrp.Rows.Selected.Count <= 0)
+                    if (dgSecGrp.Rows.Selected.Count <= 0 && dgSecGrp.Row >= dgSecGrp.Rows.Fixed)
                     {
                         DataRow dr = dtDgSecGrp.Rows[dgSecGrp.Row - dgSecGrp.Rows.Fixed];
                         DataRow drNew = m_dtPropSecGrp.NewRow();
@@ -214,7 +214,7 @@ namespace EhastaksharCommon.UI.Forms
             m_objFilterValue.m_sFVPropParticipant = m_sPropParticipant;
             if (m_sFlag.Substring(16, 1) != "0")
             {
-                if (m_dtDepository != null)
+                if (m_dtDepository != null && cboDepository.SelectedValue != null)
                 {
                     m_dtDepository.DefaultView.RowFilter = "";
                     m_dtDepository.DefaultView.RowFilter = "Id = " + cboDepository.SelectedValue.ToString();

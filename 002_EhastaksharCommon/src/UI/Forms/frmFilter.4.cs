@@ -230,6 +230,7 @@ namespace EhastaksharCommon.UI.Forms
             m_objFilterValue.m_bFVchkScripDesc = chkScripDesc.Checked;
             l_objScripFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objScripFromSearch_AfterUserAction);
             l_objScripFromSearch.ShowDialog();
+            l_objScripFromSearch.Dispose();
         }
 
         private void txtScripFrom_KeyUp(object sender, KeyEventArgs e)
@@ -259,6 +260,7 @@ namespace EhastaksharCommon.UI.Forms
                 l_objScripFromSearch.KeywordFrom = txtScripFrom.Text.Trim();
             }
             l_objScripFromSearch.ShowDialog();
+            l_objScripFromSearch.Dispose();
         }
 
         private void l_objScripFromSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
@@ -322,6 +324,7 @@ namespace EhastaksharCommon.UI.Forms
             }
             l_objScripToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objScripToSearch_AfterUserAction);
             l_objScripToSearch.ShowDialog();
+            l_objScripToSearch.Dispose();
         }
 
         private void txtScripTo_KeyUp(object sender, KeyEventArgs e)
@@ -351,6 +354,7 @@ namespace EhastaksharCommon.UI.Forms
                 l_objScripFromSearch.KeywordFrom = txtScripTo.Text.Trim();
             }
             l_objScripFromSearch.ShowDialog();
+            l_objScripFromSearch.Dispose();
         }
 
         private void l_objScripToSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
@@ -402,6 +406,7 @@ namespace EhastaksharCommon.UI.Forms
             l_objCustodianFromSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
             l_objCustodianFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianFromSearch_AfterUserAction);
             l_objCustodianFromSearch.Condition = Conditions.BEGINWITH;
+            l_objCustodianFromSearch.GetData = true;
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
@@ -459,6 +464,7 @@ namespace EhastaksharCommon.UI.Forms
                 l_objCustodianFromSearch.KeywordFrom = txtCustodionFrom.Text.Trim();
             }
             l_objCustodianFromSearch.ShowDialog();
+            l_objCustodianFromSearch.Dispose();
         }
 
         private void txtCustodionFrom_Leave(object sender, EventArgs e)
@@ -529,6 +535,7 @@ namespace EhastaksharCommon.UI.Forms
             }
             l_objScripFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianFromSearch_AfterUserAction);
             l_objScripFromSearch.ShowDialog();
+            l_objScripFromSearch.Dispose();
         }
 
         private void l_objCustodianFromSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
@@ -630,6 +637,7 @@ namespace EhastaksharCommon.UI.Forms
                 l_objScripToSearch.KeywordFrom = txtCustodionTo.Text.Trim();
             }
             l_objScripToSearch.ShowDialog();
+            l_objScripToSearch.Dispose();
         }
 
         private void txtCustodionTo_Leave(object sender, EventArgs e)
@@ -700,6 +708,7 @@ namespace EhastaksharCommon.UI.Forms
             }
             l_objScripToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianToSearch_AfterUserAction);
             l_objScripToSearch.ShowDialog();
+            l_objScripToSearch.Dispose();
         }
 
         private void l_objCustodianToSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)

@@ -68,6 +68,7 @@ namespace EhastaksharCommon.UI.Forms
                 // ShowDialog is modal, so Leave does not return until the search window has
                 // closed.
                 l_objClientFromSearch.ShowDialog();
+                l_objClientFromSearch.Dispose();
             }
         }
 
@@ -106,6 +107,7 @@ namespace EhastaksharCommon.UI.Forms
 
                 }
                 l_objClientFromSearch.ShowDialog();
+                l_objClientFromSearch.Dispose();
             }
         }
 
@@ -184,6 +186,7 @@ namespace EhastaksharCommon.UI.Forms
                     l_objClientToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objClientToSearch_AfterUserAction);
 
                     l_objClientToSearch.ShowDialog();
+                    l_objClientToSearch.Dispose();
                 }
             }
         }
@@ -222,6 +225,7 @@ namespace EhastaksharCommon.UI.Forms
                     l_objClientToSearch.KeywordFrom = txtClientTo.Text.Trim();
                 }
                 l_objClientToSearch.ShowDialog();
+                l_objClientToSearch.Dispose();
             }
         }
 
@@ -321,6 +325,7 @@ namespace EhastaksharCommon.UI.Forms
 
                     }
                     l_objCustom2FromSearch.ShowDialog();
+                    l_objCustom2FromSearch.Dispose();
                 }
             }
         }
@@ -359,6 +364,7 @@ namespace EhastaksharCommon.UI.Forms
                     l_objCustom2FromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustom2FromSearch_AfterUserAction);
 
                     l_objCustom2FromSearch.ShowDialog();
+                    l_objCustom2FromSearch.Dispose();
                 }
             }
         }
@@ -434,6 +440,7 @@ namespace EhastaksharCommon.UI.Forms
                     l_objCustom2ToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustom2ToSearch_AfterUserAction);
 
                     l_objCustom2ToSearch.ShowDialog();
+                    l_objCustom2ToSearch.Dispose();
                 }
             }
         }
@@ -472,6 +479,7 @@ namespace EhastaksharCommon.UI.Forms
                         }
                         l_objCustom2ToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustom2ToSearch_AfterUserAction);
                         l_objCustom2ToSearch.ShowDialog();
+                        l_objCustom2ToSearch.Dispose();
                     }
                 }
             }
