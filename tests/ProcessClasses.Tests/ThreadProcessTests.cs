@@ -171,7 +171,7 @@ namespace ProcessClasses.Tests
         [InlineData("PDF")]
         public void EachThreadSignsItsOwnClientsDocument(string p_sMode)
         {
-            string[] l_arrCodes = { "C001", "C002", "C003", "C004", "C005", "C006", "C007", "C008", "C009" };
+            string[] l_arrCodes = Enumerable.Range(1, 40).Select(i => "C" + i.ToString("000")).ToArray(); // enough files for the threads to overlap
             foreach (string l_sCode in l_arrCodes)
             {
                 AddClient(l_sCode, "Y", "pw" + l_sCode);
@@ -301,6 +301,19 @@ namespace ProcessClasses.Tests
             m_arrRegistration[22] = "wrong";
             Assert.Contains("Total Files with Errors :- 1", Run(false, p => p.l_PDFSigning = "Y"));
             Assert.EndsWith("Error:- -1100. Incorrect PDF Certificate password. Check Registration details.", Assert.Single(Errors()));
+        }
+
+        [Fact]
+        public void AnAttachmentsZipThatCannotBeWrittenMailsTheFilesAsTheyAre()
+        {
+            Source("CN_C001_05012024.txt");
+            Directory.CreateDirectory(Dir("In", "CN_C001_05012024.zip")); // a folder holds the zip's name
+            Smtp.Clear();
+
+            Assert.Contains("Error while zipping email attachment files. Emailing them as it is.", Run(false, p => p.l_ZipAttach = "Y"));
+            string l_sMail = Assert.Single(Smtp.Messages);
+            Assert.Contains("CN_C001_05012024_Signed.FTIL", l_sMail);
+            Assert.Contains("Terms.txt", l_sMail);
         }
 
         [Theory]

@@ -159,6 +159,7 @@ namespace EhastaksharCommon.ProcessClasses
         private string m_sDateFormat = "";
         private string p_sErrDesc = "";
         private string l_sDtlRtnMsg = "";
+        private readonly object m_objDtlRtnMsgLock = new object();
         private string[] l_aTables = new string[] { "ErrorLog", "tmp_PickNSend" };
         private cSMTPEmail l_smEmail = new cSMTPEmail();
         private Int32 m_iPwdLength;
@@ -651,6 +652,7 @@ namespace EhastaksharCommon.ProcessClasses
                     }
                     else if (sTempDate.ToUpper() == "YYYYMMDD")
                     {
+                        sDocumentDate = DateTime.Now.ToString("yyyyMMdd");
                         sDocumentDate = sDocumentDate.Substring(6, 2) + sDocumentDate.Substring(4, 2) + sDocumentDate.Substring(0, 4);
                     }
                     else
@@ -679,7 +681,7 @@ namespace EhastaksharCommon.ProcessClasses
                             drow1["Error"] = "FATAL Error while getting Dataset for ErrorLog and tmp_PickNSend table. Error:-" + sLocalMethodName;
                             l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
                             sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting data from database. Process aborted. " + sLocalMethodName;
-                            lock (l_sDtlRtnMsg)
+                            lock (m_objDtlRtnMsgLock)
                             {
                                 l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                             }
@@ -698,7 +700,7 @@ namespace EhastaksharCommon.ProcessClasses
                         drow1["DocumentDate"] = sDocumentDate;
                         drow1["Error"] = "FATAL Exception Error while getting Dataset for ErrorLog and tmp_PickNSend table. Error:-" + Ex.Message;
                         l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
-                        lock (l_sDtlRtnMsg)
+                        lock (m_objDtlRtnMsgLock)
                         {
                             l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                         }
@@ -1276,12 +1278,14 @@ namespace EhastaksharCommon.ProcessClasses
 
                                                 if (SignFileNet(ref toBeSigned, ref signedContent, out sResultantSigningMessage))
                                                 {
-                                                    FileStream outfilestream = new FileStream(sSignedFilePathFTIL, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, signedContent.Length + m_iPwdLength + m_iPwdLength);
-                                                    GZipStream zip = new GZipStream(outfilestream, CompressionMode.Compress);
-                                                    zip.Write(Encoding.Default.GetBytes(((sbClientCode.ToString().Trim() + l_sPwdStr).Substring(0, m_iPwdLength) + (sDecrytedClientPWD.Trim() + l_sPwdStr).Substring(0, m_iPwdLength)).ToCharArray()), 0, m_iPwdLength + m_iPwdLength);
-                                                    zip.Write(signedContent, 0, signedContent.Length);
-                                                    zip.Close();
-                                                    outfilestream.Close();
+                                                    using (FileStream outfilestream = new FileStream(sSignedFilePathFTIL, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, signedContent.Length + m_iPwdLength + m_iPwdLength))
+                                                    using (GZipStream zip = new GZipStream(outfilestream, CompressionMode.Compress))
+                                                    {
+                                                        zip.Write(Encoding.Default.GetBytes(((sbClientCode.ToString().Trim() + l_sPwdStr).Substring(0, m_iPwdLength) + (sDecrytedClientPWD.Trim() + l_sPwdStr).Substring(0, m_iPwdLength)).ToCharArray()), 0, m_iPwdLength + m_iPwdLength);
+                                                        zip.Write(signedContent, 0, signedContent.Length);
+                                                        zip.Close();
+                                                        outfilestream.Close();
+                                                    }
                                                     bSignSuccess = true;
                                                 }
                                                 else
@@ -2534,7 +2538,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     if (sLocalMethodName != "")
                                     {
                                         sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sLocalMethodName;
-                                        lock (l_sDtlRtnMsg)
+                                        lock (m_objDtlRtnMsgLock)
                                         {
                                             l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                                         }
@@ -2543,7 +2547,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 catch (Exception Ex)
                                 {
                                     sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + Ex.Message;
-                                    lock (l_sDtlRtnMsg)
+                                    lock (m_objDtlRtnMsgLock)
                                     {
                                         l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                                     }
@@ -2577,7 +2581,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 if (sLocalMethodName != "")
                                 {
                                     sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sLocalMethodName;
-                                    lock (l_sDtlRtnMsg)
+                                    lock (m_objDtlRtnMsgLock)
                                     {
                                         l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                                     }
@@ -2586,7 +2590,7 @@ namespace EhastaksharCommon.ProcessClasses
                             catch (Exception ExUpdate)
                             {
                                 sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + ExUpdate.Message;
-                                lock (l_sDtlRtnMsg)
+                                lock (m_objDtlRtnMsgLock)
                                 {
                                     l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                                 }
@@ -2639,7 +2643,7 @@ namespace EhastaksharCommon.ProcessClasses
                         }
                     }
                 }
-                lock (l_sDtlRtnMsg)
+                lock (m_objDtlRtnMsgLock)
                 {
                     l_sDtlRtnMsg = l_sDtlRtnMsg + sMethodName;
                 }
@@ -2649,7 +2653,7 @@ namespace EhastaksharCommon.ProcessClasses
             catch (Exception Ex)
             {
                 sMethodName = sMethodName + "\r\n--- ClientCode : " + "" + "\tFileName : " + "" + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while running process. Process aborted. " + Ex.Message;
-                lock (l_sDtlRtnMsg)
+                lock (m_objDtlRtnMsgLock)
                 {
                     l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
                 }
@@ -3021,6 +3025,11 @@ namespace EhastaksharCommon.ProcessClasses
                         }
                     }
                 }
+                if (objErrors != XceedZipLib.xcdError.xerSuccess)
+                {
+                    sRtnMsg = "Unable to zip file :-" + sFileToZipName + ". Error:- " + objXceedZip.GetErrorDescription(XceedZipLib.xcdValueType.xvtError, (int)objErrors);
+                    return false;
+                }
                 return true;
 
             }
@@ -3077,6 +3086,11 @@ namespace EhastaksharCommon.ProcessClasses
                             return false;
                         }
                     }
+                }
+                if (objErrors != XceedZipLib.xcdError.xerSuccess)
+                {
+                    sRtnMsg = "Unable to zip original file :-" + sOrigFileToZipName + ". Error:- " + objXceedZip.GetErrorDescription(XceedZipLib.xcdValueType.xvtError, (int)objErrors);
+                    return false;
                 }
                 return true;
             }
