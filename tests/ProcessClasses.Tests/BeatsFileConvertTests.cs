@@ -25,6 +25,8 @@ namespace ProcessClasses.Tests
                 "HeaderSection", "<#CompanyName#>|<#ExchangeLine#>|<#Director1#>|<#DealOffice#>|<#H5#>", "DetailSection", "[<#D2#>:<#D6#>]", "FooterSection", "|<#F3#> <#DueTo#>", "TermsSection", "");
             Insert("ConvertFileHTMLTemplates", "Exchange", "NSE", "Segment", "E", "DocumentType", "LD", "DocumentName", "Ledger", "FileType", "BEAT", "FileNameConv", FileName,
                 "HeaderSection", "<#CompanyName#> <#H2#> <#FromDate#> to <#ToDate#>", "DetailSection", "[<#D2#>:<#DBalance#>]", "FooterSection", "", "TermsSection", "");
+            Insert("ConvertFileHTMLTemplates", "Exchange", "NSE", "Segment", "E", "DocumentType", "MG", "DocumentName", "Margin", "FileType", "BEAT", "FileNameConv", FileName,
+                "HeaderSection", "<#H3#>", "DetailSection", "", "FooterSection", "", "TermsSection", "");
             Insert("ClientRegistration", "AddressLine1", "1 Main Rd", "AddressCity", "Pune", "Directors", "A Shah,B Rao");
             Insert("ExchangeSegment", "ExchangeCode", "NSE", "SegmentCode", "E", "CompanyName", "Acme Broking", "Memberid", "M42");
             Insert("ListofSignature", "IssuedTo", "Acme Signer", "DefaultSign", "Y");
@@ -72,7 +74,7 @@ namespace ProcessClasses.Tests
             Assert.Equal(0, l_objConvert.GetSegmentData("NSE", ref l_dt, ref l_sMsg));
             Assert.Equal("EQ", l_dt.Rows[0][CBeatsFileConvert.SEGMENTDESC]);
             Assert.Equal(0, l_objConvert.GetDocTypeData("NSE", "E", ref l_dt, ref l_sMsg));
-            Assert.Equal(2, l_dt.Rows.Count);
+            Assert.Equal(3, l_dt.Rows.Count);
             Assert.True(l_objConvert.GetCompanyVariables("NSE", "E", ref l_htVariables, ref l_sMsg), l_sMsg);
             Assert.Equal("Acme Broking", l_htVariables["CompanyName"]);
 
@@ -110,6 +112,25 @@ namespace ProcessClasses.Tests
                 "20|1|TCS|5|10|0|S|50|x|",
                 "30|50|1|-49|0.5");
             Assert.Contains("|DEALING OFFICE : 1 Main Rd, , Pune - ", File.ReadAllText(Path.Combine(m_sDir, "CN_C003_16012024_NSEC.htm")));
+        }
+
+        [Fact]
+        public void MarginFileWithTwoClientsNamesEachFileByItsClient()
+        {
+            Hashtable l_htVariables = null;
+            string l_sMsg = "";
+            Assert.True(new CBeatsFileConvert().GetCompanyVariables("NSE", "E", ref l_htVariables, ref l_sMsg), l_sMsg);
+
+            // Margin: header 10 (date at 1, client at 2); the next header writes the previous client, the last footer line the last one.
+            Assert.Equal("2 files converted.\n", Convert("MG", l_htVariables,
+                "10|2024-01-17|M001|Margin One",
+                "20|x|y",
+                "30|1|2|3|4",
+                "10|2024-01-17|M002|Margin Two",
+                "20|x|y",
+                "30|5|6|7|8"));
+            Assert.Equal("Margin One", File.ReadAllText(Path.Combine(m_sDir, "MG_M001_17012024_NSEC.htm")));
+            Assert.Equal("Margin Two", File.ReadAllText(Path.Combine(m_sDir, "MG_M002_17012024_NSEC.htm")));
         }
     }
 }

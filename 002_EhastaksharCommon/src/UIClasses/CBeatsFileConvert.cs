@@ -46,7 +46,7 @@ namespace EhastaksharCommon.UIClasses
                 }
                 else
                 {
-                    sMsg = "Incorrect ExchangeMaster table format or table not found.";  
+                    p_vsMsg = "Incorrect ExchangeMaster table format or table not found.";  
  				    CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "", "", "", "Incorrect ExchangeMaster table format or table not found.");
                 }
             }
@@ -81,7 +81,7 @@ namespace EhastaksharCommon.UIClasses
                 }
                 else
                 {
-                    sMsg = "Incorrect BeatFileLayout table format or table not found.";
+                    p_vsMsg = "Incorrect BeatFileLayout table format or table not found.";
                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "", "", "", "Incorrect BeatFileLayout table format or table not found.");
                 }
             }
@@ -121,7 +121,7 @@ namespace EhastaksharCommon.UIClasses
                 }
                 else
                 {
-                    sMsg = "Incorrect BeatFileLayout table format or table not found.";
+                    p_vsMsg = "Incorrect BeatFileLayout table format or table not found.";
                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "", "", "", "Incorrect BeatFileLayout table format or table not found.");
                 }
             }
@@ -336,6 +336,7 @@ namespace EhastaksharCommon.UIClasses
                             {
                                 sSettType = "";
                                 sFilePath = Path.Combine(p_sCopyToPath, p_sDocType + "_" + aHeader[2].ToString().Trim() + "_" + DateTime.Parse(aHeader[1].ToString().Trim()).ToString("ddMMyyyy") + "_" + p_sExchange + sExchange + ".htm");
+                                sClientCode = aHeader[2].ToString().Trim();
                                 sDate = DateTime.Parse(aHeader[1].ToString().Trim()).ToString("ddMMyyyy");
                             }
                             else
@@ -572,7 +573,7 @@ namespace EhastaksharCommon.UIClasses
                                         else if (p_sExchange == "BSE")
                                         {
                                             aHeader[12] = "ROLLING";
-                                            sSettType = "N";
+                                            sSettType = "R";
                                         }
                                         else
                                         {
@@ -1084,7 +1085,7 @@ namespace EhastaksharCommon.UIClasses
 
                                 if (p_sDocType != "BL" && p_sDocType != "SS")
                                 {   
-                                    if ((nCnt1.ToString() == "9" || nCnt1.ToString() == "14") && (p_sDocType == "CN" || p_sDocType == "CCB"))
+                                    if ((nCnt1.ToString() == "9" || nCnt1.ToString() == "14") && (p_sDocType == "CN" || p_sDocType == "CB"))
                                     {
                                         if (aSingleDetail[nCnt1].ToString().Trim().Length == 0)
                                         {
@@ -1228,7 +1229,7 @@ namespace EhastaksharCommon.UIClasses
 
                 if (File.Exists(EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).BaseDir + @"\Bmp\FTLogo.bmp"))
                 {
-                    sText = sText.Replace("<#LogoImage#>", @"<img border=0 src = " + EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).BaseDir + @"\Bmp\FTLogo.bmp align=left width='60' height='63'></font>");
+                    sText = sText.Replace("<#LogoImage#>", @"<img border=0 src = '" + EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).BaseDir + @"\Bmp\FTLogo.bmp' align=left width='60' height='63'></font>");
                 }
                 else
                 {
