@@ -17,7 +17,7 @@ namespace EhastaksharCommon.Tests
         public FTMasterMenuStrip MenuBar = new FTMasterMenuStrip();
         public FTUcButtons Buttons = new FTUcButtons { Dock = DockStyle.Bottom };
         public FTDataGrid Grid = new FTDataGrid { Location = new Point(40, 0), Size = new Size(400, 200), EnableAutoDeleteCol = true };
-        public FTDateEdit Date = new FTDateEdit { Location = new Point(40, 210), Format = Formats.Short, ErrorMessage = "Invalid Date" };
+        public FTDateEdit Date = new FTDateEdit { Location = new Point(40, 210), Format = Formats.Short };
         public MatchUpDown UpDown = new MatchUpDown { Location = new Point(200, 210), MaxValue = 100 };
         public FTTextBox Text1 = new FTTextBox { Location = new Point(40, 240) };
         public FTTextBox Text2 = new FTTextBox { Location = new Point(200, 240) };
@@ -74,6 +74,7 @@ namespace EhastaksharCommon.Tests
             {
                 l_frm.Show();
                 FTUcButtons l_objBar = l_frm.Buttons;
+                int[] l_arrPlaces = { l_objBar.btnRefresh.Left, l_objBar.btnReset.Left, l_objBar.btnApply.Left, l_objBar.btnClose.Left };
                 string l_sClicks = "";
                 l_objBar.eClickRefresh += () => l_sClicks += "Refresh ";
                 l_objBar.eClickApply += () => l_sClicks += "Apply ";
@@ -92,6 +93,17 @@ namespace EhastaksharCommon.Tests
                 l_objBar.OfVisible("lApplyCancel", true);
                 Assert.True(l_objBar.btnApply.Visible && l_objBar.btnApply.Enabled && l_objBar.btnClose.Visible && !l_objBar.btnInsert.Visible);
                 Assert.Equal(new[] { l_objBar.btnRefresh.Location, l_objBar.btnReset.Location }, new[] { l_objBar.btnApply.Location, l_objBar.btnClose.Location });
+
+                // A later call lays out from the places the bar came up with, whatever the calls
+                // before it moved: Apply and Close at the right, Refresh and Reset at the left.
+                l_objBar.OfVisible("ApplyCancel", true);
+                Assert.Equal(new[] { l_arrPlaces[2], l_arrPlaces[3] }, new[] { l_objBar.btnApply.Left, l_objBar.btnClose.Left });
+                l_objBar.OfVisible("btnApply", true);
+                l_objBar.OfVisible("ApplyCancel", true);
+                Assert.Equal(new[] { l_arrPlaces[2], l_arrPlaces[3] }, new[] { l_objBar.btnApply.Left, l_objBar.btnClose.Left });
+                l_objBar.OfVisible("btnRefresh", true);
+                l_objBar.OfVisible("RefreshReset", true);
+                Assert.Equal(new[] { l_arrPlaces[0], l_arrPlaces[1] }, new[] { l_objBar.btnRefresh.Left, l_objBar.btnReset.Left });
             }
         }
 
@@ -108,6 +120,10 @@ namespace EhastaksharCommon.Tests
             {
                 l_frm.Show();
                 FTDataGrid l_objGrid = l_frm.Grid;
+                // Unbound, the grid has no deleted rows column: marking says so instead of failing.
+                UserInput.ClickCell(l_objGrid, 1, 1);
+                Assert.False(l_objGrid.MarkUnmarkSelectedRowsAsDeleted(true));
+                Assert.Null(l_objGrid.GetDeletedRowsTable());
                 l_objGrid.DataSource = l_dtOrders;
                 Assert.False(l_objGrid.Cols[l_objGrid.DeletedRowColumnName].Visible);
 
@@ -161,6 +177,31 @@ namespace EhastaksharCommon.Tests
                 l_txtDate.Text = "05/01/2024";
                 l_txtDate.Mindate = new DateTime(2024, 3, 2);
                 Assert.Equal("02/03/2024", l_txtDate.Text);
+            }
+        }
+
+        [Fact]
+        public void J22_DateEditKeepsDayMonthYearWithSlashesUnderAnyCulture()
+        {
+            System.Globalization.CultureInfo l_objCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                // German dates read 15.03.2024; the box still shows and reads 15/03/2024.
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                using (OrdersMasterForm l_frm = new OrdersMasterForm())
+                {
+                    l_frm.Show();
+                    FTDateEdit l_txtDate = l_frm.Date;
+                    l_txtDate.Text = "15/03/2024";
+                    Assert.True(l_txtDate.IsValidDate());
+                    l_txtDate.Mindate = new DateTime(2024, 4, 2);
+                    Assert.Equal("02/04/2024", l_txtDate.Text);
+                    Assert.True(l_txtDate.IsValidDate());
+                }
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = l_objCulture;
             }
         }
 

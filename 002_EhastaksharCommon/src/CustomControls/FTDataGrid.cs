@@ -303,6 +303,11 @@ namespace EhastaksharCommon.CustomControls
                 sty.Font = new Font("Tahoma", 10.0f, FontStyle.Strikeout, GraphicsUnit.Pixel);
             }
             AddRowStateColumn();
+            // An unbound grid, or one bound to no DataTable, has no deleted rows column to mark.
+            if (!Cols.Contains(RowStateCol))
+            {
+                return false;
+            }
             for (int i = 0; i < Rows.Selected.Count; i++)
             {
                 if (p_vbolMarkAsDeleted)
@@ -380,6 +385,10 @@ namespace EhastaksharCommon.CustomControls
         private DataTable GetDataSource()
         {
             DataTable objDataSource = null;
+            if (DataSource == null)
+            {
+                return objDataSource;
+            }
             if (DataSource.GetType() == typeof(DataTable))
             {
                 objDataSource = (DataTable)DataSource;

@@ -22,6 +22,8 @@ namespace EhastaksharCommon.CustomControls
         //Property to enter an Error message, that's displayed in a messagebox when the date entered is not proper!
         private String m_sErrorMessage = "";
         private String m_sErrorCaption = "Invalid Date";
+        //The reason IsValidDate found, shown when no Error message was entered.
+        private String m_sValidationMessage = "";
 
         protected override void Dispose(bool disposing)
         {
@@ -46,8 +48,8 @@ namespace EhastaksharCommon.CustomControls
         {
             this.m_bolWasDateValid = true;
             InitializeComponent();
-            this.m_dtMinDate = DateTime.ParseExact("01/01/1900", "dd/MM/yyyy", null);
-            this.m_dtMaxDate = DateTime.ParseExact("31/12/9998", "dd/MM/yyyy", null);
+            this.m_dtMinDate = DateTime.ParseExact("01/01/1900", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+            this.m_dtMaxDate = DateTime.ParseExact("31/12/9998", "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
             this.m_bolShowExceptionMsg = true;            
         }
 
@@ -106,8 +108,8 @@ namespace EhastaksharCommon.CustomControls
                 //So once we know that the Minvalue is different from the current date, we're setting it!
                 DateTime CurrentDate;
 
-                if (DateTime.TryParseExact(Text, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out CurrentDate) && CurrentDate < m_dtMinDate)
-                { Text = m_dtMinDate.ToString("dd/MM/yyyy"); }
+                if (DateTime.TryParseExact(Text, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out CurrentDate) && CurrentDate < m_dtMinDate)
+                { Text = m_dtMinDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture); }
             }
         }
 
@@ -374,9 +376,15 @@ namespace EhastaksharCommon.CustomControls
 
                 if (m_bInsert == true && m_bHandled == true)
                 {
-                    this.Text = Text.Remove(0, 1);
-                    this.Text = Text.Insert(0, e.KeyChar.ToString());
-                    this.Select(1, 0);
+                    //The digit replaces the first character of the selection, past a "/".
+                    i = this.SelectionStart;
+                    if (i == 2 || i == 5)
+                    {
+                        i++;
+                    }
+                    this.Text = Text.Remove(i, 1);
+                    this.Text = Text.Insert(i, e.KeyChar.ToString());
+                    this.Select(i + 1, 0);
                     e.Handled = true;
                     m_bHandled = false;
                     m_bInsert = false;
@@ -446,14 +454,18 @@ namespace EhastaksharCommon.CustomControls
                     {
                         Form myForm = this.FindForm();
                         string activeCaption = "Date Time";
-                        if (myForm != null)
+                        if (!String.IsNullOrEmpty(m_sErrorCaption))
+                        {
+                            activeCaption = m_sErrorCaption;
+                        }
+                        else if (myForm != null)
                         {
                             activeCaption = myForm.Text;
                         }
 
-                        MessageBox.Show((string)(m_sErrorMessage), (string)(activeCaption), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show((string)(String.IsNullOrEmpty(m_sErrorMessage) ? m_sValidationMessage : m_sErrorMessage), (string)(activeCaption), MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
-                    Text = Mindate.ToString("dd/MM/yyyy");
+                    Text = Mindate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     this.Focus();
                 }
                 //if lost focus without any date changed
@@ -493,19 +505,19 @@ namespace EhastaksharCommon.CustomControls
                     return true;
                 }
 
-                currentDate = DateTime.ParseExact(this.Text, "dd/MM/yyyy", null);
+                currentDate = DateTime.ParseExact(this.Text, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                 if ((currentDate.CompareTo(m_dtMaxDate) <= 0 && currentDate.CompareTo(m_dtMinDate) >= 0))
                     isValid = true;
                 else
                 {
-                    this.m_sErrorMessage = "Date should be within MinDate(" + this.Mindate.ToString("dd/MM/yyyy") + ") and MaxDate(" + this.MaxDate.ToString("dd/MM/yyyy") + ") bounds!";
+                    this.m_sValidationMessage = "Date should be within MinDate(" + this.Mindate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + ") and MaxDate(" + this.MaxDate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture) + ") bounds!";
 
                     isValid = false;
                 }
             }
             catch (Exception)
             {
-                this.m_sErrorMessage = "Invalid Date";
+                this.m_sValidationMessage = "Invalid Date";
                 isValid = false;
             }
             return isValid;

@@ -4,9 +4,10 @@
  * by name. OfVisible first hides every button through SetbtnVisibleFalse, then shows either one
  * named button or a preset group, and finally calls setbtnPostion to lay them out. setbtnPostion
  * treats the buttons' current X values as six slots and, for each combination of visible buttons
- * it lists, moves them into the rightmost slots in their original order. Because those slots are
- * read from the current positions, the layout assumes the buttons start at their designer X values
- * of 3, 66, 129, 192, 254 and 316.
+ * it lists, moves them into the rightmost slots in their original order. The slots are the
+ * buttons' positions before the first OfVisible or setbtnPostion moves any (the designer X values
+ * of 3, 66, 129, 192, 254 and 316, as scaled), kept in m_arrSlots, and OfVisible puts every button
+ * back in its slot before it shows and packs, so a second call lays out as the first did.
  */
 using System;
 using System.Drawing;
@@ -39,6 +40,12 @@ namespace EhastaksharCommon.UserControls
 
         public delegate void ClickClose();
         public event ClickClose eClickClose;
+
+        /// <summary>
+        /// The six slots as the designer lays them out: Refresh, Reset, Insert, Delete, Apply, Close.
+        /// Read at the first layout call, when the form has scaled the buttons and none has moved.
+        /// </summary>
+        private Point[] m_arrSlots;
 
         #endregion
 
@@ -153,7 +160,18 @@ namespace EhastaksharCommon.UserControls
         /// </summary>
         public void OfVisible(String as_button, Boolean as_onoff)
         {
+            if (m_arrSlots == null)
+            {
+                m_arrSlots = new Point[] { btnRefresh.Location, btnReset.Location, btnInsert.Location, btnDelete.Location, btnApply.Location, btnClose.Location };
+            }
             SetbtnVisibleFalse();
+            // Every button goes back to its slot, whatever an earlier call moved.
+            btnRefresh.Location = m_arrSlots[0];
+            btnReset.Location = m_arrSlots[1];
+            btnInsert.Location = m_arrSlots[2];
+            btnDelete.Location = m_arrSlots[3];
+            btnApply.Location = m_arrSlots[4];
+            btnClose.Location = m_arrSlots[5];
             // For a single button name, Enabled and Visible both follow as_onoff. The preset names
             // further down fall through this switch untouched and ignore as_onoff.
             switch (as_button)
@@ -283,22 +301,26 @@ namespace EhastaksharCommon.UserControls
         public void setbtnPostion()
         {
             // The X values are held as Int64 and cast back to int for each new Point. They are
-            // read before any button moves, so later assignments in a branch still see the
-            // original slot positions.
+            // the fixed slots, not the current positions, so a button an earlier packing moved
+            // does not shift them.
             Int64 refreshloc, resetloc, insertloc, deleteloc, applyloc, closeloc;
 
-            refreshloc = btnRefresh.Location.X;
-            insertloc = btnInsert.Location.X;
-            applyloc = btnApply.Location.X;
-            closeloc = btnClose.Location.X;
-            resetloc = btnReset.Location.X;
-            deleteloc = btnDelete.Location.X;
+            if (m_arrSlots == null)
+            {
+                m_arrSlots = new Point[] { btnRefresh.Location, btnReset.Location, btnInsert.Location, btnDelete.Location, btnApply.Location, btnClose.Location };
+            }
+            refreshloc = m_arrSlots[0].X;
+            insertloc = m_arrSlots[2].X;
+            applyloc = m_arrSlots[4].X;
+            closeloc = m_arrSlots[5].X;
+            resetloc = m_arrSlots[1].X;
+            deleteloc = m_arrSlots[3].X;
 
             // Only Refresh shown, which is how OfVisible("btnRefresh", true) ends. Refresh takes
-            // Close's whole Location, moving it from X 3 to 316.
+            // the Close slot, moving it from X 3 to 316.
             if (btnClose.Visible == false && btnApply.Visible == false && btnDelete.Visible == false && btnInsert.Visible == false && btnReset.Visible == false && btnRefresh.Visible == true)
             {
-                btnRefresh.Location = btnClose.Location;
+                btnRefresh.Location = new System.Drawing.Point((int)closeloc, btnRefresh.Location.Y);
                 return;
             }
 
@@ -340,13 +362,13 @@ namespace EhastaksharCommon.UserControls
                 btnInsert.Location = new System.Drawing.Point((int)deleteloc, btnInsert.Location.Y);
                 return;
             }
-            // Close is not tested, so this branch applies whether or not Close is shown. Insert
-            // goes to the Apply slot (254) and Reset to the Delete slot (192), and the Close slot
-            // is left as it is.
+            // Close is not tested, so this branch applies whether or not Close is shown. Beside
+            // Close, Insert goes to the Apply slot (254) and Reset to the Delete slot (192); with
+            // Close hidden, Insert takes the Close slot (316) and Reset the Apply slot (254).
             if (btnApply.Visible == false && btnDelete.Visible == false && btnInsert.Visible == true && btnReset.Visible == true && btnRefresh.Visible == false)
             {
-                btnInsert.Location = new System.Drawing.Point((int)applyloc, btnInsert.Location.Y);
-                btnReset.Location = new System.Drawing.Point((int)deleteloc, btnReset.Location.Y);
+                btnInsert.Location = new System.Drawing.Point((int)(btnClose.Visible ? applyloc : closeloc), btnInsert.Location.Y);
+                btnReset.Location = new System.Drawing.Point((int)(btnClose.Visible ? deleteloc : applyloc), btnReset.Location.Y);
                 return;
             }
             // Close stays at 316 and Refresh jumps to the slot next to it, 254.

@@ -357,7 +357,7 @@ namespace EhastaksharCommon.UserControls
         private void RaiseValueChangedEvent()
         {
             // The value is recorded before handlers run so that txtValue_Leave can skip a repeat;
-            // exceptions thrown by handlers are caught and discarded here.
+            // exceptions thrown by handlers are caught and written to the log here.
             if (this.m_bSuppressValueChangedEvent)
                 return;
             this.m_decLastValueChangedEventRaisedValue = this.m_decValue;
@@ -367,8 +367,10 @@ namespace EhastaksharCommon.UserControls
             {
                 this.ValueChanged((object)this, EventArgs.Empty);
             }
-            catch
+            catch (Exception ex)
             {
+                CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "EhastaksharCommon",
+                    "", "", ex.Message, ex);
             }
         }
 
