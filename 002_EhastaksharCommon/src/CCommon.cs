@@ -89,10 +89,10 @@ namespace EhastaksharCommon
                 if (objAssembly != null)
                 {
                     objForm = (frmEhastaksharBase)objAssembly.CreateInstance(p_vobjMenu.ClassName);
-                    objForm.MenuId = p_vobjMenu.MenuId;
 
                     if (objForm != null)
                     {
+                        objForm.MenuId = p_vobjMenu.MenuId;
                         AddFormToWindowList(objForm);
                     }
                 }
@@ -446,6 +446,7 @@ namespace EhastaksharCommon
             {
                 p_rsErrorMsg = ex.Message;
                 WriteLog(ex.Source, "CCommon\\GetSystemParamVal", "Low", "", ex.ToString(), null);
+                return -1;
             }
 
             return 0;
@@ -648,7 +649,7 @@ namespace EhastaksharCommon
             }
             else
             {
-                DateTimeStandard = "yyyyMMdd hh:mm:ss.fff tt";
+                DateTimeStandard = "yyyyMMdd HH:mm:ss.fff";
             }
 
             bool l_Updatable;
@@ -708,7 +709,7 @@ namespace EhastaksharCommon
                                                        FormatXMLData(
                                                            ((DateTime)
                                                             p_vdtSource.Rows[row][col, DataRowVersion.Original]).
-                                                               ToString(DateTimeStandard)).Trim() + "\" ");
+                                                               ToString(DateTimeStandard, CultureInfo.InvariantCulture)).Trim() + "\" ");
                                             }
 
                                             if (p_vdtSource.Rows[row][col, DataRowVersion.Current].GetType().ToString() != "System.DBNull")
@@ -717,7 +718,7 @@ namespace EhastaksharCommon
                                                        FormatXMLData(
                                                            ((DateTime)
                                                             p_vdtSource.Rows[row][col, DataRowVersion.Current]).
-                                                               ToString(DateTimeStandard)).Trim() + "\" ");
+                                                               ToString(DateTimeStandard, CultureInfo.InvariantCulture)).Trim() + "\" ");
 
                                             }
                                         }
@@ -738,7 +739,7 @@ namespace EhastaksharCommon
                                         if (p_vdtSource.Rows[row][col].ToString().Trim() != "")
                                         {
                                             l_sbXml.Append(p_vdtSource.Columns[col].ColumnName + "=\"" +
-                                                   FormatXMLData(((DateTime)p_vdtSource.Rows[row][col]).ToString(DateTimeStandard)).Trim() + "\" ");
+                                                   FormatXMLData(((DateTime)p_vdtSource.Rows[row][col]).ToString(DateTimeStandard, CultureInfo.InvariantCulture)).Trim() + "\" ");
                                         }
                                     }
                                 }

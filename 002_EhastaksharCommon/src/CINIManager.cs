@@ -70,8 +70,9 @@ namespace EhastaksharCommon
                 GetPrivateProfileString(Section, Key, "", result, 255, INIPath);
                 if (result.ToString().Trim().Length == 0)
                 {
-                    // The default is appended rather than assigned, so a whitespace-only value
-                    // such as "  " with default "10" returns "  10".
+                    // The default replaces a blank or whitespace-only value, so "  " with default
+                    // "10" returns "10".
+                    result.Length = 0;
                     result.Append(Default);
                 }
             }

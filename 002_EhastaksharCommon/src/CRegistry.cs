@@ -72,7 +72,7 @@ namespace EhastaksharCommon
                 int i = 0;
                 foreach (string strDataKey in strKeyValConfigList)
                 {
-                    strReturnValues.SetValue(reg.GetValue(strDataKey), i);
+                    strReturnValues.SetValue(reg.GetValue(strDataKey).ToString(), i);
                     ++i;
                 }
                 strReturnValueArray = strReturnValues;

@@ -1287,7 +1287,8 @@ namespace EhastaksharCommon
         /// mode: "N" or null reads and fills in a default, "R" reads and then reports the storage
         /// mode, and "Y" writes the caller's FileName, or a default when it is empty. strType
         /// selects where the storage flag is read from and which default applies. Returns 1 or -1
-        /// for the "R" probe and 0 otherwise, and FileName carries the resolved path back.
+        /// for the "R" probe and 0 otherwise, and FileName carries the resolved path back; -1 and
+        /// FileName unchanged when the installation directory cannot be read from the registry.
         /// </summary>
         public static int GetPath(string FilePath, string Section, string Key, ref string FileName, string OnlySetPath, string strType)
         {
@@ -1312,12 +1313,13 @@ namespace EhastaksharCommon
                 // instance whichever module the caller uses. All later INI paths and default
                 // folders are built from it.
                 int errcode1 = CRegistry.GetKeyValue(EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).EhastaksharRegPath, "Installation Directory", ref strRegPath);
-                // A nonzero result is treated as failure, so the user is told and the application
-                // is asked to exit.
+                // A nonzero result is treated as failure, so the user is told, the application
+                // is asked to exit and the call returns -1 without reading or writing any path.
                 if (errcode1 != 0)
                 {
                     MessageBox.Show("Invalid Registry Value: Installation Directory");
                     Application.Exit();
+                    return -1;
                 }
                 else
                 {

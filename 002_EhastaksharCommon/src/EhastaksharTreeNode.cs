@@ -35,6 +35,7 @@ namespace EhastaksharCommon
             : base(text)
         {
             DisplayText = text;
+            m_objMenuType = p_mntMenuType;
         }
         #region Properties
 

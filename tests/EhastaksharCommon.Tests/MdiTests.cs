@@ -24,7 +24,8 @@ namespace EhastaksharCommon.Tests
             using (Form l_frmMdi = new Form { IsMdiContainer = true })
             {
                 TreeNode l_tnRoot = new TreeNode("Menu");
-                EhastaksharTreeNode l_tnWindows = new EhastaksharTreeNode("Windows");
+                EhastaksharTreeNode l_tnWindows = new EhastaksharTreeNode("Windows", MenuType.WindowListForm);
+                Assert.Equal(MenuType.WindowListForm, l_tnWindows.AppMenuType);
                 l_tnRoot.Nodes.Add(l_tnWindows);
                 l_objCommon.EhastaksharMDI = l_frmMdi;
                 l_objCommon.WindowHandler = new CWindowHandler(l_tnWindows);

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Data;
+using System.Globalization;
+using System.Threading;
 using EhastaksharCommon;
 using EhastaksharCommon.CustomControls;
 using Xunit;
@@ -150,6 +152,19 @@ namespace EhastaksharCommon.Tests
 
             Assert.Equal("<Master><ROW ClientCode=\"C1\" ClientName=\"New &lt;Co&gt;\" TradeDate=\"20240305\" /></Master>",
                          Common.PrepareXML(DBOperation.Insert, DateFormat.ShortDate, l_dt));
+            // A long date keeps its afternoon hour in a culture without AM/PM designators.
+            l_dt.Rows[0]["TradeDate"] = new DateTime(2024, 3, 5, 14, 30, 15, 250);
+            CultureInfo l_ciSaved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = NoDesignators();
+            try
+            {
+                Assert.Equal("<Master><ROW ClientCode=\"C1\" ClientName=\"New &lt;Co&gt;\" TradeDate=\"20240305 14:30:15.250\" /></Master>",
+                             Common.PrepareXML(DBOperation.Insert, DateFormat.LongDate, l_dt));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = l_ciSaved;
+            }
             Assert.Equal("<Master><ROW ClientCodeOld=\"C1\" ClientCodeNew=\"C1\" ClientNameOld=\"Old &amp; Co\" ClientNameNew=\"New &lt;Co&gt;\" " +
                          "TradeDateOld=\"20240305\" TradeDateNew=\"20240305\" /></Master>",
                          Common.PrepareXML(DBOperation.Update, DateFormat.ShortDate, l_dt, true));
@@ -157,6 +172,25 @@ namespace EhastaksharCommon.Tests
             Assert.Equal("<Master><ROW ClientCode=\"C1\" ClientName=\"New &lt;Co&gt;\" /></Master>",
                          Common.PrepareXML(DBOperation.Delete, DateFormat.LongDate, l_dt));
             Assert.Equal("<Master><ROW /></Master>", Common.PrepareXML(DBOperation.Select, DateFormat.ShortDate, l_dt));
+        }
+
+        /// <summary>The current culture with empty AM and PM designators, as some regional settings have.</summary>
+        internal static CultureInfo NoDesignators()
+        {
+            CultureInfo l_ciCulture = (CultureInfo)Thread.CurrentThread.CurrentCulture.Clone();
+            l_ciCulture.DateTimeFormat.AMDesignator = "";
+            l_ciCulture.DateTimeFormat.PMDesignator = "";
+            return l_ciCulture;
+        }
+
+        [Fact]
+        public void LegendsReportAFailedProcedureCall()
+        {
+            object l_objLegends = Activator.CreateInstance(typeof(CCommon).Assembly.GetType("EhastaksharCommon.UI.Class.CLegends"));
+            object[] l_aArgs = { new Hashtable { { "WindowName", "Clients" } }, DateFormat.ShortDate, "stp_GetLegends", null, null };
+            Assert.Equal(-1L, l_objLegends.GetType().GetMethod("GetData").Invoke(l_objLegends, l_aArgs));
+            Assert.Null(l_aArgs[3]);
+            Assert.Contains("stp_GetLegends", (string)l_aArgs[4]);
         }
 
         [Fact]

@@ -66,6 +66,22 @@ namespace EhastaksharCommon.Tests
         }
 
         [Fact]
+        public void J13_GetPathStopsWhenTheInstallationDirectoryCannotBeRead()
+        {
+            string l_sRegPath = EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).EhastaksharRegPath;
+            Assert.Equal(0, CRegistry.CreateSubKeys(l_sRegPath + "Paths"));
+            Assert.Equal(0, CRegistry.SetKeyValue(l_sRegPath + "Paths", "Download", "/reg/download"));
+            Assert.Equal(0L, CRegistry.DeleteKeyValue(l_sRegPath, "Installation Directory"));
+            string l_sName = "";
+            int l_iResult = 0;
+
+            Assert.Equal("Invalid Registry Value: Installation Directory", UserInput.AnswerMessageBox(
+                () => l_iResult = EhastaksharConstant.GetPath(l_sRegPath + "Paths", "Paths", "Download", ref l_sName, "N", "A")));
+            Assert.Equal(-1, l_iResult);
+            Assert.Equal("", l_sName);
+        }
+
+        [Fact]
         public void J14_RegistryKeysAndValues()
         {
             string l_sKey = TestKey + @"\Registry";
@@ -79,6 +95,10 @@ namespace EhastaksharCommon.Tests
             Assert.Equal("127.0.0.1", l_sValue);
             Assert.Equal(0, CRegistry.GetKeysData(l_sKey, new[] { "Server" }, ref l_asNames));
             Assert.Equal(new[] { "Ehastakshar" }, l_asNames);
+            Microsoft.Win32.Registry.LocalMachine.OpenSubKey(l_sKey, true).SetValue("Port", 1433, Microsoft.Win32.RegistryValueKind.DWord);
+            Assert.Equal(0, CRegistry.GetKeysData(l_sKey, new[] { "Server", "Database" }, ref l_asNames));
+            Assert.Equal(new[] { "1433" }, l_asNames);
+            Microsoft.Win32.Registry.LocalMachine.OpenSubKey(l_sKey, true).DeleteValue("Port");
             Assert.Equal(0, CRegistry.CreateSubKey(l_sKey, "Versions"));
             Assert.Equal(0, CRegistry.GetSubKeyNames(l_sKey, ref l_asNames));
             Assert.Equal("Versions", Assert.Single(l_asNames), true); // Mono's registry keeps key names in lower case

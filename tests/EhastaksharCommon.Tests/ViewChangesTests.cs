@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using EhastaksharCommon.UI.Forms;
@@ -13,12 +15,16 @@ namespace EhastaksharCommon.Tests
     public class ViewChangesTests
     {
         /// <summary>Orders: Id marked Unique, Qty Updatable; the stored table adds IsDeleted last.</summary>
-        private static DataTable Orders(bool p_vbolStored)
+        private static DataTable Orders(bool p_vbolStored, bool p_vbolDueOn = false)
         {
             DataTable l_dt = new DataTable("Orders");
             l_dt.Columns.Add("Id", typeof(int)).ExtendedProperties["Unique"] = "Y";
             l_dt.Columns.Add("Qty", typeof(int)).ExtendedProperties["Updatable"] = "Y";
             l_dt.Columns.Add("Name", typeof(string));
+            if (p_vbolDueOn)
+            {
+                l_dt.Columns.Add("DueOn", typeof(DateTime)).ExtendedProperties["Updatable"] = "Y";
+            }
             if (p_vbolStored)
             {
                 l_dt.Columns.Add("IsDeleted", typeof(bool));
@@ -93,6 +99,33 @@ namespace EhastaksharCommon.Tests
                 Assert.False(Assert.Single(l_lstRaised).Canceled);
                 Assert.Equal("<Master><ROW IdOld=\"1\" IdNew=\"1\" QtyOld=\"6\" QtyNew=\"8\" /></Master>", l_lstRaised[0].XMLData);
             }
+        }
+
+        [Fact]
+        public void J18_OverrideWritesAfternoonDatesThatReadBackTheSame()
+        {
+            DataTable l_dtStored = Orders(true, true), l_dtOriginal = Orders(false, true), l_dtEdited = Orders(false, true);
+            l_dtStored.Rows.Add(1, 6, "Tea", new DateTime(2024, 3, 5, 14, 30, 0), false);
+            l_dtOriginal.Rows.Add(1, 5, "Tea", new DateTime(2024, 3, 5, 9, 0, 0));
+            l_dtEdited.Rows.Add(1, 8, "Tea", new DateTime(2024, 3, 5, 17, 45, 10));
+            List<ViewChangesEventArgs> l_lstRaised = new List<ViewChangesEventArgs>();
+            CultureInfo l_ciSaved = Thread.CurrentThread.CurrentCulture;
+            using (frmViewChanges l_frm = new frmViewChanges { CurrentDbData = l_dtStored, OriginalData = l_dtOriginal, CurrentModifiedData = l_dtEdited, DatabaseOperation = DBOperation.Update })
+            {
+                l_frm.AfterUserAction += (s, e) => l_lstRaised.Add(e);
+                l_frm.Show();
+                Thread.CurrentThread.CurrentCulture = ServicesTests.NoDesignators();
+                try
+                {
+                    ((Button)l_frm.Controls.Find("btnOverride", true)[0]).PerformClick();
+                }
+                finally
+                {
+                    Thread.CurrentThread.CurrentCulture = l_ciSaved;
+                }
+            }
+            Assert.Equal("<Master><ROW IdOld=\"1\" IdNew=\"1\" QtyOld=\"6\" QtyNew=\"8\" DueOnOld=\"20240305 14:30:00.000\" DueOnNew=\"20240305 17:45:10.000\" /></Master>",
+                         Assert.Single(l_lstRaised).XMLData);
         }
 
         [Fact]

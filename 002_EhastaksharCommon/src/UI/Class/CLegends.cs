@@ -49,7 +49,7 @@ namespace EhastaksharCommon.UI.Class
 
             }
 
-            lvntReturnLog = 0;
+            p_rstrReturnMsg = lvstrExceptMsg;
 
             return lvntReturnLog;
         }

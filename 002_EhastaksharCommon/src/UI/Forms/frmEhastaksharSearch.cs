@@ -1298,6 +1298,7 @@ namespace EhastaksharCommon.UI.Forms
                                     "Ehastakshar Common\\Ehastakshar Search", "",
                                     "", l_sMsg, null);
                 this.Close();
+                return;
             }
             SetData();
 

@@ -922,8 +922,8 @@ namespace EhastaksharCommon.UI.Forms
         {
             StringBuilder strbTransStr = new StringBuilder("");
             bool bUpdatableCol;
-            // 12-hour clock with an AM/PM designator, used for both Old and New date values.
-            string strDT = "yyyyMMdd hh:mm:ss.fff tt";
+            // 24-hour clock in the invariant culture, used for both Old and New date values.
+            string strDT = "yyyyMMdd HH:mm:ss.fff";
 
             strbTransStr.Append("<Master>");
             // Steps by three from the first row of each group, relying on the layout built at
@@ -977,11 +977,11 @@ namespace EhastaksharCommon.UI.Forms
                                         {
                                             if (m_dtChanges.Rows[iRow][i].GetType() != typeof(System.DBNull))
                                             {
-                                                strbTransStr.Append(m_dtChanges.Columns[i].ColumnName + "Old=\"" + CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).FormatXMLData(((DateTime)m_dtChanges.Rows[iRow][i]).ToString(strDT)) + "\" ");
+                                                strbTransStr.Append(m_dtChanges.Columns[i].ColumnName + "Old=\"" + CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).FormatXMLData(((DateTime)m_dtChanges.Rows[iRow][i]).ToString(strDT, System.Globalization.CultureInfo.InvariantCulture)) + "\" ");
                                             }
                                             if (m_dtChanges.Rows[iRow + 2][i].GetType() != typeof(System.DBNull))
                                             {
-                                                strbTransStr.Append(m_dtChanges.Columns[i].ColumnName + "New=\"" + CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).FormatXMLData(((DateTime)m_dtChanges.Rows[iRow + 2][i]).ToString(strDT)) + "\" ");
+                                                strbTransStr.Append(m_dtChanges.Columns[i].ColumnName + "New=\"" + CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).FormatXMLData(((DateTime)m_dtChanges.Rows[iRow + 2][i]).ToString(strDT, System.Globalization.CultureInfo.InvariantCulture)) + "\" ");
                                             }
                                         }
                                     }
