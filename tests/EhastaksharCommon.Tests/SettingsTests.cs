@@ -77,6 +77,8 @@ namespace EhastaksharCommon.Tests
 
             Assert.Equal("Invalid Registry Value: Installation Directory", UserInput.AnswerMessageBox(
                 () => l_iResult = EhastaksharConstant.GetPath(l_sRegPath + "Paths", "Paths", "Download", ref l_sName, "N", "A")));
+            // Application.Exit posted a quit message: take it here, so that it ends no later test's message box
+            System.Windows.Forms.Application.DoEvents();
             Assert.Equal(-1, l_iResult);
             Assert.Equal("", l_sName);
         }
