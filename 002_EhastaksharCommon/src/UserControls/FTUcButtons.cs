@@ -47,6 +47,18 @@ namespace EhastaksharCommon.UserControls
         /// </summary>
         private Point[] m_arrSlots;
 
+        private Point[] Slots
+        {
+            get
+            {
+                if (m_arrSlots == null)
+                {
+                    m_arrSlots = new Point[] { btnRefresh.Location, btnReset.Location, btnInsert.Location, btnDelete.Location, btnApply.Location, btnClose.Location };
+                }
+                return m_arrSlots;
+            }
+        }
+
         #endregion
 
         #region Constructors
@@ -160,18 +172,14 @@ namespace EhastaksharCommon.UserControls
         /// </summary>
         public void OfVisible(String as_button, Boolean as_onoff)
         {
-            if (m_arrSlots == null)
-            {
-                m_arrSlots = new Point[] { btnRefresh.Location, btnReset.Location, btnInsert.Location, btnDelete.Location, btnApply.Location, btnClose.Location };
-            }
             SetbtnVisibleFalse();
             // Every button goes back to its slot, whatever an earlier call moved.
-            btnRefresh.Location = m_arrSlots[0];
-            btnReset.Location = m_arrSlots[1];
-            btnInsert.Location = m_arrSlots[2];
-            btnDelete.Location = m_arrSlots[3];
-            btnApply.Location = m_arrSlots[4];
-            btnClose.Location = m_arrSlots[5];
+            btnRefresh.Location = Slots[0];
+            btnReset.Location = Slots[1];
+            btnInsert.Location = Slots[2];
+            btnDelete.Location = Slots[3];
+            btnApply.Location = Slots[4];
+            btnClose.Location = Slots[5];
             // For a single button name, Enabled and Visible both follow as_onoff. The preset names
             // further down fall through this switch untouched and ignore as_onoff.
             switch (as_button)
@@ -305,16 +313,12 @@ namespace EhastaksharCommon.UserControls
             // does not shift them.
             Int64 refreshloc, resetloc, insertloc, deleteloc, applyloc, closeloc;
 
-            if (m_arrSlots == null)
-            {
-                m_arrSlots = new Point[] { btnRefresh.Location, btnReset.Location, btnInsert.Location, btnDelete.Location, btnApply.Location, btnClose.Location };
-            }
-            refreshloc = m_arrSlots[0].X;
-            insertloc = m_arrSlots[2].X;
-            applyloc = m_arrSlots[4].X;
-            closeloc = m_arrSlots[5].X;
-            resetloc = m_arrSlots[1].X;
-            deleteloc = m_arrSlots[3].X;
+            refreshloc = Slots[0].X;
+            insertloc = Slots[2].X;
+            applyloc = Slots[4].X;
+            closeloc = Slots[5].X;
+            resetloc = Slots[1].X;
+            deleteloc = Slots[3].X;
 
             // Only Refresh shown, which is how OfVisible("btnRefresh", true) ends. Refresh takes
             // the Close slot, moving it from X 3 to 316.
