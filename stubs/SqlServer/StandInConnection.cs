@@ -1,5 +1,5 @@
 // Stand-in for SQL Server: a connection to a SQLite file. A new file gets its tables from the
-// schema shipped with the main code (002_EhastaksharCommon/Database/*.sql).
+// schema shipped with the main code (EhastaksharCommon/Database/*.sql).
 using System;
 using System.Data;
 using System.Data.Common;

@@ -1,5 +1,5 @@
 // Stand-in for SQL Server: the stored procedures the application calls, each run as plain SQL over
-// the tables of the shipped schema (002_EhastaksharCommon/Database). A procedure that runs answers
+// the tables of the shipped schema (EhastaksharCommon/Database). A procedure that runs answers
 // @ReturnCode 0.
 using System;
 using System.Collections.Generic;
