@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using CAPICOM;
-using EhastaksharCommon.ProcessClasses;
 using System.IO;
 using XceedZipLib;
 using System.Diagnostics;
@@ -16,9 +15,6 @@ namespace EhastaksharCommon.ProcessClasses
 {
     public class cVerifySign
     {
-        private const int ZipSuccess = 0;
-        private const int ZipIncorrectPassword = 527;
-
         public cVerifySign()
         {
         }
@@ -51,12 +47,11 @@ namespace EhastaksharCommon.ProcessClasses
                     oEncryptedData.Decrypt(sEncryptedMessage);
                     sDecryptedMessage = oEncryptedData.Content;
                 }
-                oEncryptedData = null;
                 return true;
             }
             catch (Exception Ex)
             {
-                MessageBox.Show("Error in main exception in DecryptMessage() with ... " + Ex.Message.ToString());
+                MessageBox.Show("Error in main exception in DecryptMessage() with ... " + Ex.Message);
                 return false;
             }
         }
@@ -80,7 +75,7 @@ namespace EhastaksharCommon.ProcessClasses
                 }
                 else
                 {
-                    sUidNPwd = sUserID.ToString() + sPassword.ToString();
+                    sUidNPwd = sUserID + sPassword;
                     if (HashAlgorithm < 0)
                     {
                         oHashData.Algorithm = CAPICOM_HASH_ALGORITHM.CAPICOM_HASH_ALGORITHM_SHA1;
@@ -125,7 +120,6 @@ namespace EhastaksharCommon.ProcessClasses
                 String sReceivedData = null;
 
                 SignedData oSignData = new SignedDataClass();
-                CAPICOM.Attribute oSignAttribute = new AttributeClass();
                 Signer oSigner = new SignerClass();
                 Certificate oCertificate = new Certificate();
 
@@ -134,16 +128,16 @@ namespace EhastaksharCommon.ProcessClasses
                     sOriginalFName = sOriginalFName.Replace("_Signature", "");
                     if ((sOriginalFName.Length == 0) | (sChildPath.Length == 0))
                     {
-                        throw new ApplicationException(String.Format("Signature file- {0} or original File- {1} not Found.", sFingerprintFName.ToString(), sOriginalFName.ToString()));
+                        throw new ApplicationException(String.Format("Signature file- {0} or original File- {1} not Found.", sFingerprintFName, sOriginalFName));
                     }
                     //NB Code for reading and calling _Signature file
                     if (!this.ReadFile(sChildPath, ref sSignedData, bBinaryEncoding))
                     {
-                        throw new ApplicationException(String.Format("Signature file- {0} cannot be accessed.", sChildPath.ToString()));
+                        throw new ApplicationException(String.Format("Signature file- {0} cannot be accessed.", sChildPath));
                     }
                     if (!this.ReadFile(sOriginalFName, ref sReceivedData, bBinaryEncoding))
                     {
-                        throw new ApplicationException(String.Format("Original file- {0} cannot be accessed.", sOriginalFName.ToString()));
+                        throw new ApplicationException(String.Format("Original file- {0} cannot be accessed.", sOriginalFName));
                     }
                     if (bUidNPwdGiven == true)
                     {
@@ -164,12 +158,12 @@ namespace EhastaksharCommon.ProcessClasses
                     if (dtVerifyingCertificateValidToDate < System.DateTime.Today)
                     {
                         sValidTill = "Certificate Expired on '" + dtVerifyingCertificateValidToDate.ToString("dd/MM/yyyy") + "'";
-                        VerifyErr = "File: " + sOriginalFName.ToString() + " is verified using expired signature. " + sValidTill;
+                        VerifyErr = "File: " + sOriginalFName + " is verified using expired signature. " + sValidTill;
                     }
                     else
                     {
                         sValidTill = "Certificate valid until '" + dtVerifyingCertificateValidToDate.ToString("dd/MM/yyyy") + "'";
-                        VerifyErr = "File: " + sOriginalFName.ToString() + " is verified. " + sValidTill;
+                        VerifyErr = "File: " + sOriginalFName + " is verified. " + sValidTill;
                     }
                 }
                 else
@@ -177,7 +171,7 @@ namespace EhastaksharCommon.ProcessClasses
                     //NB Code for reading and calling _Signature file
                     if (!this.ReadFile(sChildPath, ref sSignedData, bBinaryEncoding))
                     {
-                        throw new ApplicationException(String.Format("Signature file- {0} cannot be accessed.", sChildPath.ToString()));
+                        throw new ApplicationException(String.Format("Signature file- {0} cannot be accessed.", sChildPath));
                     }
                     if ((bUnZipfile == false) && (bDecryptFile == true)
                         && (bUidNPwdGiven == true))
@@ -195,12 +189,12 @@ namespace EhastaksharCommon.ProcessClasses
                     if (dtVerifyingCertificateValidToDate < System.DateTime.Today)
                     {
                         sValidTill = "Certificate Expired on '" + dtVerifyingCertificateValidToDate.ToString("dd/MM/yyyy") + "'";
-                        VerifyErr = "File: " + sFingerprintFName.ToString() + " is verified using expired signature. " + sValidTill;
+                        VerifyErr = "File: " + sFingerprintFName + " is verified using expired signature. " + sValidTill;
                     }
                     else
                     {
                         sValidTill = "Certificate valid until '" + dtVerifyingCertificateValidToDate.ToString("dd/MM/yyyy") + "'";
-                        VerifyErr = "File: " + sFingerprintFName.ToString() + " is verified. " + sValidTill;
+                        VerifyErr = "File: " + sFingerprintFName + " is verified. " + sValidTill;
                     }
 
                     sReceivedData = oSignData.Content;
@@ -250,7 +244,6 @@ namespace EhastaksharCommon.ProcessClasses
                             throw new ApplicationException(String.Format("File name '{0}' in the message does not lie within the temp directory.", sFileName));
                         }
                         sOriginalFName = sTargetFName;
-                        TempBackupFile = null;
                     }
                     if (!WriteFile(sOriginalFName, sReceivedData, bBinaryEncoding))
                     {
@@ -277,14 +270,14 @@ namespace EhastaksharCommon.ProcessClasses
                 }
                 catch (Exception Ex)
                 {
-                    VerifyErr = VerifyErr + "But unable to open file due to reason: " + Ex.Message.ToString();
+                    VerifyErr = VerifyErr + "But unable to open file due to reason: " + Ex.Message;
                     throw new ApplicationException(string.Format("Cannot open data file- {0} to read.", sOriginalFName), Ex);
                 }
                 return true;
             }
             catch (Exception Ex)
             {
-                MessageBox.Show("Error in main exception in VerifyFile() with .. " + Ex.Message.ToString());
+                MessageBox.Show("Error in main exception in VerifyFile() with .. " + Ex.Message);
                 return false;
             }
         }
@@ -314,13 +307,13 @@ namespace EhastaksharCommon.ProcessClasses
                 oXceedZip.UnzipToFolder = oDirInfo.FullName;
                 oXceedZip.ZipFilename = sZipFileName;
                 exStatus = oXceedZip.Unzip();
-                if ((int)exStatus == ZipSuccess)
+                if (exStatus == xcdError.xerSuccess)
                 {
                     foreach (FileInfo oEachSourceFile in oDirInfo.GetFiles())
                     {
                         if (oEachSourceFile.Name.Replace(oEachSourceFile.Extension, "") == oSourceFileInfo.Name.Replace(oSourceFileInfo.Extension, ""))
                         {
-                            sExtractedFileName = oEachSourceFile.FullName.ToString();
+                            sExtractedFileName = oEachSourceFile.FullName;
                             break;
                         }
                     }
@@ -328,7 +321,7 @@ namespace EhastaksharCommon.ProcessClasses
                 }
                 else
                 {
-                    if ((int)exStatus != ZipIncorrectPassword)
+                    if (exStatus != xcdError.xerWrongPassword)
                     {
                         MessageBox.Show(oXceedZip.GetErrorDescription(xcdValueType.xvtError, (int)exStatus));
                     }
@@ -341,7 +334,7 @@ namespace EhastaksharCommon.ProcessClasses
             }
             catch (Exception Ex)
             {
-                throw new ApplicationException(string.Format("Error while unzipping file {0} with error.. {1}", sZipFileName, Ex.Message.ToString()), Ex);
+                throw new ApplicationException(string.Format("Error while unzipping file {0} with error.. {1}", sZipFileName, Ex.Message), Ex);
             }
         }
 
@@ -350,7 +343,6 @@ namespace EhastaksharCommon.ProcessClasses
             try
             {
                 FileInfo oFileInfo = new System.IO.FileInfo(sInputFileName);
-                sContent = "";
                 sContent = null;
                 if (!oFileInfo.Exists)
                 {
@@ -380,7 +372,7 @@ namespace EhastaksharCommon.ProcessClasses
             }
             catch (Exception Ex)
             {
-                MessageBox.Show("Error in main exception in ReadFile() with ... " + Ex.Message.ToString());
+                MessageBox.Show("Error in main exception in ReadFile() with ... " + Ex.Message);
                 return false;
             }
 
@@ -413,7 +405,7 @@ namespace EhastaksharCommon.ProcessClasses
             }
             catch (Exception Ex)
             {
-                MessageBox.Show("Error in main exception in WriteFile() with ... " + Ex.Message.ToString());
+                MessageBox.Show("Error in main exception in WriteFile() with ... " + Ex.Message);
                 return false;
             }
         }
@@ -453,7 +445,7 @@ namespace EhastaksharCommon.ProcessClasses
                 String sLoginUid;
                 String sLoginPwd;
 
-                sUidPwd = System.Text.Encoding.Default.GetString(UidPwd).ToString();
+                sUidPwd = System.Text.Encoding.Default.GetString(UidPwd);
                 sLoginUid = sUidPwd.Substring(0, iUidPwdLen);
                 sLoginPwd = sUidPwd.Substring(iUidPwdLen, iUidPwdLen);
                 if (sLoginUid != sUid)
