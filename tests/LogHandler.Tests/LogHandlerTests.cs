@@ -17,11 +17,18 @@ namespace LogHandler.Tests
             {
                 if (File.Exists(path))
                 {
-                    string text = File.ReadAllText(path);
+                    string text = ReadShared(path);
                     if (text.Contains(marker)) return text;
                 }
             }
-            return File.Exists(path) ? File.ReadAllText(path) : "";
+            return File.Exists(path) ? ReadShared(path) : "";
+        }
+
+        /// <summary>Reads the log as the writer shares it: File.ReadAllText would refuse the writer's append meanwhile.</summary>
+        private static string ReadShared(string path)
+        {
+            using (var reader = new StreamReader(new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                return reader.ReadToEnd();
         }
 
         private static string NewTempDir()
