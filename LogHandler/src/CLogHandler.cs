@@ -7,7 +7,6 @@
  * file path, an event log name, or an open SqlConnection or OleDbConnection object.
  */
 using System;
-using System.Text;
 
 namespace LogHandler
 {
@@ -15,10 +14,10 @@ namespace LogHandler
     {
         private FileLogHandler m_objFileLogHandler;
         private LogMode m_enumLogMode;
-        private DatabaseProvider m_enumDbtypes;
+        private DatabaseProvider m_enumDbProvider;
         private string m_sUserName=null;
         private string m_sEventSource=null;
-        private object m_sLogName=null;
+        private object m_objLogName=null;
         private string m_sApplicationId=null;
 
         public CLogHandler()
@@ -41,8 +40,8 @@ namespace LogHandler
         }
         public DatabaseProvider DbProvider
         {
-            set { m_enumDbtypes = value; }
-            get { return m_enumDbtypes; }
+            set { m_enumDbProvider = value; }
+            get { return m_enumDbProvider; }
         }
         public string UserName
         {
@@ -56,8 +55,8 @@ namespace LogHandler
         /// </summary>
         public object LogName
         {
-            set { m_sLogName = value; }
-            get { return m_sLogName; }
+            set { m_objLogName = value; }
+            get { return m_objLogName; }
         }
         public string ApplicationId
         {
@@ -82,34 +81,32 @@ namespace LogHandler
             long lStatus = 0;
             try
             {
-                // Compares on the enum's numeric value: WriteToFile is 1, WriteToDB is 2 and
-                // WriteToEventLog is 3.
-                switch ((Convert.ToInt16(m_enumLogMode)))
+                switch (m_enumLogMode)
                 {
-                    case 1: //1 LogMode.WriteToFile
+                    case LogMode.WriteToFile:
                         {
-                            CLogDetail LogDetailStruct = new CLogDetail(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException);
-                            m_objFileLogHandler.WriteToFile(LogDetailStruct);
+                            CLogDetail objLogDetail = new CLogDetail(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException);
+                            m_objFileLogHandler.WriteToFile(objLogDetail);
                             // Read right after queuing, before the writer thread has seen the
                             // entry.
-                            lStatus = LogDetailStruct.Status;
+                            lStatus = objLogDetail.Status;
                             break;
                         }
-                    case 2: //2 LogMode.WriteToDB
+                    case LogMode.WriteToDB:
                         {
                             WriteToDatabase(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException, ref lStatus);
                             break;
                         }
-                    case 3: //3 LogMode.WriteToEventLog
+                    case LogMode.WriteToEventLog:
                         {
                             WriteToEventLog(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException, ref lStatus);
                             break;
                         }
-                    default: //1 LogMode.WriteToFile
+                    default:
                         {
-                            CLogDetail LogDetailStruct = new CLogDetail(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException);
-                            m_objFileLogHandler.WriteToFile(LogDetailStruct);
-                            lStatus = LogDetailStruct.Status;
+                            CLogDetail objLogDetail = new CLogDetail(p_vsErrorSource, p_vsErrorModuleName, p_vsSeverityLevel, p_vsErrorNumber, p_vsErrorDescription, p_vobjException);
+                            m_objFileLogHandler.WriteToFile(objLogDetail);
+                            lStatus = objLogDetail.Status;
                             break;
                         }
                 }
@@ -118,9 +115,6 @@ namespace LogHandler
             catch (Exception)
             {
                 return -1;
-            }
-            finally
-            {
             }
         }
 
@@ -147,16 +141,16 @@ namespace LogHandler
                 };
                 // With DbProvider left at 0, neither case matches, so nothing is inserted or
                 // queued and lStatus stays 0.
-                switch ((Convert.ToInt16(m_enumDbtypes)))
+                switch (m_enumDbProvider)
                 {
-                    case 1: //1 DatabaseProvider.Sql
+                    case DatabaseProvider.Sql:
                         {
                             // The names @p0 to @p10 match the index that OpenSql appends to each
                             // parameter name.
                             this.OpenSql("Insert into tblErrorLog values( @p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", lstrValues);
                             break;
                         }
-                    case 2: //2 DatabaseProvider.OLEDB
+                    case DatabaseProvider.OLEDB:
                         {
                             // OLE DB binds parameters by position, so only the order of lstrValues
                             // matters.
@@ -190,7 +184,7 @@ namespace LogHandler
                 // source is created only when it is missing.
                 if (!System.Diagnostics.EventLog.SourceExists(m_sEventSource == null ? "AppException" : m_sEventSource))
                 {
-                    System.Diagnostics.EventLog.CreateEventSource(m_sEventSource == null ? "AppException" : m_sEventSource, m_sLogName == null ? "Application" : Convert.ToString(m_sLogName));
+                    System.Diagnostics.EventLog.CreateEventSource(m_sEventSource == null ? "AppException" : m_sEventSource, m_objLogName == null ? "Application" : Convert.ToString(m_objLogName));
                 }
 
                 // There is no time line here because the event log records each entry's time
@@ -242,7 +236,7 @@ namespace LogHandler
                 // The connection comes from LogName and belongs to the caller. It must already be
                 // open, because this method neither opens nor closes it, and only the command is
                 // disposed.
-                objDBConnection = (System.Data.SqlClient.SqlConnection)m_sLogName;
+                objDBConnection = (System.Data.SqlClient.SqlConnection)m_objLogName;
                 objDBRecordSetCommand = new System.Data.SqlClient.SqlCommand(sSqlQuery, objDBConnection);
                 for (int iIndex = 0; iIndex < p_vsValues.Length; iIndex++)
                 {
@@ -272,7 +266,7 @@ namespace LogHandler
             try
             {
                 // As in OpenSql, the caller's open connection is used and is left open.
-                objDBConnection = (System.Data.OleDb.OleDbConnection)m_sLogName;
+                objDBConnection = (System.Data.OleDb.OleDbConnection)m_objLogName;
                 objDBRecordSetCommand = new System.Data.OleDb.OleDbCommand(sOLEDBQuery, objDBConnection);
                 for (int iIndex = 0; iIndex < p_vsValues.Length; iIndex++)
                 {

@@ -11,13 +11,12 @@ using System;
 using System.Text;
 using System.IO;
 using System.Collections.Generic;
-using System.Security.Cryptography;
 
 namespace LogHandler
 {
     internal class FileLogHandler
     {
-        private System.Threading.Thread m_thrdDFileLogWritter;
+        private System.Threading.Thread m_thrdFileLogWriter;
         /// <summary>
         /// Entries waiting for the writer thread. It is only touched while holding m_objSynch,
         /// because callers add from their own threads while the writer copies and clears it.
@@ -38,8 +37,8 @@ namespace LogHandler
             m_objPendingLogs = new List<CLogDetail>();
             // The thread is a foreground thread by default, so it keeps the process running until
             // StopThread is called.
-            m_thrdDFileLogWritter = new System.Threading.Thread(FileLogWrite); // Initialize thread with function FileLogWrite()
-            m_thrdDFileLogWritter.Start();
+            m_thrdFileLogWriter = new System.Threading.Thread(FileLogWrite); // Initialize thread with function FileLogWrite()
+            m_thrdFileLogWriter.Start();
             m_objLogHandler = p_vobjLogHandler; // Set LogHandler object to internal object
         }
 
@@ -175,13 +174,12 @@ namespace LogHandler
                 // while the file is open once.
                 using (System.IO.FileStream lobjFileStream = new System.IO.FileStream(lsFilePath, System.IO.FileMode.Append, System.IO.FileAccess.Write, System.IO.FileShare.ReadWrite))
                 {
-                    System.IO.StreamWriter STRWRITE = new System.IO.StreamWriter(lobjFileStream);
+                    System.IO.StreamWriter lobjStreamWriter = new System.IO.StreamWriter(lobjFileStream);
                     for (int iIndex = 0; iIndex < lstrLogDetails.Length; iIndex++)
                     {
-                        STRWRITE.WriteLine(lstrLogDetails[iIndex]);
+                        lobjStreamWriter.WriteLine(lstrLogDetails[iIndex]);
                     }
-                    STRWRITE.Close();
-                    lobjFileStream.Dispose();
+                    lobjStreamWriter.Close();
                 }
             }
             catch (Exception)
@@ -242,19 +240,16 @@ namespace LogHandler
                     // matching Deny rule is treated as writable.
                     if (rule.AccessControlType == System.Security.AccessControl.AccessControlType.Deny)
                     {
-                        if (rule.AccessControlType == System.Security.AccessControl.AccessControlType.Deny)
+                        if
+                        (
+                            rule.FileSystemRights.ToString().ToLower().Contains("writedata") ||
+                            rule.FileSystemRights.ToString().ToLower().Contains("writeattributes") ||
+                            rule.FileSystemRights.ToString().ToLower().Contains("writeextendedattributes") ||
+                            rule.FileSystemRights.ToString().ToLower().Contains("appenddata") ||
+                            rule.FileSystemRights.ToString().ToLower().Contains("write")
+                          )
                         {
-                            if
-                            (
-                                rule.FileSystemRights.ToString().ToLower().Contains("writedata") ||
-                                rule.FileSystemRights.ToString().ToLower().Contains("writeattributes") ||
-                                rule.FileSystemRights.ToString().ToLower().Contains("writeextendedattributes") ||
-                                rule.FileSystemRights.ToString().ToLower().Contains("appenddata") ||
-                                rule.FileSystemRights.ToString().ToLower().Contains("write")
-                              )
-                            {
-                                return false;
-                            }
+                            return false;
                         }
                     }
                 }
