@@ -9,7 +9,7 @@ namespace CallaLio
         /// <summary>
         ///     Serves as the name of database server.
         /// </summary>
-            private string m_sServerName;
+        private string m_sServerName;
 
         /// <summary> Holds name of a database. </summary>
         private string m_sDatabaseName;

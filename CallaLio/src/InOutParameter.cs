@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Data;
 
 namespace CallaLio
@@ -27,7 +26,7 @@ namespace CallaLio
         /// <summary> Holds name of InOutParameter. </summary>
         private string m_sName;
         private readonly string m_sIn = "I";
-        private readonly string m_Out = "O";
+        private readonly string m_sOut = "O";
 
         /// <summary> Holds the size of InOutParameter. </summary>
         private int m_iSizeValue;
@@ -73,7 +72,7 @@ namespace CallaLio
 		{
 			get
 			{
-				return m_Out;
+				return m_sOut;
 			}
 		}
 
