@@ -71,9 +71,9 @@ namespace EhastaksharCommon
         /// These three string fields have no initializer, so Exchanges, ExSeg and Segments return
         /// null until set, unlike most other string settings, which start as empty strings.
         /// </summary>
-        private string gl_Exchanges;
-        private string gl_ExSeg;
-        private string gl_Segments;
+        private string gs_Exchanges;
+        private string gs_ExSeg;
+        private string gs_Segments;
 
         private string gs_LogHandlerUserName = "";
         private string gs_NTAuthFlag = "";
@@ -115,7 +115,7 @@ namespace EhastaksharCommon
         /// </summary>
         private int gi_UserNo = -1;
         private int gi_VerifyProductNo = 15;
-        private string gb_ConnectionString = "";
+        private string gs_ConnectionString = "";
         /// <summary>
         /// Read from the ApplicationID key of the application configuration each time an instance
         /// is created. A missing key leaves it null, and the ApplicationName setter can replace it
@@ -871,11 +871,11 @@ namespace EhastaksharCommon
         {
             get
             {
-                return gb_ConnectionString;
+                return gs_ConnectionString;
             }
             set
             {
-                gb_ConnectionString = value;
+                gs_ConnectionString = value;
             }
         }
         public string ApplicationName
@@ -1117,33 +1117,33 @@ namespace EhastaksharCommon
         {
             get
             {
-                return gl_Exchanges;
+                return gs_Exchanges;
             }
             set
             {
-                gl_Exchanges = value;
+                gs_Exchanges = value;
             }
         }
         public string ExSeg
         {
             get
             {
-                return gl_ExSeg;
+                return gs_ExSeg;
             }
             set
             {
-                gl_ExSeg = value;
+                gs_ExSeg = value;
             }
         }
         public string Segments
         {
             get
             {
-                return gl_Segments;
+                return gs_Segments;
             }
             set
             {
-                gl_Segments = value;
+                gs_Segments = value;
             }
         }
         /// <summary>
@@ -1312,10 +1312,10 @@ namespace EhastaksharCommon
                 // Runs on every call, and the result becomes BaseDir on the Ehastakshar module
                 // instance whichever module the caller uses. All later INI paths and default
                 // folders are built from it.
-                int errcode1 = CRegistry.GetKeyValue(EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).EhastaksharRegPath, "Installation Directory", ref strRegPath);
+                int errcodeInstallDir = CRegistry.GetKeyValue(EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).EhastaksharRegPath, "Installation Directory", ref strRegPath);
                 // A nonzero result is treated as failure, so the user is told, the application
                 // is asked to exit and the call returns -1 without reading or writing any path.
-                if (errcode1 != 0)
+                if (errcodeInstallDir != 0)
                 {
                     MessageBox.Show("Invalid Registry Value: Installation Directory");
                     Application.Exit();
