@@ -52,7 +52,7 @@ namespace EhastaksharCommon
             return objReturn;
         }
 
-        public void QuitApplication(int l_viCustomNo, bool p_vbolSuppressSessionEndWarning)
+        public void QuitApplication(int p_viCustomNo, bool p_vbolSuppressSessionEndWarning)
         {
             if (m_cnCon != null)
             {
@@ -60,7 +60,7 @@ namespace EhastaksharCommon
                 m_cnCon = null;
                 LogHandler.CLogHandler.StopLogging();
             }
-            if (l_viCustomNo == 0)
+            if (p_viCustomNo == 0)
             {
                 SuppressSessionEndWarning = p_vbolSuppressSessionEndWarning;
                 Application.Exit();
@@ -141,13 +141,13 @@ namespace EhastaksharCommon
             }
         }
 
-        public bool IsFormOpen(string p_vstrFormFullName, ref frmEhastaksharBase p_vobjForm)
+        public bool IsFormOpen(string p_vstrFormFullName, ref frmEhastaksharBase p_robjForm)
         {
             foreach(Form objForm in Application.OpenForms)
             {
                 if(objForm.GetType().ToString().Equals(p_vstrFormFullName))
                 {
-                    p_vobjForm = objForm as frmEhastaksharBase;
+                    p_robjForm = objForm as frmEhastaksharBase;
                     return true;
                 }
             }
@@ -160,15 +160,15 @@ namespace EhastaksharCommon
             long functionReturnValue = -1;
             try
             {
-                byte[] l_vbEncryPassword = new byte[1000];
+                byte[] l_abDecryPassword = new byte[1000];
                 string l_sLogPassword = "";
 
-                functionReturnValue = EncryptDecrypt.Decrypt(p_vsEncryPassword, ref l_vbEncryPassword,
+                functionReturnValue = EncryptDecrypt.Decrypt(p_vsEncryPassword, ref l_abDecryPassword,
                                                              ref l_sLogPassword, ref p_rsErrorDesc);
 
                 if (functionReturnValue == 0)
                 {
-                    p_rsDecryPassword = System.Text.Encoding.Unicode.GetString(l_vbEncryPassword);
+                    p_rsDecryPassword = System.Text.Encoding.Unicode.GetString(l_abDecryPassword);
                 }
                 else
                 {
@@ -211,12 +211,12 @@ namespace EhastaksharCommon
             return functionReturnValue;
         }
         public long GetFTAlgoEncryptedPassword(string p_vsSystem1, string p_vsLogPassword, ref string p_rsEncryPassword,
-                                               ref string p_vsSystem2, ref string p_rsErrorDesc)
+                                               ref string p_rsSystem2, ref string p_rsErrorDesc)
         {
             long functionReturnValue = 0;
             try
             {
-                p_rsEncryPassword = EncryptDecrypt.FTAlgoEncrypt(p_vsSystem1, p_vsLogPassword, ref p_vsSystem2);
+                p_rsEncryPassword = EncryptDecrypt.FTAlgoEncrypt(p_vsSystem1, p_vsLogPassword, ref p_rsSystem2);
                 if (p_rsEncryPassword.Equals(""))
                 {
                     p_rsErrorDesc = "Unable To Encrypt Password";
@@ -246,7 +246,6 @@ namespace EhastaksharCommon
                 int i;
 
                 m_dicAccessRights = new Dictionary<string, string>();
-                l_viUserNo = -1;
                 l_viUserNo = EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).UserNo;
 
                 l_objDataSet = new DataSet();
@@ -365,12 +364,12 @@ namespace EhastaksharCommon
 
 
 
-        public long GetSysParamNoVal(int[] p_vsSysParamNos, ref DataTable p_rdtSysParamVal, ref string p_rsErrorMsg)
+        public long GetSysParamNoVal(int[] p_viSysParamNos, ref DataTable p_rdtSysParamVal, ref string p_rsErrorMsg)
         {
 
             try
             {
-                if (p_vsSysParamNos == null)
+                if (p_viSysParamNos == null)
                 {
                     p_rsErrorMsg = "Unable To Retreive System Param Values. Reason: Null Object reference";
                     WriteLog("EhastaksharCommon.CCommon", "", "", "",
@@ -381,9 +380,9 @@ namespace EhastaksharCommon
                 StringBuilder l_sbXml = new StringBuilder("");
 
                 l_sbXml.Append("<Master>");
-                for (int l_viCounter = 0; l_viCounter < p_vsSysParamNos.Length; l_viCounter++)
+                for (int l_viCounter = 0; l_viCounter < p_viSysParamNos.Length; l_viCounter++)
                 {
-                    l_sbXml.Append("<ROW SystemParamNo=\"" + p_vsSysParamNos[l_viCounter] + "\" />");
+                    l_sbXml.Append("<ROW SystemParamNo=\"" + p_viSysParamNos[l_viCounter] + "\" />");
                 }
                 l_sbXml.Append("</Master>");
 
@@ -411,7 +410,6 @@ namespace EhastaksharCommon
 
                     int l_iReturnCode;
 
-                    l_iReturnCode = -1;
                     l_iReturnCode = Convert.ToInt32(l_aobjParameters[1].ParamOutPut);
 
                     if (l_iReturnCode != 0)
@@ -452,15 +450,15 @@ namespace EhastaksharCommon
             return 0;
         }
 
-        public void SetFormAccessRights(ref FTMasterMenuStrip p_vmenuStrip, int p_viMenuId)
+        public void SetFormAccessRights(ref FTMasterMenuStrip p_rmenuStrip, int p_viMenuId)
         {
             if (!m_dicAccessRights.ContainsKey(p_viMenuId.ToString()))
             {
-                p_vmenuStrip.View.Visible = false;
-                p_vmenuStrip.Filter.Visible = false;
-                p_vmenuStrip.New.Visible = false;
-                p_vmenuStrip.Modify.Visible = false;
-                p_vmenuStrip.Delete.Visible = false;
+                p_rmenuStrip.View.Visible = false;
+                p_rmenuStrip.Filter.Visible = false;
+                p_rmenuStrip.New.Visible = false;
+                p_rmenuStrip.Modify.Visible = false;
+                p_rmenuStrip.Delete.Visible = false;
                 return;
             }
 
@@ -475,14 +473,14 @@ namespace EhastaksharCommon
 5th character - Maker Actions
 6th character - Approver Actions
              */
-            p_vmenuStrip.View.Visible = GetBooleanValue(l_sAccessValue.Substring(0, 1));
-            p_vmenuStrip.Filter.Visible = GetBooleanValue(l_sAccessValue.Substring(0, 1));
+            p_rmenuStrip.View.Visible = GetBooleanValue(l_sAccessValue.Substring(0, 1));
+            p_rmenuStrip.Filter.Visible = GetBooleanValue(l_sAccessValue.Substring(0, 1));
 
-            p_vmenuStrip.New.Visible = GetBooleanValue(l_sAccessValue.Substring(1, 1));
+            p_rmenuStrip.New.Visible = GetBooleanValue(l_sAccessValue.Substring(1, 1));
 
-            p_vmenuStrip.Modify.Visible = GetBooleanValue(l_sAccessValue.Substring(2, 1));
+            p_rmenuStrip.Modify.Visible = GetBooleanValue(l_sAccessValue.Substring(2, 1));
 
-            p_vmenuStrip.Delete.Visible = GetBooleanValue(l_sAccessValue.Substring(3, 1));
+            p_rmenuStrip.Delete.Visible = GetBooleanValue(l_sAccessValue.Substring(3, 1));
         }
 
         public short HasAccessRight(AccessRight p_vobjAccessRight, int p_viMenuID)
@@ -871,14 +869,14 @@ namespace EhastaksharCommon
         /// <summary>
         /// This function is used to Set the Ehastakshar Application Status.
         /// </summary>
-        /// <param name="p_vsStatusMsg"></param>
-        public void SetAppStatus(object p_vsStatusMsg)
+        /// <param name="p_vobjStatusMsg"></param>
+        public void SetAppStatus(object p_vobjStatusMsg)
         {
             if (OnChangeAppStatus != null)
             {
                 try
                 {
-                    OnChangeAppStatus(p_vsStatusMsg);
+                    OnChangeAppStatus(p_vobjStatusMsg);
                 }
                 catch (Exception ex)
                 {
