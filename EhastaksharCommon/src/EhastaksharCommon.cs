@@ -19,15 +19,15 @@ namespace EhastaksharCommon
         System.Data.DataSet m_DSobj;
         bool m_bIsDataExist;
         string m_sDBErrorDesc;
-        long m_lre;
+        long m_lResult;
 
         public CommonException()
         {
             m_DSobj = new System.Data.DataSet();
-            m_lre = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select MenuId , ErrorNo , ErrorLevel , CustmizeMessage From EhastaksharErrorMessage", MatchCommandType.TEXT, ref m_DSobj, ref m_sDBErrorDesc);
+            m_lResult = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("Select MenuId , ErrorNo , ErrorLevel , CustmizeMessage From EhastaksharErrorMessage", MatchCommandType.TEXT, ref m_DSobj, ref m_sDBErrorDesc);
             // GetDataset returns 0 on a successful load; any other value leaves
             // m_bIsDataExist false and sends every later lookup to the fallback branch.
-            if (m_lre == 0)
+            if (m_lResult == 0)
                 m_bIsDataExist = true;
         }
         public void GetErrorMessage(int p_viMenuid, long p_vErrorNo, ref string p_rsErrorDesc)
@@ -37,15 +37,14 @@ namespace EhastaksharCommon
                 System.Data.DataTable tblobj = m_DSobj.Tables[0];
                 // Both ids are embedded as quoted text, e.g. menu 12 and error 1001 give
                 // MenuId='12' AND ErrorNo ='1001'.
-                System.Data.DataRow[] viRow = tblobj.Select("MenuId='" + p_viMenuid + "' AND ErrorNo ='" + p_vErrorNo + "'");
+                System.Data.DataRow[] l_arrRows = tblobj.Select("MenuId='" + p_viMenuid + "' AND ErrorNo ='" + p_vErrorNo + "'");
 
                 // Index 3 is CustmizeMessage by the SELECT column order; when several rows match,
                 // the first is used.
-                if (viRow.Length > 0)
-                    p_rsErrorDesc = viRow[0].ItemArray[3].ToString();
+                if (l_arrRows.Length > 0)
+                    p_rsErrorDesc = l_arrRows[0].ItemArray[3].ToString();
                 else
                     p_rsErrorDesc = "No Error Message Defined For Given Code.";
-                viRow = null;
             }
             else
             {
