@@ -27,7 +27,7 @@ namespace EhastaksharCommon
                 m_tnSeperator.AssemblyName = "";
                 m_tnSeperator.ClassName = "";
                 m_tnWindow = p_vtnWindow;
-                m_tnWindow.Nodes.Add((TreeNode)m_tnSeperator);
+                m_tnWindow.Nodes.Add(m_tnSeperator);
             }
         }
         public void AddWindow(Form p_vfrmWindow)
@@ -41,7 +41,7 @@ namespace EhastaksharCommon
             EhastaksharTreeNode l_tnMenu = new EhastaksharTreeNode(p_vfrmWindow.Text);
             l_tnMenu.AppMenuType = MenuType.WindowListForm;
             l_tnMenu.Tag = p_vfrmWindow;
-            m_tnWindow.Nodes.Add((TreeNode)l_tnMenu);
+            m_tnWindow.Nodes.Add(l_tnMenu);
         }
         public void RemoveWindow(Form p_vfrmWindow)
         {
