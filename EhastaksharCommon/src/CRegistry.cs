@@ -212,9 +212,6 @@ namespace EhastaksharCommon
             string[] strArrSubKeys = null;
             try
             {
-                objRgKey = null;
-                strKey = "";
-                strArrSubKeys = null;
                 objRgKey = Registry.LocalMachine.OpenSubKey(strKeyPath);
                 if (objRgKey == null)
                 {
