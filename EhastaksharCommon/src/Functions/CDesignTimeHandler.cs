@@ -57,7 +57,7 @@ namespace EhastaksharCommon.Functions
 
                    // The loop breaks after the first project, so with several projects the result
                    // depends on their order in the solution, and with none it stays empty.
-                   foreach (Project project in (System.Collections.IEnumerable)solution.Projects)
+                   foreach (Project project in solution.Projects)
                    {
                         sProjectPath= Path.GetDirectoryName(project.FileName);
                         break;
@@ -65,8 +65,7 @@ namespace EhastaksharCommon.Functions
                 }
                 catch (Exception ex)
                 {
-                    CCommon objCommon = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar);
-                    objCommon.WriteLog(this.GetType().ToString(),"EhastaksharCommon",  "", "", ex.ToString(), ex);
+                    CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(),"EhastaksharCommon",  "", "", ex.ToString(), ex);
                 }
                return sProjectPath;
            }
