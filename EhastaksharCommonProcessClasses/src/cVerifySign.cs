@@ -15,6 +15,8 @@ namespace EhastaksharCommon.ProcessClasses
 {
     public class cVerifySign
     {
+        private const int ZipIncorrectPassword = 527;
+
         public cVerifySign()
         {
         }
@@ -321,7 +323,7 @@ namespace EhastaksharCommon.ProcessClasses
                 }
                 else
                 {
-                    if (exStatus != xcdError.xerWrongPassword)
+                    if ((int)exStatus != ZipIncorrectPassword)
                     {
                         MessageBox.Show(oXceedZip.GetErrorDescription(xcdValueType.xvtError, (int)exStatus));
                     }
