@@ -142,13 +142,13 @@ namespace EhastaksharCommon.ProcessClasses
         private Thread[] m_objFileComprThreads;
         private bool[] m_bIsThreadAvailable;
         private MatchConnection.Connection[] l_ArrcnDbEntries;
-        private int[] m_lFileInfoStartIndex;
+        private int[] m_iFileInfoStartIndex;
         private dlgThrdMgr OnThrdMgrCompleted;
         private Chilkat.MailMan l_objChilkatSMTP;
         private bool m_bReplaceEmailBody;
         private Mutex l_xLock = new Mutex();
-        private int m_lTotalThreads;
-        private int m_lFileLotSize;        
+        private int m_iTotalThreads;
+        private int m_iFileLotSize;        
         private List<FileInfo> fiFiles = new List<FileInfo>();        
         private string m_sFullDoctype = "";
         private string m_sDocNote = "";
@@ -157,7 +157,7 @@ namespace EhastaksharCommon.ProcessClasses
         private string m_sFileNameFormat = "";
         private string m_sOrigFileNameFormat = "";
         private string m_sDateFormat = "";
-        private string p_sErrDesc = "";
+        private string m_sErrDesc = "";
         private string l_sDtlRtnMsg = "";
         private readonly object m_objDtlRtnMsgLock = new object();
         private string[] l_aTables = new string[] { "ErrorLog", "tmp_PickNSend" };
@@ -219,8 +219,8 @@ namespace EhastaksharCommon.ProcessClasses
 
             m_bFlagSupportBkwardComp = p_bFlagSupportBkwardComp;
             m_sCapicomDecryptSeed = p_sCapicomDecryptSeed;
-            m_lTotalThreads = Convert.ToInt32(p_iTotalThreads);
-            m_lFileLotSize = Convert.ToInt32(p_iFileLotSize);
+            m_iTotalThreads = Convert.ToInt32(p_iTotalThreads);
+            m_iFileLotSize = Convert.ToInt32(p_iFileLotSize);
             m_sFromFilesFolderPath = p_sFilesFolderPath;
             m_sFilesWorkingFolderPath = p_sFilesWorkingFolderPath;
             m_sMoveFilesFolderPath = p_sMoveFilesFolderPath;
@@ -304,9 +304,9 @@ namespace EhastaksharCommon.ProcessClasses
                     }
                 }
 
-                m_objFileComprThreads = new Thread[m_lTotalThreads];
-                m_bIsThreadAvailable = new bool[m_lTotalThreads];
-                m_lFileInfoStartIndex = new Int32[m_lTotalThreads];
+                m_objFileComprThreads = new Thread[m_iTotalThreads];
+                m_bIsThreadAvailable = new bool[m_iTotalThreads];
+                m_iFileInfoStartIndex = new Int32[m_iTotalThreads];
                 DirectoryInfo di = new DirectoryInfo(m_sFromFilesFolderPath);
                 m_sFileNameFormat = "";
                 m_sDateFormat = "";
@@ -439,17 +439,17 @@ namespace EhastaksharCommon.ProcessClasses
                     return;
                 }
 
-                if (fiFiles.Count < m_lTotalThreads)
+                if (fiFiles.Count < m_iTotalThreads)
                 {
-                    m_lFileLotSize = fiFiles.Count;
+                    m_iFileLotSize = fiFiles.Count;
                 }
                 else
                 {
                     int iTotalFiles;
                     iTotalFiles = fiFiles.Count;
-                    decimal dTotalFiles = iTotalFiles, dTotalThreads = m_lTotalThreads;
+                    decimal dTotalFiles = iTotalFiles, dTotalThreads = m_iTotalThreads;
 
-                    m_lFileLotSize = Int32.Parse(decimal.Ceiling(dTotalFiles / dTotalThreads).ToString());
+                    m_iFileLotSize = Int32.Parse(decimal.Ceiling(dTotalFiles / dTotalThreads).ToString());
                 }
 
                 if (l_sSchedulerWeb.ToUpper() == "Y")
@@ -511,8 +511,8 @@ namespace EhastaksharCommon.ProcessClasses
 
 
                 iRowsAffected = 0;
-                CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteNonQuery("stp_SetPickNSendMachineStatus '" + m_sMachineName.Replace("'", "''") + "','S'", ref iRowsAffected, ref p_sErrDesc);
-                if (p_sErrDesc != "")
+                CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteNonQuery("stp_SetPickNSendMachineStatus '" + m_sMachineName.Replace("'", "''") + "','S'", ref iRowsAffected, ref m_sErrDesc);
+                if (m_sErrDesc != "")
                 {
                     l_sDtlRtnMsg += ".\r\nServerName = " + EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).ServerName + "\r\nDatabase = " + EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).Database + "\r\n\r\nError while Updating PickNSendMachineStatus table with status 'S'. ";
                     OnThrdMgrCompleted(m_sDoctypeCode, false, "Error while running process.\r\n ========Message Log:======== \r\n" + l_sDtlRtnMsg);
@@ -520,9 +520,9 @@ namespace EhastaksharCommon.ProcessClasses
                     return;
                 }
 
-                l_ArrcnDbEntries = new MatchConnection.Connection[m_lTotalThreads];
+                l_ArrcnDbEntries = new MatchConnection.Connection[m_iTotalThreads];
 
-                for (Int32 lCntr = 0; lCntr < m_lTotalThreads; lCntr++)
+                for (Int32 lCntr = 0; lCntr < m_iTotalThreads; lCntr++)
                 {
                     m_bIsThreadAvailable[lCntr] = true;
                     l_ArrcnDbEntries[lCntr] = new MatchConnection.Connection();
@@ -530,8 +530,8 @@ namespace EhastaksharCommon.ProcessClasses
                     l_ArrcnDbEntries[lCntr].ConnectionandCommandTimeOut = 30;
                     if (iFileToProcessCntr < fiFiles.Count)
                     {
-                        m_lFileInfoStartIndex[lCntr] = iFileToProcessCntr;
-                        iFileToProcessCntr = iFileToProcessCntr + m_lFileLotSize;
+                        m_iFileInfoStartIndex[lCntr] = iFileToProcessCntr;
+                        iFileToProcessCntr = iFileToProcessCntr + m_iFileLotSize;
                         m_objFileComprThreads[lCntr] = new Thread(fnStartThreadOperation);
                         m_bIsThreadAvailable[lCntr] = false;
                         CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog("", sMethodName, "High", "", "Sending (thread)process started for doc type " + m_sDoctypeCode + ".", null);
@@ -541,7 +541,7 @@ namespace EhastaksharCommon.ProcessClasses
                 while (true)
                 {
                     bAllThreadCompleted = false;
-                    for (Int32 lCntr = 0; lCntr < m_lTotalThreads; lCntr++)
+                    for (Int32 lCntr = 0; lCntr < m_iTotalThreads; lCntr++)
                     {
                         if (m_bIsThreadAvailable[lCntr])
                         {
@@ -816,7 +816,7 @@ namespace EhastaksharCommon.ProcessClasses
                     lb = Int64.Parse(((string[])m_hClientRegistration["1"])[20].Trim());
                     ll = Int64.Parse(((string[])m_hClientRegistration["1"])[21].Trim());
                 }
-                for (int i = m_lFileInfoStartIndex[iThreadIndex]; i < (m_lFileInfoStartIndex[iThreadIndex] + m_lFileLotSize); i++)
+                for (int i = m_iFileInfoStartIndex[iThreadIndex]; i < (m_iFileInfoStartIndex[iThreadIndex] + m_iFileLotSize); i++)
                 {
                     try
                     {
