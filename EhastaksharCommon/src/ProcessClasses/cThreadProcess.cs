@@ -582,8 +582,8 @@ namespace EhastaksharCommon.ProcessClasses
 
         private void fnStartThreadOperation(object p_vobjThreadIndex)
         {
-            string sMethodName = "";
-            string sLocalMethodName = "";
+            string sThreadMsgLog = "";
+            string sDbErrMsg = "";
             string sTemp = "";
             DataSet l_dsDataSetInsert = new DataSet("InsertLogs");
             int iThreadIndex = Convert.ToInt32(p_vobjThreadIndex);
@@ -668,9 +668,9 @@ namespace EhastaksharCommon.ProcessClasses
                 {
                     try
                     {
-                        sLocalMethodName = "";
-                        l_ArrcnDbEntries[iThreadIndex].GetDataset("select * from ErrorLog With (Nolock) where 1 = 2; Select * from tmp_PickNSend With (Nolock) where 1 = 2 ", MatchCommandType.TEXT, ref l_dsDataSetInsert, l_aTables, ref sLocalMethodName);
-                        if (sLocalMethodName != "")
+                        sDbErrMsg = "";
+                        l_ArrcnDbEntries[iThreadIndex].GetDataset("select * from ErrorLog With (Nolock) where 1 = 2; Select * from tmp_PickNSend With (Nolock) where 1 = 2 ", MatchCommandType.TEXT, ref l_dsDataSetInsert, l_aTables, ref sDbErrMsg);
+                        if (sDbErrMsg != "")
                         {
                             l_ArrcnDbEntries[iThreadIndex] = null;
                             m_bIsThreadAvailable[iThreadIndex] = true;
@@ -678,12 +678,12 @@ namespace EhastaksharCommon.ProcessClasses
                             drow1["ClientCode"] = sbClientCode.ToString();
                             drow1["DocumentName"] = sbSoucePath.ToString();
                             drow1["DocumentDate"] = sDocumentDate;
-                            drow1["Error"] = "FATAL Error while getting Dataset for ErrorLog and tmp_PickNSend table. Error:-" + sLocalMethodName;
+                            drow1["Error"] = "FATAL Error while getting Dataset for ErrorLog and tmp_PickNSend table. Error:-" + sDbErrMsg;
                             l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
-                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting data from database. Process aborted. " + sLocalMethodName;
+                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting data from database. Process aborted. " + sDbErrMsg;
                             lock (m_objDtlRtnMsgLock)
                             {
-                                l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                                l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                             }
                             return;
                         }
@@ -693,7 +693,7 @@ namespace EhastaksharCommon.ProcessClasses
                         l_ArrcnDbEntries[iThreadIndex] = null;
                         m_bIsThreadAvailable[iThreadIndex] = true;
 
-                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting data from database. Process aborted. " + sLocalMethodName;
+                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting data from database. Process aborted. " + sDbErrMsg;
                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                         drow1["ClientCode"] = sbClientCode.ToString();
                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -702,7 +702,7 @@ namespace EhastaksharCommon.ProcessClasses
                         l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
                         lock (m_objDtlRtnMsgLock)
                         {
-                            l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                            l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                         }
                         return;
                     }
@@ -875,7 +875,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 }
                                 catch (Exception ExceptionError)
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while extracting Client Code from filename. Document skipped. " + ExceptionError.Message;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while extracting Client Code from filename. Document skipped. " + ExceptionError.Message;
                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                     drow1["ClientCode"] = sbClientCode.ToString();
                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -904,7 +904,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     }
                                     else
                                     {
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Error while processing document date in filename because system param 18 not found. Document skipped.";
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Error while processing document date in filename because system param 18 not found. Document skipped.";
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -916,7 +916,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 }
                                 catch (Exception ExceptionError)
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while processing document date in file name. Document skipped. " + ExceptionError.Message;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while processing document date in file name. Document skipped. " + ExceptionError.Message;
                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                     drow1["ClientCode"] = sbClientCode.ToString();
                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -939,7 +939,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             drow1["DocumentDate"] = sDocumentDate;
                                             drow1["Error"] = "Not WantToSend Client. ClientCode:- '" + sbClientCode.ToString() + "' in file name:- '" + sbSoucePath.ToString() + ". File not processed.";
                                             l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Client has Want-to-Send option disabled. File skipped.\r\n";
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Client has Want-to-Send option disabled. File skipped.\r\n";
 
                                             m_lTotalFilesProcessed++;
                                             m_lTotalFilesError++;
@@ -1009,13 +1009,13 @@ namespace EhastaksharCommon.ProcessClasses
                                         try
                                         {
                                             object oTemp = new Object();
-                                            sLocalMethodName = "";
-                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", ref oTemp, ref sLocalMethodName);
-                                            if (sLocalMethodName == "")
+                                            sDbErrMsg = "";
+                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", ref oTemp, ref sDbErrMsg);
+                                            if (sDbErrMsg == "")
                                             {
                                                 if ((int)oTemp == 0)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Client not found in ClientMaster database. File Skipped.\r\n";
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Client not found in ClientMaster database. File Skipped.\r\n";
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1026,7 +1026,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 else
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : NA.\tRemarks : Client not in from-to client filter. File Skipped.\r\n";
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : NA.\tRemarks : Client not in from-to client filter. File Skipped.\r\n";
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1037,7 +1037,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             }
                                             else
                                             {
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying client in database. File Skipped. " + sLocalMethodName;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying client in database. File Skipped. " + sDbErrMsg;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1049,7 +1049,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         }
                                         catch (Exception Ex)
                                         {
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying client in database. File Skipped. " + Ex.Message;
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying client in database. File Skipped. " + Ex.Message;
                                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                             drow1["ClientCode"] = sbClientCode.ToString();
                                             drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1065,7 +1065,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 }
                                 catch (Exception ExceptionError)
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting Client details from database. File Skipped. " + ExceptionError.Message;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while getting Client details from database. File Skipped. " + ExceptionError.Message;
                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                     drow1["ClientCode"] = sbClientCode.ToString();
                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1114,7 +1114,7 @@ namespace EhastaksharCommon.ProcessClasses
 
                                             if (sLocalExSegment.Trim().ToUpper() != l_sSchedulerExchange.Trim().ToUpper())
                                             {
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Exchange:- " + sLocalExSegment.Trim().ToUpper() + " in filename is not in exchange filter criteria. File Skipped.\r\n";
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Exchange:- " + sLocalExSegment.Trim().ToUpper() + " in filename is not in exchange filter criteria. File Skipped.\r\n";
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1127,7 +1127,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     }
                                     else
                                     {
-                                        sMethodName += "\r\nSystem param 22(Download Segmentwise) not set in database. Will process all files.";
+                                        sThreadMsgLog += "\r\nSystem param 22(Download Segmentwise) not set in database. Will process all files.";
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1138,7 +1138,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 }
                                 catch (Exception ExceptionError)
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying exchange/Segment code in file name. File Skipped. " + ExceptionError.Message;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while verifying exchange/Segment code in file name. File Skipped. " + ExceptionError.Message;
                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                     drow1["ClientCode"] = sbClientCode.ToString();
                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1155,7 +1155,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     {
                                         if (m_hUserLog.Contains(sFullFileName))
                                         {
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : File already processed. File Skipped.\r\n";
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : File already processed. File Skipped.\r\n";
                                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                             drow1["ClientCode"] = sbClientCode.ToString();
                                             drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1171,7 +1171,7 @@ namespace EhastaksharCommon.ProcessClasses
 
                                     catch (Exception ExceptionError)
                                     {
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while checking file for duplication. Skipping file. " + ExceptionError.Message;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while checking file for duplication. Skipping file. " + ExceptionError.Message;
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1332,7 +1332,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     if (!bSignSuccess)
                                     {
                                         m_lTotalFilesError++;
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Error while signing file. File Skipped. Error: " + sResultantSigningMessage;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Error while signing file. File Skipped. Error: " + sResultantSigningMessage;
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1409,7 +1409,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         if (sbClientEmailId.ToString().Trim() == "" && sbClientCCEmailId.ToString().Trim() == "")
                                         {
                                             m_lTotalFilesError++;
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing file. No To or CC email id found for this client.";
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing file. No To or CC email id found for this client.";
                                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                             drow1["ClientCode"] = sbClientCode.ToString();
                                             drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1458,7 +1458,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     else
                                                     {
-                                                        sMethodName = sMethodName + "\r\nError while zipping email attachment files. Emailing them as it is. Error:- " + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\nError while zipping email attachment files. Emailing them as it is. Error:- " + sRetMsg;
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
@@ -1487,7 +1487,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while saving eml file " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while saving eml file " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1502,7 +1502,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     if (l_objChilkatSMTP.SendEmail(oMessage))
                                                     {
                                                         bSentonMail = true;
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Success.\tRemarks : Successfully send On Mail" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP)." : "(SSMTP).");
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Success.\tRemarks : Successfully send On Mail" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP)." : "(SSMTP).");
                                                         if (m_bDoDbactions)
                                                         {
                                                             try
@@ -1551,7 +1551,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                             }
                                                             catch (Exception Ex)
                                                             {
-                                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database with email send status. " + Ex.Message;
+                                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database with email send status. " + Ex.Message;
                                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1565,7 +1565,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     else
                                                     {
                                                         m_lTotalFilesError++;
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). " : "(SSMTP). ") + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). " : "(SSMTP). ") + sRetMsg;
                                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                         drow1["ClientCode"] = sbClientCode.ToString();
                                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1576,7 +1576,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1589,7 +1589,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             }
                                             catch (Exception Ex)
                                             {
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1640,7 +1640,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     else
                                                     {
-                                                        sMethodName = sMethodName + "\r\nError while zipping email attachment files. Emailing them as it is. Error:- " + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\nError while zipping email attachment files. Emailing them as it is. Error:- " + sRetMsg;
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
@@ -1669,7 +1669,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while saving eml file " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while saving eml file " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1685,7 +1685,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     if (l_objChilkatSMTP.SendEmail(oMessage))
                                                     {
                                                         bSentonMail = true;
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Success.\tRemarks : Successfully send On Mail" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP)." : "(SSMTP).");
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Success.\tRemarks : Successfully send On Mail" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP)." : "(SSMTP).");
                                                         if (m_bDoDbactions)
                                                         {
                                                             try
@@ -1734,7 +1734,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                             }
                                                             catch (Exception Ex)
                                                             {
-                                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database with email send status. " + Ex.Message;
+                                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database with email send status. " + Ex.Message;
                                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1748,7 +1748,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     else
                                                     {
                                                         m_lTotalFilesError++;
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). " : "(SSMTP). ") + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while emailing " + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). " : "(SSMTP). ") + sRetMsg;
                                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                         drow1["ClientCode"] = sbClientCode.ToString();
                                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1759,7 +1759,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1772,7 +1772,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             }
                                             catch (Exception Ex)
                                             {
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing" + (((string[])m_hSystemParam["26"])[0].Trim().ToUpper() == "S" ? "(SMTP). Error:-" : "(SSMTP). Error:-") + Ex.Message;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1795,7 +1795,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     catch (Exception ExDecryptErr)
                                                     {
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while decrypting Outlook password. Error:- " + ExDecryptErr.Message;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Error while decrypting Outlook password. Error:- " + ExDecryptErr.Message;
                                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                         drow1["ClientCode"] = sbClientCode.ToString();
                                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1861,7 +1861,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     else
                                                     {
-                                                        sMethodName = sMethodName + "\r\nError while zipping attachment files. Emailing them as it is. Error:- " + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\nError while zipping attachment files. Emailing them as it is. Error:- " + sRetMsg;
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
@@ -1885,7 +1885,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 objMAIL.Send();
                                                 l_xLock.ReleaseMutex();
                                                 bSentonMail = true;
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Success.\tRemarks : Successfully send On Mail(Outlook).";
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Success.\tRemarks : Successfully send On Mail(Outlook).";
                                                 try
                                                 {
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["tmp_PickNSend"].NewRow();
@@ -1932,7 +1932,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1950,7 +1950,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch { }
                                                 m_lTotalFilesError++;
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(Outlook) file. Error:- " + (Ex.Message == "Outlook does not recognize one or more names." ? "Either any or all of the TO email ids are incorrect." : Ex.Message);
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(Outlook) file. Error:- " + (Ex.Message == "Outlook does not recognize one or more names." ? "Either any or all of the TO email ids are incorrect." : Ex.Message);
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -1982,7 +1982,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     catch (Exception Ex)
                                                     {
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:- Incorrect To email id. " + Ex.Message;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:- Incorrect To email id. " + Ex.Message;
                                                     }
                                                 }
                                                 if (sbClientCCEmailId.ToString().Trim() != "")
@@ -2002,7 +2002,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                         }
                                                         catch (Exception Ex)
                                                         {
-                                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:- Incorrect CC email id. " + Ex.Message;
+                                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:- Incorrect CC email id. " + Ex.Message;
                                                         }
                                                     }
                                                 }
@@ -2032,7 +2032,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     else
                                                     {
-                                                        sMethodName = sMethodName + "\r\nError while zipping attachment files. Emailing them as it is. Error:- " + sRetMsg;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\nError while zipping attachment files. Emailing them as it is. Error:- " + sRetMsg;
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
@@ -2102,7 +2102,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2111,13 +2111,13 @@ namespace EhastaksharCommon.ProcessClasses
                                                     l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
                                                 }
                                                 bSentonMail = true;
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Success.\tRemarks : Successfully send On Mail(MAPI).";
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Success.\tRemarks : Successfully send On Mail(MAPI).";
                                                 m_lTotalMailProcessed++;
                                             }
                                             catch (Exception Ex)
                                             {
                                                 m_lTotalFilesError++;
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:-" + Ex.Message;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing(MAPI) file. Error:-" + Ex.Message;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2129,7 +2129,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         else
                                         {
                                             m_lTotalFilesError++;
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing file. Error:-Incorrect value for system Param No 26.";
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing file. Error:-Incorrect value for system Param No 26.";
                                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                             drow1["ClientCode"] = sbClientCode.ToString();
                                             drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2142,7 +2142,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     else
                                     {
                                         m_lTotalFilesError++;
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing file. Error:- System Param No 26 not set.";
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Failure.\tRemarks : Fatal error while emailing file. Error:- System Param No 26 not set.";
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2160,7 +2160,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     }
                                     catch (Exception Ex)
                                     {
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Warning.\tRemarks : Error while moving file to MoveTo folder after emailing. " + Ex.Message;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : To addresses - " + sbClientEmailId.ToString() + (sbClientCCEmailId.ToString().Trim() != "" ? " and CC addresses - " + sbClientCCEmailId.ToString() : "") + "\tSent on :Mail.\tStatus : Warning.\tRemarks : Error while moving file to MoveTo folder after emailing. " + Ex.Message;
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2176,7 +2176,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     try
                                     {
                                         File.Copy(sSignedFilePathFTIL, Path.Combine(m_sFTPPath, sFileName), true);
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString("hh:mm:ss ffff") + ".\tEmailId : " + "\tSent on : FTP" + "\tStatus : Success.\tRemarks : Successfully send On FTP.";
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString("hh:mm:ss ffff") + ".\tEmailId : " + "\tSent on : FTP" + "\tStatus : Success.\tRemarks : Successfully send On FTP.";
                                         if (m_bUseMutex)
                                         {
                                             l_xLock.WaitOne();
@@ -2231,7 +2231,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             }
                                             catch (Exception Ex)
                                             {
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :FTP\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :FTP\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2252,7 +2252,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         {
                                             if (bSentonMail) m_lTotalFilesError++;
                                         }
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : FTP\tStatus : Failure.\tRemarks : Fatal error while sending On FTP. Error:-" + Ex.Message;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : FTP\tStatus : Failure.\tRemarks : Fatal error while sending On FTP. Error:-" + Ex.Message;
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2331,7 +2331,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 {
                                                     m_lTotalFilesError++;
                                                 }
-                                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : Web\tStatus : Failure.\tRemarks : Fatal error while signing file. Error:-" + sResultantSigningMessage;
+                                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : Web\tStatus : Failure.\tRemarks : Fatal error while signing file. Error:-" + sResultantSigningMessage;
                                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                 drow1["ClientCode"] = sbClientCode.ToString();
                                                 drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2343,7 +2343,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         if (bSignSuccess)
                                         {
                                             bSentonWeb = true;
-                                            sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString("hh:mm:ss ffff") + ".\tEmailId : " + "\tSent on : Web\tStatus : Success.\tRemarks : Successfully send On Web.";
+                                            sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString("hh:mm:ss ffff") + ".\tEmailId : " + "\tSent on : Web\tStatus : Success.\tRemarks : Successfully send On Web.";
                                             if (m_bUseMutex)
                                             {
                                                 l_xLock.WaitOne();
@@ -2400,7 +2400,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 catch (Exception Ex)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Web\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :Web\tStatus : Failure.\tRemarks : Fatal error while updating database. Process aborted. " + Ex.Message;
                                                 }
                                             }
                                             if (m_bUseMutex)
@@ -2423,7 +2423,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         {
                                             m_lTotalFilesError++;
                                         }
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : WEB\tStatus : Failure.\tRemarks : Fatal error while sending On WEB. Error:-" + Ex.Message;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on : WEB\tStatus : Failure.\tRemarks : Fatal error while sending On WEB. Error:-" + Ex.Message;
                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                         drow1["ClientCode"] = sbClientCode.ToString();
                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2450,7 +2450,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                 {
                                                     if (iNumberOfRetries >= 4)
                                                     {
-                                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving Signature file to MoveTo folder. " + Ex.Message;
+                                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving Signature file to MoveTo folder. " + Ex.Message;
                                                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                         drow1["ClientCode"] = sbClientCode.ToString();
                                                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2473,7 +2473,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             {
                                                 if (iNumberOfRetries >= 4)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving FTIL file to MoveTo folder. " + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving FTIL file to MoveTo folder. " + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2500,7 +2500,7 @@ namespace EhastaksharCommon.ProcessClasses
                                             {
                                                 if (iNumberOfRetries >= 4)
                                                 {
-                                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving Original file to MoveTo folder. " + Ex.Message;
+                                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Warning.\tRemarks : Error while moving Original file to MoveTo folder. " + Ex.Message;
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                                     drow1["ClientCode"] = sbClientCode.ToString();
                                                     drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2521,35 +2521,35 @@ namespace EhastaksharCommon.ProcessClasses
                                     }
                                     catch { }
                                 }
-                                sMethodName = sMethodName + "\r\n";
+                                sThreadMsgLog = sThreadMsgLog + "\r\n";
                             } while (false);
                             //DataBase Insertion..
                             if (l_sDbLogEntryType.ToUpper().Trim() == "I")
                             {
                                 try
                                 {
-                                    sLocalMethodName = "";
+                                    sDbErrMsg = "";
                                     Command[] objCmds = new Command[2];
                                     objCmds[0] = new Command();
                                     objCmds[0].SqlText = "ErrorLog";
                                     objCmds[1] = new Command();
                                     objCmds[1].SqlText = "tmp_PickNSend";
-                                    l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sLocalMethodName);
-                                    if (sLocalMethodName != "")
+                                    l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sDbErrMsg);
+                                    if (sDbErrMsg != "")
                                     {
-                                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sLocalMethodName;
+                                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sDbErrMsg;
                                         lock (m_objDtlRtnMsgLock)
                                         {
-                                            l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                                            l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                                         }
                                     }
                                 }
                                 catch (Exception Ex)
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + Ex.Message;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + Ex.Message;
                                     lock (m_objDtlRtnMsgLock)
                                     {
-                                        l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                                        l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                                     }
 
                                 }
@@ -2560,7 +2560,7 @@ namespace EhastaksharCommon.ProcessClasses
                     }
                     catch (Exception Ex)
                     {
-                        sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while running the process. Process aborted. " + Ex.Message;
+                        sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while running the process. Process aborted. " + Ex.Message;
                         DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                         drow1["ClientCode"] = sbClientCode.ToString();
                         drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2571,28 +2571,28 @@ namespace EhastaksharCommon.ProcessClasses
                         {
                             try
                             {
-                                sLocalMethodName = "";
+                                sDbErrMsg = "";
                                 Command[] objCmds = new Command[2];
                                 objCmds[0] = new Command();
                                 objCmds[0].SqlText = "ErrorLog";
                                 objCmds[1] = new Command();
                                 objCmds[1].SqlText = "tmp_PickNSend";
-                                l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sLocalMethodName);
-                                if (sLocalMethodName != "")
+                                l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sDbErrMsg);
+                                if (sDbErrMsg != "")
                                 {
-                                    sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sLocalMethodName;
+                                    sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + sDbErrMsg;
                                     lock (m_objDtlRtnMsgLock)
                                     {
-                                        l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                                        l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                                     }
                                 }
                             }
                             catch (Exception ExUpdate)
                             {
-                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + ExUpdate.Message;
+                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating database(I). Process aborted. " + ExUpdate.Message;
                                 lock (m_objDtlRtnMsgLock)
                                 {
-                                    l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                                    l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                                 }
                             }
                             l_dsDataSetInsert.Clear();
@@ -2611,21 +2611,21 @@ namespace EhastaksharCommon.ProcessClasses
                     {
                         try
                         {
-                            sLocalMethodName = "";
+                            sDbErrMsg = "";
                             Command[] objCmds = new Command[2];
                             objCmds[0] = new Command();
                             objCmds[0].SqlText = "ErrorLog";
                             objCmds[1] = new Command();
                             objCmds[1].SqlText = "tmp_PickNSend";
-                            l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sLocalMethodName);
-                            if (sLocalMethodName != "")
+                            l_ArrcnDbEntries[iThreadIndex].UpdateData(objCmds, l_dsDataSetInsert, out sDbErrMsg);
+                            if (sDbErrMsg != "")
                             {
-                                sMethodName = sMethodName + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating (Consolidated)data in database. Process aborted. " + sLocalMethodName;
+                                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while updating (Consolidated)data in database. Process aborted. " + sDbErrMsg;
                                 DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                 drow1["ClientCode"] = sbClientCode.ToString();
                                 drow1["DocumentName"] = sbSoucePath.ToString();
                                 drow1["DocumentDate"] = sDocumentDate;
-                                drow1["Error"] = "Error while updating data in database. Error:- " + sLocalMethodName;
+                                drow1["Error"] = "Error while updating data in database. Error:- " + sDbErrMsg;
                                 l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
                                 continue;
                             }
@@ -2633,7 +2633,7 @@ namespace EhastaksharCommon.ProcessClasses
                         }
                         catch (Exception Ex)
                         {
-                            sMethodName = sMethodName + "\r\nException error while updating database. (Update dataset). Error:- " + Ex.Message;
+                            sThreadMsgLog = sThreadMsgLog + "\r\nException error while updating database. (Update dataset). Error:- " + Ex.Message;
                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                             drow1["ClientCode"] = sbClientCode.ToString();
                             drow1["DocumentName"] = sbSoucePath.ToString();
@@ -2645,17 +2645,17 @@ namespace EhastaksharCommon.ProcessClasses
                 }
                 lock (m_objDtlRtnMsgLock)
                 {
-                    l_sDtlRtnMsg = l_sDtlRtnMsg + sMethodName;
+                    l_sDtlRtnMsg = l_sDtlRtnMsg + sThreadMsgLog;
                 }
                 l_ArrcnDbEntries[iThreadIndex] = null;
                 m_bIsThreadAvailable[iThreadIndex] = true;
             }
             catch (Exception Ex)
             {
-                sMethodName = sMethodName + "\r\n--- ClientCode : " + "" + "\tFileName : " + "" + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while running process. Process aborted. " + Ex.Message;
+                sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + "" + "\tFileName : " + "" + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Fatal error while running process. Process aborted. " + Ex.Message;
                 lock (m_objDtlRtnMsgLock)
                 {
-                    l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sMethodName + "\r\n";
+                    l_sDtlRtnMsg = l_sDtlRtnMsg + "\r\n" + sThreadMsgLog + "\r\n";
                 }
                 l_ArrcnDbEntries[iThreadIndex] = null;
                 m_bIsThreadAvailable[iThreadIndex] = true;
