@@ -615,9 +615,9 @@ namespace EhastaksharCommon.ProcessClasses
             string sZipFileNameAttached = "";
             string sNameAsPerReg = "";
             string sPdfCertificate = "";
-            string sTemp1 = "";
-            string sTemp2 = "";
-            string sTemp3 = "";
+            string sPdfSignContact = "";
+            string sPdfSignLocation = "";
+            string sPdfSignReason = "";
             string sEmailSubject = "";
             string sEmailBody = "";
             string sDocumentDate = "";
@@ -625,7 +625,7 @@ namespace EhastaksharCommon.ProcessClasses
             string sSegmentPrefix;
             string sDocType;
             string sFiletobeAttached;
-            string sTemp02;
+            string sOutlookPwd;
             string sWebViewPath;
             string sWebDownloadPath;
             string[] sEmailToColl;
@@ -808,9 +808,9 @@ namespace EhastaksharCommon.ProcessClasses
                 {
                     sNameAsPerReg = ((string[])m_hClientRegistration["1"])[22].Trim();
                     sPdfCertificate = ((string[])m_hClientRegistration["1"])[23].Trim();
-                    sTemp1 = ((string[])m_hClientRegistration["1"])[0].Trim();
-                    sTemp2 = ((string[])m_hClientRegistration["1"])[3].Trim();
-                    sTemp3 = ((string[])m_hClientRegistration["1"])[24].Trim();
+                    sPdfSignContact = ((string[])m_hClientRegistration["1"])[0].Trim();
+                    sPdfSignLocation = ((string[])m_hClientRegistration["1"])[3].Trim();
+                    sPdfSignReason = ((string[])m_hClientRegistration["1"])[24].Trim();
                     lr = Int64.Parse(((string[])m_hClientRegistration["1"])[18].Trim());
                     lt = Int64.Parse(((string[])m_hClientRegistration["1"])[19].Trim());
                     lb = Int64.Parse(((string[])m_hClientRegistration["1"])[20].Trim());
@@ -857,7 +857,7 @@ namespace EhastaksharCommon.ProcessClasses
                                 {
                                     iIndexOfOrgFileNameFormatExSeg = m_sOrigFileNameFormat.IndexOf("<ClientCode>");
                                     sTemp = m_sOrigFileNameFormat.Substring(0, iIndexOfOrgFileNameFormatExSeg);
-                                    string[] array1 = sFullFileName.Replace(fiFiles[i].Extension, "").Split('_');
+                                    string[] arrFileNameParts = sFullFileName.Replace(fiFiles[i].Extension, "").Split('_');
                                     if (sTemp.LastIndexOf("_") + 1 < sTemp.Length)
                                     {
                                         sSegmentPrefix = sTemp.Substring(sTemp.LastIndexOf("_") + 1);
@@ -866,11 +866,11 @@ namespace EhastaksharCommon.ProcessClasses
                                             sSegmentPrefix = "NSDL";
                                         }
                                         sTemp = sTemp.Substring(0, sTemp.LastIndexOf("_") + 1);
-                                        sbClientCode.Insert(0, array1[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString().Remove(0, sSegmentPrefix.Length));
+                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString().Remove(0, sSegmentPrefix.Length));
                                     }
                                     else
                                     {
-                                        sbClientCode.Insert(0, array1[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString());
+                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString());
                                     }
                                 }
                                 catch (Exception ExceptionError)
@@ -890,8 +890,8 @@ namespace EhastaksharCommon.ProcessClasses
                                     if (iIndexOfOrgFileNameFormatDocDate < 0)
                                         iIndexOfOrgFileNameFormatDocDate = m_sOrigFileNameFormat.IndexOf("<StartDate>");
                                     sTemp = m_sOrigFileNameFormat.Substring(0, iIndexOfOrgFileNameFormatDocDate);
-                                    string[] array1 = sFullFileName.Replace(fiFiles[i].Extension, "").Split('_');
-                                    sDocumentDate = array1[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString();
+                                    string[] arrFileNameParts = sFullFileName.Replace(fiFiles[i].Extension, "").Split('_');
+                                    sDocumentDate = arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString();
 
                                     if (m_hSystemParam.Contains("18"))
                                     {
@@ -927,11 +927,11 @@ namespace EhastaksharCommon.ProcessClasses
                                 }
                                 try
                                 {
-                                    string[] strArray1 = new string[9];
+                                    string[] arrClientDetails = new string[9];
                                     if (m_hClient.Contains(sbClientCode.ToString()))
                                     {
-                                        strArray1 = (string[])m_hClient[sbClientCode.ToString()];
-                                        if (strArray1[10].ToString() != "Y")
+                                        arrClientDetails = (string[])m_hClient[sbClientCode.ToString()];
+                                        if (arrClientDetails[10].ToString() != "Y")
                                         {
                                             DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
                                             drow1["ClientCode"] = sbClientCode.ToString();
@@ -946,9 +946,9 @@ namespace EhastaksharCommon.ProcessClasses
                                             break;
 
                                         }
-                                        sbClientNo.Insert(0, strArray1[1].ToString());
+                                        sbClientNo.Insert(0, arrClientDetails[1].ToString());
                                         iCheckNull = 0;
-                                        if (int.TryParse(strArray1[2].ToString().Trim(), out iCheckNull))
+                                        if (int.TryParse(arrClientDetails[2].ToString().Trim(), out iCheckNull))
                                         {
                                             sbClientGroupNo.Insert(0, iCheckNull.ToString());
                                         }
@@ -961,59 +961,59 @@ namespace EhastaksharCommon.ProcessClasses
                                         {
                                             if (l_sRunMode == "R")
                                             {
-                                                if (strArray1[11].ToString() == "YN")
+                                                if (arrClientDetails[11].ToString() == "YN")
                                                 {
                                                     sbClientEmailId.Insert(0, "");
-                                                    sbClientCCEmailId.Insert(0, strArray1[4].ToString());
+                                                    sbClientCCEmailId.Insert(0, arrClientDetails[4].ToString());
                                                 }
-                                                else if (strArray1[11].ToString() == "NY")
+                                                else if (arrClientDetails[11].ToString() == "NY")
                                                 {
-                                                    sbClientEmailId.Insert(0, strArray1[3].ToString());
+                                                    sbClientEmailId.Insert(0, arrClientDetails[3].ToString());
                                                     sbClientCCEmailId.Insert(0, "");
                                                 }
                                                 else
                                                 {
-                                                    sbClientEmailId.Insert(0, strArray1[3].ToString());
-                                                    sbClientCCEmailId.Insert(0, strArray1[4].ToString());
+                                                    sbClientEmailId.Insert(0, arrClientDetails[3].ToString());
+                                                    sbClientCCEmailId.Insert(0, arrClientDetails[4].ToString());
                                                 }
                                             }
                                             else
                                             {
-                                                if (strArray1[11].ToString() == "YN")
+                                                if (arrClientDetails[11].ToString() == "YN")
                                                 {
-                                                    sbClientEmailId.Insert(0, strArray1[3].ToString());
+                                                    sbClientEmailId.Insert(0, arrClientDetails[3].ToString());
                                                     sbClientCCEmailId.Insert(0, "");
                                                 }
-                                                else if (strArray1[11].ToString() == "NY")
+                                                else if (arrClientDetails[11].ToString() == "NY")
                                                 {
                                                     sbClientEmailId.Insert(0, "");
-                                                    sbClientCCEmailId.Insert(0, strArray1[4].ToString());
+                                                    sbClientCCEmailId.Insert(0, arrClientDetails[4].ToString());
                                                 }
                                                 else
                                                 {
-                                                    sbClientEmailId.Insert(0, strArray1[3].ToString());
-                                                    sbClientCCEmailId.Insert(0, strArray1[4].ToString());
+                                                    sbClientEmailId.Insert(0, arrClientDetails[3].ToString());
+                                                    sbClientCCEmailId.Insert(0, arrClientDetails[4].ToString());
                                                 }
                                             }
                                         }
                                         else
                                         {
-                                            sbClientEmailId.Insert(0, strArray1[3].ToString());
-                                            sbClientCCEmailId.Insert(0, strArray1[4].ToString());
+                                            sbClientEmailId.Insert(0, arrClientDetails[3].ToString());
+                                            sbClientCCEmailId.Insert(0, arrClientDetails[4].ToString());
                                         }
-                                        sbClientPwd.Insert(0, strArray1[5].ToString());
-                                        sbClientName.Insert(0, strArray1[6].ToString());
+                                        sbClientPwd.Insert(0, arrClientDetails[5].ToString());
+                                        sbClientName.Insert(0, arrClientDetails[6].ToString());
                                     }
                                     else
                                     {
                                         try
                                         {
-                                            object oTemp = new Object();
+                                            object oClientCount = new Object();
                                             sDbErrMsg = "";
-                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", ref oTemp, ref sDbErrMsg);
+                                            l_ArrcnDbEntries[iThreadIndex].ExecuteScalarQuery("Select count(ClientCode) from ClientMaster With (Nolock)  where rtrim(ClientCode) = '" + sbClientCode.ToString().Trim().Replace("'", "''") + "'", ref oClientCount, ref sDbErrMsg);
                                             if (sDbErrMsg == "")
                                             {
-                                                if ((int)oTemp == 0)
+                                                if ((int)oClientCount == 0)
                                                 {
                                                     sThreadMsgLog = sThreadMsgLog + "\r\n--- ClientCode : " + sbClientCode.ToString() + "\tFileName : " + sFullFileName + "\tProcess Datetime : " + (System.DateTime.Now).ToString() + ".\tEmailId : -\tSent on :" + (l_sSchedulerMail.ToUpper() == "Y" ? "Mail" : (l_sSchedulerFTP.ToUpper() == "Y" ? "FTP" : (l_sSchedulerWeb.ToUpper() == "Y" ? "Web" : "-"))) + "\tStatus : Failure.\tRemarks : Client not found in ClientMaster database. File Skipped.\r\n";
                                                     DataRow drow1 = l_dsDataSetInsert.Tables["ErrorLog"].NewRow();
@@ -1245,11 +1245,11 @@ namespace EhastaksharCommon.ProcessClasses
                                                     }
                                                     if (m_sPDFPwdProtected.Trim().ToUpper() == "Y")
                                                     {
-                                                        oPdfSign.Sign(sTemp3, sTemp1, sTemp2, true, true, sDecrytedClientPWD.Trim());
+                                                        oPdfSign.Sign(sPdfSignReason, sPdfSignContact, sPdfSignLocation, true, true, sDecrytedClientPWD.Trim());
                                                     }
                                                     else
                                                     {
-                                                        oPdfSign.Sign(sTemp3, sTemp1, sTemp2, true, false, "");
+                                                        oPdfSign.Sign(sPdfSignReason, sPdfSignContact, sPdfSignLocation, true, false, "");
                                                     }
                                                     bSignSuccess = true;
                                                 }
@@ -1786,12 +1786,12 @@ namespace EhastaksharCommon.ProcessClasses
                                         {
                                             try
                                             {
-                                                sTemp02 = ((string[])m_hClientRegistration["1"])[15];
-                                                if (sTemp02.Trim() != "")
+                                                sOutlookPwd = ((string[])m_hClientRegistration["1"])[15];
+                                                if (sOutlookPwd.Trim() != "")
                                                 {
                                                     try
                                                     {
-                                                        sTemp02 = CEncryptDecrypDerivatives.Decrypt(sTemp02, ConfigurationManager.AppSettings["Seed"].Trim());
+                                                        sOutlookPwd = CEncryptDecrypDerivatives.Decrypt(sOutlookPwd, ConfigurationManager.AppSettings["Seed"].Trim());
                                                     }
                                                     catch (Exception ExDecryptErr)
                                                     {
@@ -1802,7 +1802,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                         drow1["DocumentDate"] = sDocumentDate;
                                                         drow1["Error"] = "Error while decrypting Outlook password. Error:-" + ExDecryptErr.Message;
                                                         l_dsDataSetInsert.Tables["ErrorLog"].Rows.Add(drow1);
-                                                        sTemp02 = "";
+                                                        sOutlookPwd = "";
                                                     }
                                                 }
                                                 Outlook.Application objOutlook = new Outlook.ApplicationClass();
