@@ -2662,15 +2662,15 @@ namespace EhastaksharCommon.ProcessClasses
             }
         }
 
-        private void CompressFile(string p_vsFileName, byte[] p_vsFileContent)
+        private void CompressFile(string p_vsFileName, byte[] p_vbyFileContent)
         {
             FileStream objfstream;
             GZipStream objgzstream;
             try
             {
-                objfstream = new FileStream(p_vsFileName.Substring(0, p_vsFileName.LastIndexOf(".")) + ".FTIL", FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, p_vsFileContent.Length);
+                objfstream = new FileStream(p_vsFileName.Substring(0, p_vsFileName.LastIndexOf(".")) + ".FTIL", FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite, p_vbyFileContent.Length);
                 objgzstream = new GZipStream(objfstream, CompressionMode.Compress);
-                objgzstream.Write(p_vsFileContent, 0, p_vsFileContent.Length);
+                objgzstream.Write(p_vbyFileContent, 0, p_vbyFileContent.Length);
                 objgzstream.Close();
                 objfstream.Close();
             }
@@ -2681,16 +2681,16 @@ namespace EhastaksharCommon.ProcessClasses
             }
         }
 
-        private bool SignFileNet(ref byte[] p_vobjIn, ref byte[] p_vobjOut, out string p_sRtnMsg)
+        private bool SignFileNet(ref byte[] p_rbyIn, ref byte[] p_rbyOut, out string p_sRtnMsg)
         {
             try
             {
                 p_sRtnMsg = "";
-                ContentInfo contentinfo = new ContentInfo(p_vobjIn);
+                ContentInfo contentinfo = new ContentInfo(p_rbyIn);
                 SignedCms signedcms = new SignedCms(contentinfo);
                 CmsSigner csigner = new CmsSigner(m_objCert);
                 signedcms.ComputeSignature(csigner, true);
-                p_vobjOut = signedcms.Encode();
+                p_rbyOut = signedcms.Encode();
                 return true;
             }
             catch (Exception ex)
