@@ -354,8 +354,7 @@ namespace EhastaksharCommon.ProcessClasses
                         }
 
                         m_sOrigFileNameFormat = m_sFileNameFormat;
-                        int iCntr = 0;
-                        iCntr = m_sOrigFileNameFormat.Split('_').Length;
+                        int iCntr = m_sOrigFileNameFormat.Split('_').Length;
 
                         if (l_RunMode == "P" && EhastaksharConstant.MyConstants(EhastaksharCommonModules.Ehastakshar).ApplicationName != "eHastaksharDP")
                         {
@@ -866,11 +865,11 @@ namespace EhastaksharCommon.ProcessClasses
                                             sSegmentPrefix = "NSDL";
                                         }
                                         sTemp = sTemp.Substring(0, sTemp.LastIndexOf("_") + 1);
-                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString().Remove(0, sSegmentPrefix.Length));
+                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].Remove(0, sSegmentPrefix.Length));
                                     }
                                     else
                                     {
-                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString());
+                                        sbClientCode.Insert(0, arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length]);
                                     }
                                 }
                                 catch (Exception ExceptionError)
@@ -891,7 +890,7 @@ namespace EhastaksharCommon.ProcessClasses
                                         iIndexOfOrgFileNameFormatDocDate = m_sOrigFileNameFormat.IndexOf("<StartDate>");
                                     sTemp = m_sOrigFileNameFormat.Substring(0, iIndexOfOrgFileNameFormatDocDate);
                                     string[] arrFileNameParts = sFullFileName.Replace(fiFiles[i].Extension, "").Split('_');
-                                    sDocumentDate = arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length].ToString();
+                                    sDocumentDate = arrFileNameParts[sTemp.Split(new char[] { '_' }, StringSplitOptions.RemoveEmptyEntries).Length];
 
                                     if (m_hSystemParam.Contains("18"))
                                     {
@@ -1394,9 +1393,7 @@ namespace EhastaksharCommon.ProcessClasses
                                     {
                                         sDocType = (m_sFullDoctype.ToUpper()).Trim();
                                     }
-                                    sEmailSubject = "";
                                     sEmailSubject = sDocType + ": " + sFullFileName;
-                                    sEmailBody = "";
                                     sEmailBody = m_sDocNote;
                                     if (m_bReplaceEmailBody)
                                     {
@@ -1437,7 +1434,6 @@ namespace EhastaksharCommon.ProcessClasses
                                                 if (sbClientCCEmailId.ToString().Trim().Length > 0)
                                                     oMessage.AddMultipleCC(sbClientCCEmailId.ToString().Trim());
                                                 oMessage.ReturnReceipt = true;
-                                                sFiletobeAttached = "";
                                                 sFiletobeAttached = sSignedFilePathFTIL;
                                                 if (l_sAttachOrig == "Y")
                                                 {
@@ -1462,7 +1458,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
-                                                            oMessage.AddFileAttachment(sLocalArray[b].ToString());
+                                                            oMessage.AddFileAttachment(sLocalArray[b]);
                                                         }
                                                     }
                                                 }
@@ -1471,18 +1467,18 @@ namespace EhastaksharCommon.ProcessClasses
                                                     sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                     for (int b = 0; b < sLocalArray.Length; b++)
                                                     {
-                                                        oMessage.AddFileAttachment(sLocalArray[b].ToString());
+                                                        oMessage.AddFileAttachment(sLocalArray[b]);
                                                     }
                                                 }
                                                 try
                                                 {
                                                     if (((string[])m_hClientRegistration["1"])[13].Trim() != "")
                                                     {
-                                                        if (!Directory.Exists(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\"))
+                                                        if (!Directory.Exists(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\"))
                                                         {
-                                                            Directory.CreateDirectory(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\");
+                                                            Directory.CreateDirectory(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\");
                                                         }
-                                                        oMessage.SaveEml(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\" + sbClientCode.ToString() + "_" + sDocType + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".eml");
+                                                        oMessage.SaveEml(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\" + sbClientCode.ToString() + "_" + sDocType + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".eml");
                                                     }
                                                 }
                                                 catch (Exception Ex)
@@ -1619,7 +1615,6 @@ namespace EhastaksharCommon.ProcessClasses
                                                 if (sbClientCCEmailId.ToString().Trim().Length > 0)
                                                     oMessage.AddMultipleCC(sbClientCCEmailId.ToString().Trim());
                                                 oMessage.ReturnReceipt = true;
-                                                sFiletobeAttached = "";
                                                 sFiletobeAttached = sSignedFilePathFTIL;
                                                 if (l_sAttachOrig == "Y")
                                                 {
@@ -1644,7 +1639,7 @@ namespace EhastaksharCommon.ProcessClasses
                                                         sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                         for (int b = 0; b < sLocalArray.Length; b++)
                                                         {
-                                                            oMessage.AddFileAttachment(sLocalArray[b].ToString());
+                                                            oMessage.AddFileAttachment(sLocalArray[b]);
                                                         }
                                                     }
                                                 }
@@ -1653,18 +1648,18 @@ namespace EhastaksharCommon.ProcessClasses
                                                     sLocalArray = sFiletobeAttached.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                                                     for (int b = 0; b < sLocalArray.Length; b++)
                                                     {
-                                                        oMessage.AddFileAttachment(sLocalArray[b].ToString());
+                                                        oMessage.AddFileAttachment(sLocalArray[b]);
                                                     }
                                                 }
                                                 try
                                                 {
                                                     if (((string[])m_hClientRegistration["1"])[13].Trim() != "")
                                                     {
-                                                        if (!Directory.Exists(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\"))
+                                                        if (!Directory.Exists(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\"))
                                                         {
-                                                            Directory.CreateDirectory(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\");
+                                                            Directory.CreateDirectory(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\");
                                                         }
-                                                        oMessage.SaveEml(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate.ToString() + "\\" + sbClientCode.ToString() + "_" + sDocType + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".eml");
+                                                        oMessage.SaveEml(((string[])m_hClientRegistration["1"])[13] + "\\" + sDocumentDate + "\\" + sbClientCode.ToString() + "_" + sDocType + "_" + DateTime.Now.ToString("ddMMyyyyHHmmss") + ".eml");
                                                     }
                                                 }
                                                 catch (Exception Ex)
@@ -1840,7 +1835,6 @@ namespace EhastaksharCommon.ProcessClasses
                                                 {
                                                     objMAIL.Body = sEmailBody;
                                                 }
-                                                sFiletobeAttached = "";
                                                 sFiletobeAttached = sSignedFilePathFTIL;
                                                 if (l_sAttachOrig == "Y")
                                                 {
@@ -1975,8 +1969,8 @@ namespace EhastaksharCommon.ProcessClasses
                                                     {
                                                         objMAPIMsg.RecipIndex = iTempCntr;
                                                         objMAPIMsg.RecipType = Convert.ToInt16(1);
-                                                        objMAPIMsg.RecipAddress = sEmailToColl[iTempCntr].ToString().Trim();
-                                                        objMAPIMsg.RecipDisplayName = sEmailToColl[iTempCntr].ToString().Trim();
+                                                        objMAPIMsg.RecipAddress = sEmailToColl[iTempCntr].Trim();
+                                                        objMAPIMsg.RecipDisplayName = sEmailToColl[iTempCntr].Trim();
                                                         objMAPIMsg.MsgSubject = sEmailSubject;
                                                         objMAPIMsg.ResolveName();
                                                     }
@@ -1994,8 +1988,8 @@ namespace EhastaksharCommon.ProcessClasses
                                                         {
                                                             objMAPIMsg.RecipIndex = objMAPIMsg.RecipCount;
                                                             objMAPIMsg.RecipType = Convert.ToInt16(2);
-                                                            objMAPIMsg.RecipAddress = sEmailCcColl[iTempCntr].ToString().Trim();
-                                                            objMAPIMsg.RecipDisplayName = sEmailCcColl[iTempCntr].ToString().Trim();
+                                                            objMAPIMsg.RecipAddress = sEmailCcColl[iTempCntr].Trim();
+                                                            objMAPIMsg.RecipDisplayName = sEmailCcColl[iTempCntr].Trim();
                                                             objMAPIMsg.MsgSubject = sEmailSubject;
                                                             objMAPIMsg.ResolveName();
 
@@ -2008,7 +2002,6 @@ namespace EhastaksharCommon.ProcessClasses
                                                 }
                                                 objMAPIMsg.MsgNoteText = sEmailBody;
                                                 objMAPIMsg.MsgReceiptRequested = true;
-                                                sFiletobeAttached = "";
                                                 sFiletobeAttached = sSignedFilePathFTIL;
                                                 if (l_sAttachOrig == "Y")
                                                 {
@@ -2721,13 +2714,13 @@ namespace EhastaksharCommon.ProcessClasses
             try
             {
                 objHashedData = new HashedData();
-                if (sUserID.ToString() == "" || sPassword.ToString() == "")
+                if (sUserID == "" || sPassword == "")
                 {
                     bDataToEncrypt = false;
                 }
                 else
                 {
-                    sTemp = sUserID.ToString() + sPassword.ToString();
+                    sTemp = sUserID + sPassword;
                     if (HashAlgorithm < 0)
                     {
                         objHashedData.Algorithm = CAPICOM_HASH_ALGORITHM.CAPICOM_HASH_ALGORITHM_SHA1;
@@ -2766,7 +2759,7 @@ namespace EhastaksharCommon.ProcessClasses
                     bDataToEncrypt = true;
                 }
 
-                if (!ReadFile(sInputFileName.ToString(), out sContent, bBinaryEncoding, out ResultantSigningMessage))
+                if (!ReadFile(sInputFileName, out sContent, bBinaryEncoding, out ResultantSigningMessage))
                 {
                     return false;
                 }
@@ -2780,7 +2773,7 @@ namespace EhastaksharCommon.ProcessClasses
                     {
                         if (!bEncryptFile && bDataToEncrypt)
                         {
-                            sContent = sHashedUidPwd.ToString() + sContent.ToString();
+                            sContent = sHashedUidPwd + sContent;
                         }
                         sContent += (sFilename + ((sFilename.Length <= 9) ? "0" + sFilename.Length.ToString() : sFilename.Length.ToString()));
                     }
@@ -2803,7 +2796,7 @@ namespace EhastaksharCommon.ProcessClasses
                     {
                         if (bDataToEncrypt)
                         {
-                            sContent = sHashedUidPwd.ToString() + sContent.ToString();
+                            sContent = sHashedUidPwd + sContent;
                         }
                     }
                 }
@@ -2843,7 +2836,7 @@ namespace EhastaksharCommon.ProcessClasses
                 {
                     if (!EncryptMessage(sSignedData, sHashedUidPwd, out sSignedData, EncryptionAlgorithm, out ResultantSigningMessage))
                     {
-                        ResultantSigningMessage = "Cannot encrypt while signing message for file:-" + sInputFileName.ToString() + ". " + ResultantSigningMessage;
+                        ResultantSigningMessage = "Cannot encrypt while signing message for file:-" + sInputFileName + ". " + ResultantSigningMessage;
                         bSuccess = false;
                         return bSuccess;
                     }
@@ -2886,9 +2879,7 @@ namespace EhastaksharCommon.ProcessClasses
                         byte[] FileContent = new byte[objSSourceFileStream.Length];
                         objSSourceFileStream.Read(FileContent, 0, Convert.ToInt32(objSSourceFileStream.Length));
                         objSSourceFileStream.Close();
-                        char[] temp1;
-                        temp1 = Encoding.Default.GetChars(FileContent);
-                        sContent = new string(temp1);
+                        sContent = new string(Encoding.Default.GetChars(FileContent));
                     }
                 }
                 else
