@@ -287,8 +287,8 @@ namespace EhastaksharCommon.UIClasses
             string sClientCode = "";
             string sDate = "";
             int nCnt = 0;
-            int nCntE = 0;
-            int nCntC = 0;
+            int nCntConverted = 0;
+            int nCntFailed = 0;
             string[] aHeader = new string[0];
             string[] aHeaderInfo = new string[0];
             string[] aHeaderInfo1 = new string[0];
@@ -347,11 +347,11 @@ namespace EhastaksharCommon.UIClasses
 
                             if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, sClientCode, sDate, p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                             {
-                                nCntE++;
+                                nCntConverted++;
                             }
                             else
                             {
-                                nCntC++;
+                                nCntFailed++;
                                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                             }
                             nDetailSecNo = 0;
@@ -418,11 +418,11 @@ namespace EhastaksharCommon.UIClasses
                         {
                             if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, sClientCode, sDate, p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                             {
-                                nCntE++;
+                                nCntConverted++;
                             }
                             else
                             {
-                                nCntC++;
+                                nCntFailed++;
                                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                             }
                             nDetailSecNo = 0;
@@ -503,11 +503,11 @@ namespace EhastaksharCommon.UIClasses
                                 sFilePath = Path.Combine(p_sCopyToPath, p_sDocType + "_" + aHeader[1].ToString().Trim() + "_" + DateTime.Parse(aDetail[1].ToString().Trim()).ToString("ddMMyyyy") + "_" + p_sExchange + sExchange + ".htm");
                                 if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, sClientCode, sDate, p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                                 {
-                                    nCntE++;
+                                    nCntConverted++;
                                 }
                                 else
                                 {
-                                    nCntC++;
+                                    nCntFailed++;
                                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                                 }
 
@@ -538,11 +538,11 @@ namespace EhastaksharCommon.UIClasses
 
                             if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, sClientCode, sDate, p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                             {
-                                nCntE++;
+                                nCntConverted++;
                             }
                             else
                             {
-                                nCntC++;
+                                nCntFailed++;
                                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                             }
                             //If Last Line, reset all.
@@ -603,11 +603,11 @@ namespace EhastaksharCommon.UIClasses
 
                             if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, aHeader[4].ToString().Trim(), DateTime.Parse(aHeader[1].ToString().Trim()).ToString("ddMMyyyy"), p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                             {
-                                nCntE++;
+                                nCntConverted++;
                             }
                             else
                             {
-                                nCntC++;
+                                nCntFailed++;
                                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                             }
                             nDetailSecNo = 0;
@@ -642,11 +642,11 @@ namespace EhastaksharCommon.UIClasses
                                 sSettType = "";
                                 if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, aHeader[2].ToString().Trim(), DateTime.Parse(aHeader[1].ToString().Trim()).ToString("ddMMyyyy"), p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                                 {
-                                    nCntE++;
+                                    nCntConverted++;
                                 }
                                 else
                                 {
-                                    nCntC++;
+                                    nCntFailed++;
                                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                                 }
 
@@ -723,11 +723,11 @@ namespace EhastaksharCommon.UIClasses
                             //Generate HTML on Ledger here also.."50".
                             if (GenerateHTMLFile(p_sExchange, p_sSegment, p_sDocType, aHeader[1].ToString().Trim(), DateTime.Parse(aDetail[1].ToString().Trim()).ToString("ddMMyyyy"), p_sExchange + sExchange, p_sCopyToPath, p_htCompanyVariables, aHeader, aHeaderInfo, htDetail, aFooter, aHeaderInfo1, sSettType))
                             {
-                                nCntE++;
+                                nCntConverted++;
                             }
                             else
                             {
-                                nCntC++;
+                                nCntFailed++;
                                 CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(this.GetType().ToString(), "GetBeatFileValues", "", "", "Error while generating HTML file - " + sFilePath);
                             }
 
@@ -743,13 +743,13 @@ namespace EhastaksharCommon.UIClasses
                 }
 
 
-                if (nCntE > 0)
-                    MessageBox.Show(nCntE.ToString() + " files converted.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                if (nCntConverted > 0)
+                    MessageBox.Show(nCntConverted.ToString() + " files converted.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
-                    MessageBox.Show(nCntE.ToString() + " files converted. Please check file format.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(nCntConverted.ToString() + " files converted. Please check file format.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
-                if (nCntC > 0)
-                    MessageBox.Show("Error while generating " + nCntC.ToString() + " files. Please check log.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                if (nCntFailed > 0)
+                    MessageBox.Show("Error while generating " + nCntFailed.ToString() + " files. Please check log.", "Ehastakshar", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
                 
                 return true;
@@ -784,7 +784,7 @@ namespace EhastaksharCommon.UIClasses
             string sExchAnnNoLine = "";
             string sExchIsByLiine = "";
             DataSet rdsTemp = new DataSet();
-            long nCntC = 0;
+            long nRtnCode = 0;
             int nCnt = 0;
             bool bSSLayoutSet = false;
             double nDbBalance = 0;
@@ -856,9 +856,9 @@ namespace EhastaksharCommon.UIClasses
                 "AND DocumentType = '" + EscapeSqlValue(p_sDocType) + "' " +
                 "AND FileType = 'BEAT'";
 
-                nCntC = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(sQuery, MatchCommandType.TEXT, ref rdsTemp, ref sReturnMessage);
+                nRtnCode = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset(sQuery, MatchCommandType.TEXT, ref rdsTemp, ref sReturnMessage);
 
-                if (nCntC == 0 && rdsTemp.Tables.Count > 0)
+                if (nRtnCode == 0 && rdsTemp.Tables.Count > 0)
                 {
 
                     if (rdsTemp.Tables[0].Rows.Count > 0)
