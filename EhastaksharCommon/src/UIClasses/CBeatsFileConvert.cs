@@ -521,7 +521,6 @@ namespace EhastaksharCommon.UIClasses
                             }
                             else if (nDetailSecNo == 1)
                             {
-                                sFilePath = "";
                                 sFilePath = Path.Combine(p_sCopyToPath, p_sDocType + "_" + aHeader[1].ToString().Trim() + "_" + DateTime.Parse(aDetail[1].ToString().Trim()).ToString("ddMMyyyy") + "_" + p_sExchange + sExchange + ".htm");
                             }
                         }
@@ -892,7 +891,7 @@ namespace EhastaksharCommon.UIClasses
                 for (nCnt = 1; nCnt <= p_htDetail.Count; nCnt++)
                 {
                     aSingleDetail = new string[((string[])p_htDetail[long.Parse(nCnt.ToString())]).Length];
-                    System.Array.Copy((Array)(string[])p_htDetail[long.Parse(nCnt.ToString())], aSingleDetail, aSingleDetail.Length);
+                    System.Array.Copy((string[])p_htDetail[long.Parse(nCnt.ToString())], aSingleDetail, aSingleDetail.Length);
 
                     sDetail = sDetailLayout2;
                     sText = sDetailLayout2;
@@ -1153,7 +1152,6 @@ namespace EhastaksharCommon.UIClasses
 
                 nDbBalance = 0;
 
-                sText = "";
                 sText = sHtmlLayout + sDetailLayout + sFooterLayout + sTermsLayout;
 
                 for (nCnt = 0; nCnt <= p_aHeader.Length - 1; nCnt++)
