@@ -524,7 +524,6 @@ namespace EhastaksharCommon.ProcessClasses
                 for (Int32 lCntr = 0; lCntr < m_iTotalThreads; lCntr++)
                 {
                     m_bIsThreadAvailable[lCntr] = true;
-                    l_ArrcnDbEntries[lCntr] = new MatchConnection.Connection();
                     l_ArrcnDbEntries[lCntr] = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection;
                     l_ArrcnDbEntries[lCntr].ConnectionandCommandTimeOut = 30;
                     if (iFileToProcessCntr < fiFiles.Count)
