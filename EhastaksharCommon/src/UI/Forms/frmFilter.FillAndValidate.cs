@@ -13,14 +13,14 @@ namespace EhastaksharCommon.UI.Forms
         /// <summary>
         /// set the date
         /// </summary>
-        private void SetSettDate(bool l_bFromDate, bool l_bTodate)
+        private void SetSettDate(bool p_bFromDate, bool p_bToDate)
         {
             string sSQL = "";
             string sErrorMessage = "";
             object objResult = new object();
             string sSettlementNo = "";
             long lSettlementNo = 0;
-            long.TryParse(l_bFromDate ? nupdnSettlementFrom.Text : nupdnSettlementTo.Text, out lSettlementNo);
+            long.TryParse(p_bFromDate ? nupdnSettlementFrom.Text : nupdnSettlementTo.Text, out lSettlementNo);
             sSettlementNo = lSettlementNo.ToString();
             sSQL = " Select FromDate From SettlementMast Where SettlementNo = " + sSettlementNo;
             if (CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(sSQL, ref objResult, ref sErrorMessage) != 0)
@@ -30,11 +30,11 @@ namespace EhastaksharCommon.UI.Forms
             }
             // a settlement not on file, or without a from date, leaves the date empty
             string sDate = (objResult == null || objResult == DBNull.Value) ? "00/00/0000" : Convert.ToDateTime(objResult).ToString("dd/MM/yyyy");
-            if (l_bFromDate == true)
+            if (p_bFromDate == true)
             {
                 dtDateFrom.Text = sDate;
             }
-            if (l_bTodate == true)
+            if (p_bToDate == true)
             {
                 dtDateTo.Text = sDate;
             }
@@ -139,7 +139,6 @@ namespace EhastaksharCommon.UI.Forms
 
                     if (objDataSet.Tables[3] != null)
                     {
-                        DataTable dtSecGrp = new DataTable();
                         if (m_dtSecGrp != null)                        
                         m_dtSecGrp = objDataSet.Tables[3];
 
@@ -352,7 +351,7 @@ namespace EhastaksharCommon.UI.Forms
 
                 if (nupdnSettlementFrom.Visible)
                 {
-                    if (p_bFromSett && nupdnSettlementFrom.Text.ToString().Equals(""))
+                    if (p_bFromSett && nupdnSettlementFrom.Text.Equals(""))
                     {
                         if (p_bToSett)
                         {
@@ -442,7 +441,6 @@ namespace EhastaksharCommon.UI.Forms
 
                     if (p_bToSett && nupdnSettlementTo.Visible)
                     {
-                        sWhere = "";
                         sWhere = sSQL + " AND M.SettlementNo = " + Convert.ToInt64(nupdnSettlementTo.Text.Trim()).ToString();
                         lRetCode = m_objFilter.ExecuteSQL(sWhere, ref objResult, ref sErrorMessage);
 
