@@ -160,7 +160,7 @@ namespace EhastaksharCommon.UI.Forms
             m_objFilterValue.m_lFVPropSettTo = m_lPropSettTo;
             if (dtDateFrom.Text == "00/00/0000")
             {
-                m_datetimePropDateFrom = (dtDateFrom.Text.ToString() == "00/00/0000") ? Convert.ToDateTime("01/01/1900") : Convert.ToDateTime(dtDateFrom.Text);
+                m_datetimePropDateFrom = (dtDateFrom.Text == "00/00/0000") ? Convert.ToDateTime("01/01/1900") : Convert.ToDateTime(dtDateFrom.Text);
                 m_objFilterValue.m_datetimeFVPropDateFrom = Convert.ToDateTime(m_datetimePropDateFrom.ToString("dd/MM/yyyy"));
             }
             else if (dtDateFrom.Text != "00/00/0000")
@@ -170,7 +170,7 @@ namespace EhastaksharCommon.UI.Forms
             }
             if (dtDateTo.Text == "00/00/0000")
             {
-                m_datetimePropDateTo = (dtDateTo.Text.ToString() == "00/00/0000") ? Convert.ToDateTime("01/01/1900") : Convert.ToDateTime(dtDateTo.Text);
+                m_datetimePropDateTo = (dtDateTo.Text == "00/00/0000") ? Convert.ToDateTime("01/01/1900") : Convert.ToDateTime(dtDateTo.Text);
                 m_objFilterValue.m_datetimeFVPropDateTo = Convert.ToDateTime(m_datetimePropDateTo.ToString("dd/MM/yyyy"));
             }
             else if (dtDateTo.Text != "00/00/0000")
