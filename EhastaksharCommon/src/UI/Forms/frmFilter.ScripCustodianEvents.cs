@@ -11,17 +11,17 @@ namespace EhastaksharCommon.UI.Forms
         {
             cboFAYear.Text = p_vobjValue.m_sFVPropFAYear;
 
-            for (int l_lRow = 1; l_lRow < dgBranch.Rows.Count; l_lRow++)
+            for (int l_iRow = 1; l_iRow < dgBranch.Rows.Count; l_iRow++)
             {
-                dgBranch.Rows[l_lRow].Selected = false;
+                dgBranch.Rows[l_iRow].Selected = false;
             }
-            for (int l_lRow = 1; l_lRow < dgSecGrp.Rows.Count; l_lRow++)
+            for (int l_iRow = 1; l_iRow < dgSecGrp.Rows.Count; l_iRow++)
             {
-                dgSecGrp.Rows[l_lRow].Selected = false;
+                dgSecGrp.Rows[l_iRow].Selected = false;
             }
-            for (int l_lRow = 1; l_lRow < dgExchange.Rows.Count; l_lRow++)
+            for (int l_iRow = 1; l_iRow < dgExchange.Rows.Count; l_iRow++)
             {
-                dgExchange.Rows[l_lRow].Selected = false;
+                dgExchange.Rows[l_iRow].Selected = false;
             }
 
             dgBranch.SelectionMode = C1.Win.C1FlexGrid.SelectionModeEnum.Column;
@@ -30,21 +30,21 @@ namespace EhastaksharCommon.UI.Forms
 
             if (p_vobjValue.m_dtFVPropBranch.Rows.Count > 0)
             {
-                for (int l_lRow = 1; l_lRow < dgBranch.Rows.Count; l_lRow++)
+                for (int l_iRow = 1; l_iRow < dgBranch.Rows.Count; l_iRow++)
                 {
-                    if (p_vobjValue.m_dtFVPropBranch.Select("BranchNo = " + Convert.ToInt32(dgBranch[l_lRow, "BranchNo"])).Length > 0)
+                    if (p_vobjValue.m_dtFVPropBranch.Select("BranchNo = " + Convert.ToInt32(dgBranch[l_iRow, "BranchNo"])).Length > 0)
                     {
-                        dgBranch.Rows[l_lRow].Selected = true;
+                        dgBranch.Rows[l_iRow].Selected = true;
                     }
                 }
             }
             if (p_vobjValue.m_dtFVPropExch.Rows.Count > 0)
             {
-                for (int l_lRow = 1; l_lRow < dgExchange.Rows.Count; l_lRow++)
+                for (int l_iRow = 1; l_iRow < dgExchange.Rows.Count; l_iRow++)
                 {
-                    if (p_vobjValue.m_dtFVPropExch.Select("ExchangeNo = " + Convert.ToInt32(dgExchange[l_lRow, "ExchangeNo"])).Length > 0)
+                    if (p_vobjValue.m_dtFVPropExch.Select("ExchangeNo = " + Convert.ToInt32(dgExchange[l_iRow, "ExchangeNo"])).Length > 0)
                     {
-                        dgExchange.Rows[l_lRow].Selected = true;
+                        dgExchange.Rows[l_iRow].Selected = true;
                     }
                 }
             }
@@ -52,11 +52,11 @@ namespace EhastaksharCommon.UI.Forms
             {
                 m_bFormLoad = false;
                 dgExchange_SelChange(this, null);
-                for (int l_lRow = 1; l_lRow < dgSecGrp.Rows.Count; l_lRow++)
+                for (int l_iRow = 1; l_iRow < dgSecGrp.Rows.Count; l_iRow++)
                 {
-                    if (p_vobjValue.m_dtFVPropSecGrp.Select("SecGrp = " + Convert.ToInt32(dgSecGrp[l_lRow, "SecGrp"])).Length > 0)
+                    if (p_vobjValue.m_dtFVPropSecGrp.Select("SecGrp = " + Convert.ToInt32(dgSecGrp[l_iRow, "SecGrp"])).Length > 0)
                     {
-                        dgSecGrp.Rows[l_lRow].Selected = true;
+                        dgSecGrp.Rows[l_iRow].Selected = true;
                     }
                 }
             }
@@ -112,9 +112,9 @@ namespace EhastaksharCommon.UI.Forms
         {
             if (dgBranch.DataSource == null) return;
             bool l_bIsAllSelected = true;
-            for (int l_lRow = dgBranch.Rows.Fixed; l_lRow < dgBranch.Rows.Count; l_lRow++)
+            for (int l_iRow = dgBranch.Rows.Fixed; l_iRow < dgBranch.Rows.Count; l_iRow++)
             {
-                if (dgBranch.Rows[l_lRow].Selected == false)
+                if (dgBranch.Rows[l_iRow].Selected == false)
                 {
                     l_bIsAllSelected = false;
                     break;
@@ -330,31 +330,31 @@ namespace EhastaksharCommon.UI.Forms
         private void txtScripTo_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode != Keys.F3) return;
-            frmEhastaksharSearch l_objScripFromSearch = new frmEhastaksharSearch();
-            l_objScripFromSearch.InputType = InputTypes.FIXED;
-            l_objScripFromSearch.SearchType = SearchTypes.SCRIP;
-            l_objScripFromSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
-            l_objScripFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objScripToSearch_AfterUserAction);
-            l_objScripFromSearch.GetData = true;
+            frmEhastaksharSearch l_objScripToSearch = new frmEhastaksharSearch();
+            l_objScripToSearch.InputType = InputTypes.FIXED;
+            l_objScripToSearch.SearchType = SearchTypes.SCRIP;
+            l_objScripToSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
+            l_objScripToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objScripToSearch_AfterUserAction);
+            l_objScripToSearch.GetData = true;
             if (chkScripDesc.Checked)
             {
-                l_objScripFromSearch.SearchBy = "ScripDesc";
+                l_objScripToSearch.SearchBy = "ScripDesc";
             }
             else
             {
-                l_objScripFromSearch.SearchBy = "ScripName";
+                l_objScripToSearch.SearchBy = "ScripName";
             }
-            l_objScripFromSearch.Condition = Conditions.BEGINWITH;
+            l_objScripToSearch.Condition = Conditions.BEGINWITH;
             if (txtScripTo.Text.Trim().Equals(""))
             {
-                l_objScripFromSearch.KeywordFrom = "%";
+                l_objScripToSearch.KeywordFrom = "%";
             }
             else
             {
-                l_objScripFromSearch.KeywordFrom = txtScripTo.Text.Trim();
+                l_objScripToSearch.KeywordFrom = txtScripTo.Text.Trim();
             }
-            l_objScripFromSearch.ShowDialog();
-            l_objScripFromSearch.Dispose();
+            l_objScripToSearch.ShowDialog();
+            l_objScripToSearch.Dispose();
         }
 
         private void l_objScripToSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
@@ -479,63 +479,63 @@ namespace EhastaksharCommon.UI.Forms
             {
                 return;
             }
-            frmEhastaksharSearch l_objScripFromSearch = new frmEhastaksharSearch();
-            l_objScripFromSearch.InputType = InputTypes.FIXED;
-            l_objScripFromSearch.GetData = true;
-            l_objScripFromSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
-            l_objScripFromSearch.Condition = Conditions.BEGINWITH;
-            l_objScripFromSearch.KeywordFrom = txtCustodionFrom.Text.Trim();
+            frmEhastaksharSearch l_objCustodianFromSearch = new frmEhastaksharSearch();
+            l_objCustodianFromSearch.InputType = InputTypes.FIXED;
+            l_objCustodianFromSearch.GetData = true;
+            l_objCustodianFromSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
+            l_objCustodianFromSearch.Condition = Conditions.BEGINWITH;
+            l_objCustodianFromSearch.KeywordFrom = txtCustodionFrom.Text.Trim();
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
-                    l_objScripFromSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripFromSearch.SearchBy = "DealerCode";
+                        l_objCustodianFromSearch.SearchBy = "DealerCode";
                     }
                     else
                     {
-                        l_objScripFromSearch.SearchBy = "DealerName";
+                        l_objCustodianFromSearch.SearchBy = "DealerName";
                     }
                     break;
                 case "Custodian":
-                    l_objScripFromSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripFromSearch.SearchBy = "CustodianCode";
+                        l_objCustodianFromSearch.SearchBy = "CustodianCode";
                     }
                     else
                     {
-                        l_objScripFromSearch.SearchBy = "CustodianName";
+                        l_objCustodianFromSearch.SearchBy = "CustodianName";
                     }
                     m_objFilterValue.m_bFVchkCustodionDesc = chkCustodionDesc.Checked;
                     break;
                 case "Group":
-                    l_objScripFromSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripFromSearch.SearchBy = "GroupCode";
+                        l_objCustodianFromSearch.SearchBy = "GroupCode";
                     }
                     else
                     {
-                        l_objScripFromSearch.SearchBy = "GroupDesc";
+                        l_objCustodianFromSearch.SearchBy = "GroupDesc";
                     }
                     break;
                 case "Family":
-                    l_objScripFromSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianFromSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripFromSearch.SearchBy = "FamilyCode";
+                        l_objCustodianFromSearch.SearchBy = "FamilyCode";
                     }
                     else
                     {
-                        l_objScripFromSearch.SearchBy = "FamilyName";
+                        l_objCustodianFromSearch.SearchBy = "FamilyName";
                     }
                     break;
             }
-            l_objScripFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianFromSearch_AfterUserAction);
-            l_objScripFromSearch.ShowDialog();
-            l_objScripFromSearch.Dispose();
+            l_objCustodianFromSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianFromSearch_AfterUserAction);
+            l_objCustodianFromSearch.ShowDialog();
+            l_objCustodianFromSearch.Dispose();
         }
 
         private void l_objCustodianFromSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
@@ -573,71 +573,71 @@ namespace EhastaksharCommon.UI.Forms
         private void txtCustodionTo_KeyUp(object sender, KeyEventArgs e)
         {
             if (e.KeyCode != Keys.F3) return;
-            frmEhastaksharSearch l_objScripToSearch = new frmEhastaksharSearch();
-            l_objScripToSearch.InputType = InputTypes.FIXED;
-            l_objScripToSearch.SearchType = m_objCustodianSearchType;
-            l_objScripToSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
-            l_objScripToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianToSearch_AfterUserAction); 
-            l_objScripToSearch.Condition = Conditions.BEGINWITH;
-            l_objScripToSearch.GetData = true;
+            frmEhastaksharSearch l_objCustodianToSearch = new frmEhastaksharSearch();
+            l_objCustodianToSearch.InputType = InputTypes.FIXED;
+            l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
+            l_objCustodianToSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
+            l_objCustodianToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianToSearch_AfterUserAction); 
+            l_objCustodianToSearch.Condition = Conditions.BEGINWITH;
+            l_objCustodianToSearch.GetData = true;
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "DealerCode";
+                        l_objCustodianToSearch.SearchBy = "DealerCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "DealerName";
+                        l_objCustodianToSearch.SearchBy = "DealerName";
                     }
                     break;
                 case "Custodian":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "CustodianCode";
+                        l_objCustodianToSearch.SearchBy = "CustodianCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "CustodianName";
+                        l_objCustodianToSearch.SearchBy = "CustodianName";
                     }
                     m_objFilterValue.m_bFVchkCustodionDesc = chkCustodionDesc.Checked;
                     break;
                 case "Group":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "GroupCode";
+                        l_objCustodianToSearch.SearchBy = "GroupCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "GroupDesc";
+                        l_objCustodianToSearch.SearchBy = "GroupDesc";
                     }
                     break;
                 case "Family":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "FamilyCode";
+                        l_objCustodianToSearch.SearchBy = "FamilyCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "FamilyName";
+                        l_objCustodianToSearch.SearchBy = "FamilyName";
                     }
                     break;
             }
             if (txtCustodionTo.Text.Trim().Equals(""))
             {
-                l_objScripToSearch.KeywordFrom = "%";
+                l_objCustodianToSearch.KeywordFrom = "%";
             }
             else
             {
-                l_objScripToSearch.KeywordFrom = txtCustodionTo.Text.Trim();
+                l_objCustodianToSearch.KeywordFrom = txtCustodionTo.Text.Trim();
             }
-            l_objScripToSearch.ShowDialog();
-            l_objScripToSearch.Dispose();
+            l_objCustodianToSearch.ShowDialog();
+            l_objCustodianToSearch.Dispose();
         }
 
         private void txtCustodionTo_Leave(object sender, EventArgs e)
@@ -652,63 +652,63 @@ namespace EhastaksharCommon.UI.Forms
             {
                 return;
             }
-            frmEhastaksharSearch l_objScripToSearch = new frmEhastaksharSearch();
-            l_objScripToSearch.InputType = InputTypes.FIXED;
-            l_objScripToSearch.GetData = true;
-            l_objScripToSearch.Condition = Conditions.BEGINWITH;
-            l_objScripToSearch.KeywordFrom = txtCustodionTo.Text.Trim();
-            l_objScripToSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
+            frmEhastaksharSearch l_objCustodianToSearch = new frmEhastaksharSearch();
+            l_objCustodianToSearch.InputType = InputTypes.FIXED;
+            l_objCustodianToSearch.GetData = true;
+            l_objCustodianToSearch.Condition = Conditions.BEGINWITH;
+            l_objCustodianToSearch.KeywordFrom = txtCustodionTo.Text.Trim();
+            l_objCustodianToSearch.SearchSelectionMode = SearchSelectionModes.SINGLE_SELECTION;
             switch (this.lblCustodian.Text)
             {
                 case "Dealer":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "DealerCode";
+                        l_objCustodianToSearch.SearchBy = "DealerCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "DealerName";
+                        l_objCustodianToSearch.SearchBy = "DealerName";
                     }
                     break;
                 case "Custodian":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "CustodianCode";
+                        l_objCustodianToSearch.SearchBy = "CustodianCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "CustodianName";
+                        l_objCustodianToSearch.SearchBy = "CustodianName";
                     }
                     m_objFilterValue.m_bFVchkCustodionDesc = chkCustodionDesc.Checked;
                     break;
                 case "Group":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "GroupCode";
+                        l_objCustodianToSearch.SearchBy = "GroupCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "GroupDesc";
+                        l_objCustodianToSearch.SearchBy = "GroupDesc";
                     }
                     break;
                 case "Family":
-                    l_objScripToSearch.SearchType = m_objCustodianSearchType;
+                    l_objCustodianToSearch.SearchType = m_objCustodianSearchType;
                     if (chkCustodionDesc.Checked)
                     {
-                        l_objScripToSearch.SearchBy = "FamilyCode";
+                        l_objCustodianToSearch.SearchBy = "FamilyCode";
                     }
                     else
                     {
-                        l_objScripToSearch.SearchBy = "FamilyName";
+                        l_objCustodianToSearch.SearchBy = "FamilyName";
                     }
                     break;
             }
-            l_objScripToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianToSearch_AfterUserAction);
-            l_objScripToSearch.ShowDialog();
-            l_objScripToSearch.Dispose();
+            l_objCustodianToSearch.AfterUserAction += new frmEhastaksharSearch.dlgAfterUserAction(l_objCustodianToSearch_AfterUserAction);
+            l_objCustodianToSearch.ShowDialog();
+            l_objCustodianToSearch.Dispose();
         }
 
         private void l_objCustodianToSearch_AfterUserAction(object sender, EhastaksharSearchEventArgs e)
