@@ -427,7 +427,6 @@ namespace EhastaksharCommon.UI.Forms
                     l_objCustom2ToSearch.Condition = Conditions.BEGINWITH;
                     l_objCustom2ToSearch.GetData = true;
                     l_objCustom2ToSearch.SearchBy = "FamilyCode";
-                    l_objCustom2ToSearch.Condition = Conditions.BEGINWITH;
                     if (txtCustom2To.Text != "")
                     {
                         l_objCustom2ToSearch.KeywordFrom = txtCustom2To.Text;
@@ -550,14 +549,13 @@ namespace EhastaksharCommon.UI.Forms
         {
             // Selected security groups are captured by their SecGrp value before the rebind,
             // because the new table produces fresh grid rows and the old selection would be lost.
-            List<string> l_lstExchsel = new List<string>();
-            int i = 0;
-            for (i = 0; i < dgSecGrp.Rows.Selected.Count; i++)
+            List<string> l_lstSecGrpSel = new List<string>();
+            for (int i = 0; i < dgSecGrp.Rows.Selected.Count; i++)
             {
                 // Index + 1 > Fixed is the same as Index >= Fixed, which skips header rows. With
                 // one fixed row, index 0 is excluded and index 1 is the first data row.
                 if ((dgSecGrp.Rows.Selected[i].Index + 1) > dgSecGrp.Rows.Fixed)
-                    l_lstExchsel.Add(dgSecGrp.Rows.Selected[i]["SecGrp"].ToString());
+                    l_lstSecGrpSel.Add(dgSecGrp.Rows.Selected[i]["SecGrp"].ToString());
             }
             // These two actions run on every exchange selection change, before the load check, so
             // they also run while the form is loading.
@@ -631,7 +629,7 @@ namespace EhastaksharCommon.UI.Forms
                         // selection.
                         for (int iindx = dgSecGrp.Rows.Fixed; iindx < dgSecGrp.Rows.Count; iindx++)
                         {
-                            if (l_lstExchsel.Contains(dgSecGrp.Rows[iindx]["SecGrp"].ToString()))
+                            if (l_lstSecGrpSel.Contains(dgSecGrp.Rows[iindx]["SecGrp"].ToString()))
                                 dgSecGrp.Rows[iindx].Selected = true;
                             else
                                 dgSecGrp.Rows[iindx].Selected = false;
