@@ -76,11 +76,11 @@ namespace EhastaksharCommon.UI.Class
         /// </summary>
         public long ExecuteSQL(string p_sSQLQuery, ref object p_rObjData, ref string p_rsErrorMsg)
         {
-            long lFillData = -1;
+            long lRetCode = -1;
             try
             {
-                lFillData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(p_sSQLQuery, ref p_rObjData, ref p_rsErrorMsg);
-                if (lFillData != 0)
+                lRetCode = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.ExecuteScalarQuery(p_sSQLQuery, ref p_rObjData, ref p_rsErrorMsg);
+                if (lRetCode != 0)
                 {
                     p_rsErrorMsg = "Called Method: ExecuteSQL" + System.Environment.NewLine + "Conn Msg: " + p_rsErrorMsg;
                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(GetType().ToString(), "Ehastakshar Common\\Ehastakshar Filter", "", "", p_rsErrorMsg);
