@@ -197,23 +197,23 @@ namespace EhastaksharCommon.UserControls
 
         private void lblUp_Click(object sender, EventArgs e)
         {
-            decimal num = new decimal(-1);
+            decimal newValue = -1M;
             // An empty box starts from MinValue; the Text assignment runs txtValue_TextChanged,
             // which fills m_decValue before the event reads it.
             if (this.txtValue.Text.Trim().Equals(""))
             {
-                num = this.MinValue;
+                newValue = this.MinValue;
                 this.txtValue.Text = this.MinValue.ToString();
                 this.RaiseValueChangedEvent();
             }
-            else if (decimal.TryParse(this.txtValue.Text.Trim(), out num))
+            else if (decimal.TryParse(this.txtValue.Text.Trim(), out newValue))
             {
                 // Only the upper limit is checked: with MaxValue 100, "100" would become 101, so
                 // the click does nothing.
-                ++num;
-                if (num > this.MaxValue)
+                ++newValue;
+                if (newValue > this.MaxValue)
                     return;
-                this.SetControlValue(num);
+                this.SetControlValue(newValue);
                 this.RaiseValueChangedEvent();
             }
         }
@@ -222,19 +222,19 @@ namespace EhastaksharCommon.UserControls
         {
             // Works like lblUp_Click in reverse: an empty box starts from MaxValue, and a step
             // below MinValue is ignored, e.g. "0" with MinValue 0.
-            decimal num = new decimal(-1);
+            decimal newValue = -1M;
             if (this.txtValue.Text.Trim().Equals(""))
             {
-                num = this.MaxValue;
+                newValue = this.MaxValue;
                 this.txtValue.Text = this.MaxValue.ToString();
                 this.RaiseValueChangedEvent();
             }
-            else if (decimal.TryParse(this.txtValue.Text.Trim(), out num))
+            else if (decimal.TryParse(this.txtValue.Text.Trim(), out newValue))
             {
-                --num;
-                if (num < this.MinValue)
+                --newValue;
+                if (newValue < this.MinValue)
                     return;
-                this.SetControlValue(num);
+                this.SetControlValue(newValue);
                 this.RaiseValueChangedEvent();
             }
         }
@@ -244,15 +244,15 @@ namespace EhastaksharCommon.UserControls
             // Clearing the box makes Value null without raising ValueChanged.
             if (this.txtValue.Text.Equals(""))
             {
-                this.m_decValue = new decimal?();
+                this.m_decValue = null;
                 this.m_sPrevText = "";
                 return;
             }
-            decimal result = new decimal(-1);
+            decimal result = -1M;
             if (decimal.TryParse(this.txtValue.Text.Trim(), out result))
             {
                 this.m_sPrevText = this.txtValue.Text;
-                this.m_decValue = new decimal?(result);
+                this.m_decValue = result;
             }
             else
             {
@@ -278,10 +278,10 @@ namespace EhastaksharCommon.UserControls
             // Seeds the last-raised value with a number that differs from Value (-1, or -2 when
             // Value is -1). Example: enter at 5, type 7, leave; -1 differs from 7, so the event
             // fires once.
-            this.m_decLastValueChangedEventRaisedValue = new decimal?(-1M);
+            this.m_decLastValueChangedEventRaisedValue = -1M;
             if (this.m_decLastValueChangedEventRaisedValue != this.m_decValue)
                 return;
-            this.m_decLastValueChangedEventRaisedValue = new decimal?(-2M);
+            this.m_decLastValueChangedEventRaisedValue = -2M;
         }
 
         private void txtValue_Leave(object sender, EventArgs e)
@@ -325,23 +325,23 @@ namespace EhastaksharCommon.UserControls
             // For key steps, the caret moved by one is only stored here and applied later in
             // txtValue_KeyUp; for clicks, the old caret is reapplied right after the text changes,
             // falling back to the end if the setter throws.
-            int val1 = this.txtValue.SelectionStart;
-            if (this.m_bytUpDown == (byte)0)
+            int caretPos = this.txtValue.SelectionStart;
+            if (this.m_bytUpDown == 0)
             {
-                ++val1;
-                this.m_iCaretPos = val1;
+                ++caretPos;
+                this.m_iCaretPos = caretPos;
             }
-            else if (this.m_bytUpDown == (byte)1)
+            else if (this.m_bytUpDown == 1)
             {
-                --val1;
-                this.m_iCaretPos = val1;
+                --caretPos;
+                this.m_iCaretPos = caretPos;
             }
             this.txtValue.Text = p_vdecValue.ToString();
-            if (this.m_bytUpDown <= (byte)1)
+            if (this.m_bytUpDown <= 1)
                 return;
             try
             {
-                this.txtValue.SelectionStart = val1;
+                this.txtValue.SelectionStart = caretPos;
             }
             catch
             {
@@ -365,7 +365,7 @@ namespace EhastaksharCommon.UserControls
                 return;
             try
             {
-                this.ValueChanged((object)this, EventArgs.Empty);
+                this.ValueChanged(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {
@@ -388,22 +388,17 @@ namespace EhastaksharCommon.UserControls
             }
             set
             {
-                decimal? nullable1 = value;
                 // Null clears the box without raising ValueChanged; values out of range are
                 // ignored without notice, e.g. 150 with MaxValue 100 leaves Value unchanged.
-                if (!nullable1.HasValue)
+                if (!value.HasValue)
                 {
                     this.txtValue.Text = "";
                 }
                 else
                 {
-                    nullable1 = value;
-                    decimal minValue = this.MinValue;
-                    if ((!(nullable1.GetValueOrDefault() < minValue) ? 0 : (nullable1.HasValue ? 1 : 0)) != 0)
+                    if (value < this.MinValue)
                         return;
-                    nullable1 = value;
-                    decimal maxValue = this.MaxValue;
-                    if ((!(nullable1.GetValueOrDefault() > maxValue) ? 0 : (nullable1.HasValue ? 1 : 0)) != 0)
+                    if (value > this.MaxValue)
                         return;
                     this.m_decValue = value;
                     this.txtValue.Text = this.m_decValue.ToString();
