@@ -213,7 +213,7 @@ namespace EhastaksharCommon.CustomControls
             {
                 m_bHandled = false;
                 //** Handling BackSpace action
-                if (e.KeyValue == 8)
+                if (e.KeyCode == Keys.Back)
                 {
                     return;
                 }
@@ -463,7 +463,7 @@ namespace EhastaksharCommon.CustomControls
                             activeCaption = myForm.Text;
                         }
 
-                        MessageBox.Show((string)(String.IsNullOrEmpty(m_sErrorMessage) ? m_sValidationMessage : m_sErrorMessage), (string)(activeCaption), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        MessageBox.Show(String.IsNullOrEmpty(m_sErrorMessage) ? m_sValidationMessage : m_sErrorMessage, activeCaption, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     Text = Mindate.ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     this.Focus();
