@@ -397,7 +397,7 @@ namespace EhastaksharCommon.UI.Forms
 
             int iRow, iCol;
             bool bIsDeleted;
-            object[] oDeletedItemArray;
+            object[] oDbItemArray;
                     
             Dictionary<string,string> vobjDicUniqueColumns;
 
@@ -407,9 +407,9 @@ namespace EhastaksharCommon.UI.Forms
 
             // Legend colours are set here and reused below as the grid row styles, so the legend
             // and the rows always match.
-            lblDb.BackColor = System.Drawing.Color.FromArgb(232, 224, (int)192);
-            lblOriginal.BackColor = System.Drawing.Color.FromArgb(240, 224, (int)192);
-            lblModified.BackColor = System.Drawing.Color.FromArgb(255, 224, (int)192);
+            lblDb.BackColor = System.Drawing.Color.FromArgb(232, 224, 192);
+            lblOriginal.BackColor = System.Drawing.Color.FromArgb(240, 224, 192);
+            lblModified.BackColor = System.Drawing.Color.FromArgb(255, 224, 192);
             lblDeletedRows.BackColor = System.Drawing.Color.LightPink;
             // Clone copies the schema without rows, so the changes table starts empty with the
             // stored table's columns.
@@ -417,13 +417,13 @@ namespace EhastaksharCommon.UI.Forms
 
             // Select and Color are appended after all stored columns; the item arrays built below
             // rely on them being the final two columns.
-            DataColumn oDatacol = new DataColumn("Select", typeof(bool));
-            oDatacol.DefaultValue = true;
-            m_dtChanges.Columns.Add(oDatacol);
+            DataColumn oSelectCol = new DataColumn("Select", typeof(bool));
+            oSelectCol.DefaultValue = true;
+            m_dtChanges.Columns.Add(oSelectCol);
 
-            DataColumn oDatacol1 = new DataColumn("Color");
-            oDatacol1.DefaultValue = "0";
-            m_dtChanges.Columns.Add(oDatacol1);
+            DataColumn oColorCol = new DataColumn("Color");
+            oColorCol.DefaultValue = "0";
+            m_dtChanges.Columns.Add(oColorCol);
 
             //Get unique columns dictionary
             vobjDicUniqueColumns = GetUniqueColumnsList(m_dtDbValues);
@@ -444,26 +444,26 @@ namespace EhastaksharCommon.UI.Forms
                 // Two slots wider than the stored row, to hold Select and Color; for example, a
                 // 5-column stored table gives a 7-slot array with Select at index 5 and Color at
                 // 6.
-                oDeletedItemArray = new object[m_dtDbValues.Columns.Count + 2];
+                oDbItemArray = new object[m_dtDbValues.Columns.Count + 2];
                 //Copy new db row to the datatable used for changes
-                m_dtDbValues.Rows[iRow].ItemArray.CopyTo(oDeletedItemArray, 0);
+                m_dtDbValues.Rows[iRow].ItemArray.CopyTo(oDbItemArray, 0);
 
-                oDeletedItemArray.SetValue(true, oDeletedItemArray.Length - 2);
+                oDbItemArray.SetValue(true, oDbItemArray.Length - 2);
 
                 // -1 marks the group as deleted; 0 is the ordinary stored-row code.
                 if (bIsDeleted)
                 {
-                    oDeletedItemArray.SetValue("-1", oDeletedItemArray.Length - 1);
+                    oDbItemArray.SetValue("-1", oDbItemArray.Length - 1);
                 }
                 else
                 {
-                    oDeletedItemArray.SetValue("0", oDeletedItemArray.Length - 1);
+                    oDbItemArray.SetValue("0", oDbItemArray.Length - 1);
                 }
                 // A row that fails to add is logged and skipped, and its matches are still looked
                 // up and added below.
                 try
                 {
-                    m_dtChanges.Rows.Add(oDeletedItemArray);
+                    m_dtChanges.Rows.Add(oDbItemArray);
                 }
                 catch (ArgumentException a)
                 {
