@@ -58,22 +58,22 @@ namespace EhastaksharCommon.UI.Forms
         {
             // If the operation matches none of the four values, the label stays empty and the
             // caption ends in " ()".
-            string p_sTitle = "";
+            string l_sTitle = "";
             if (p_vobjFormOperation == FormOperation.View)
             {
-                p_sTitle = "View";
+                l_sTitle = "View";
             }
             else if (p_vobjFormOperation == FormOperation.Add)
             {
-                p_sTitle = "Add";
+                l_sTitle = "Add";
             }
             else if (p_vobjFormOperation == FormOperation.Modify)
             {
-                p_sTitle = "Modify";
+                l_sTitle = "Modify";
             }
             else if (p_vobjFormOperation == FormOperation.Delete)
             {
-                p_sTitle = "Delete";
+                l_sTitle = "Delete";
             }
 
 
@@ -84,7 +84,7 @@ namespace EhastaksharCommon.UI.Forms
                 m_sWindowTitle = this.Text;
             }
 
-            this.Text = m_sWindowTitle + " (" + p_sTitle + ")";
+            this.Text = m_sWindowTitle + " (" + l_sTitle + ")";
 
       }
 
