@@ -1047,7 +1047,7 @@ namespace EhastaksharCommon.UI.Forms
             return 0;
         }
 
-        private long PrepareXML(DataTable p_vdtSearchData, ref string p_vsXMLData)
+        private long PrepareXML(DataTable p_vdtSearchData, ref string p_rsXMLData)
         {
             if (!p_vdtSearchData.Columns["SearchByValue"].ExtendedProperties.Contains("Updatable"))
             {
@@ -1069,7 +1069,7 @@ namespace EhastaksharCommon.UI.Forms
                 p_vdtSearchData.Columns["KeywordTo"].ExtendedProperties.Add("Updatable", "Y");
             }
 
-            p_vsXMLData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).PrepareXML(DBOperation.Update, DateFormat.ShortDate, p_vdtSearchData);
+            p_rsXMLData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).PrepareXML(DBOperation.Update, DateFormat.ShortDate, p_vdtSearchData);
             
             return 0;
         }
