@@ -78,7 +78,7 @@ namespace EhastaksharCommon.UI.Class
 
         public long FetchData(string p_vsInputType, string p_vsSearchType, string p_vsXMLData, string p_vsWhereCond, string p_vsSQLQuery, ref DataSet p_rds, ref string p_rsErrorMessg)
         {
-            long lglngOption = -1;
+            long lFetchData = -1;
             int liSPConst = -1;
             try
             {
@@ -119,13 +119,13 @@ namespace EhastaksharCommon.UI.Class
                 sqlParameter[5].ParamDbType = DbType.Int32;
                 sqlParameter[5].ParamSize = 8;
                 //get from database
-                lglngOption = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_SearchData", MatchCommandType.SP, sqlParameter, ref p_rds, ref p_rsErrorMessg);
+                lFetchData = CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).MyEhastaksharConnection.GetDataset("stp_SearchData", MatchCommandType.SP, sqlParameter, ref p_rds, ref p_rsErrorMessg);
 
-                if (lglngOption != 0)
+                if (lFetchData != 0)
                 {
                     p_rsErrorMessg = "Called Method: FillData" + System.Environment.NewLine + "Conn Msg: " + p_rsErrorMessg;
                     CCommon.MyCommon(EhastaksharCommonModules.Ehastakshar).WriteLog(GetType().ToString(), "Ehastakshar Common\\Ehastakshar Search", "", "", p_rsErrorMessg);
-                    return lglngOption;
+                    return lFetchData;
                 }
                 //Check the SP return code                
                 liSPConst= Convert.ToInt32(sqlParameter[5].ParamOutPut);
