@@ -978,7 +978,6 @@ namespace EhastaksharCommon.UI.Forms
                         m_dtFillData = l_dsData.Tables[1];
                     }
 
-                    l_dsData = null;
                     l_dsData = new DataSet();
 
                     l_lStatus = m_objEhastaksharSearch.FillData(m_sDefSearchType, ref l_dsData, ref l_sMsg);
@@ -1281,10 +1280,8 @@ namespace EhastaksharCommon.UI.Forms
             m_sMsgBoxTitle = this.Text;
             #endregion
 
-            DataSet l_dsData = null;
             string l_sMsg = "";
             bool l_bolSearchBy = false;
-            int l_iIndex = 0;
 
             l_sMsg = "Calling Event: frmEhastaksharSearch_Load" + Environment.NewLine + "Error Msg: ";
             m_enumOperation = Operations.FORM_LOAD;
